@@ -1,0 +1,5 @@
+public enum EBarGraphOrientation : int
+{
+	Horizontal = 0,
+	Vertical
+}

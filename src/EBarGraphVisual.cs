@@ -1,0 +1,7 @@
+public enum EBarGraphVisual : int
+{
+	Square = 1,
+	SquareIncrease,
+	SquareDecrease,
+	Circle
+}

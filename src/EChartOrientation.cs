@@ -1,0 +1,5 @@
+public enum EChartOrientation : int
+{
+	Horizontal = 0,
+	Vertical
+}

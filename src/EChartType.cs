@@ -1,0 +1,7 @@
+public enum EChartType : int
+{
+	Column = 0,
+	AreaLine,
+	Line,
+	MixedLine
+}

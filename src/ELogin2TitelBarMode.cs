@@ -1,0 +1,6 @@
+public enum ELogin2TitelBarMode : int
+{
+	Normal = 0,
+	Back,
+	Edit
+}

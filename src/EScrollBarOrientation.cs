@@ -1,0 +1,7 @@
+public enum EScrollBarOrientation : int
+{
+	RightVertical = 0,
+	LeftVertical,
+	BottomHorizontal,
+	TopHorizontal
+}

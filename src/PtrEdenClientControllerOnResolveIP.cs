@@ -1,0 +1,1 @@
+public delegate void PtrEdenClientControllerOnResolveIP(syvelinIEdenClientController oObj, string ip); 

@@ -1,0 +1,7 @@
+public enum SeekerValue : int
+{
+	prevPlay,
+	prevStop,
+	nextPlay,
+	nextStop
+}

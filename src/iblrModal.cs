@@ -1,0 +1,4 @@
+//
+// Delegates
+//
+public delegate void syvelinModalRegionFocusCallback();

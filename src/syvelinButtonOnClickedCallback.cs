@@ -1,0 +1,1 @@
+public delegate void syvelinButtonOnClickedCallback(syvelinIGui3dButtonController oBtn);

@@ -1,0 +1,1 @@
+public delegate void syvelinButtonOnLostCallback(syvelinIGui3dButtonController oBtn);

@@ -1,0 +1,1 @@
+public delegate void syvelinButtonsBoxDeselectCallback(syvelinIGui3dButtonController oBtn, int id);

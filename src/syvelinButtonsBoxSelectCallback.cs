@@ -1,0 +1,1 @@
+public delegate void syvelinButtonsBoxSelectCallback(syvelinIGui3dButtonController oBtn, int id);

@@ -1,0 +1,6 @@
+public enum syvelinEEdenComponentGuiHideMode : int
+{
+	Never = 0,
+	Always,
+	Logic
+};

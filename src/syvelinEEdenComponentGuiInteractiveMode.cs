@@ -1,0 +1,6 @@
+public enum syvelinEEdenComponentGuiInteractiveMode : int
+{
+	Never = 0,
+	Always,
+	Logic
+};

@@ -1,0 +1,6 @@
+public enum syvelinEGui3dSkinPro : int
+{
+	Unknown = 0,
+	Hiqoo,
+	Eve
+}

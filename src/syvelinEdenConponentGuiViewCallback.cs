@@ -1,0 +1,1 @@
+public delegate void syvelinEdenConponentGuiViewCallback(uint prmID, object value);

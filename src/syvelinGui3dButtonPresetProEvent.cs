@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dButtonPresetProEvent(syvelinIGui3dEveButtonPresetProController sender);

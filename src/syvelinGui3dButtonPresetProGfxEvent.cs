@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dButtonPresetProGfxEvent(syvelinIGui3dEveButtonPresetProController sender, syvelinGui3dEveButtonPresetProController.EGfxState eState);

@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dButtonProEvent(syvelinIGui3dButtonProController sender);

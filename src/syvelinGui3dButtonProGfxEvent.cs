@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dButtonProGfxEvent(syvelinIGui3dButtonProController sender, syvelinGui3dButtonProController.EGfxState eState);

@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public delegate void syvelinGui3dColorProPresetEvent(syvelinIGui3dColorProController sender, int id, Color color);

@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dDaysProControllerEvent(syvelinIGui3dDaysProController sender);

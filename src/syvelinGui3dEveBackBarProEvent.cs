@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dEveBackBarProEvent(syvelinIGui3dEveListProController sender);

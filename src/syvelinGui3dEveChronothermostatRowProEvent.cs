@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dEveChronothermostatRowProEvent(syvelinIGui3dEveChronothermostatRowProController sender);

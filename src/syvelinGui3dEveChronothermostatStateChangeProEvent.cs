@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dEveChronothermostatStateChangeProEvent(syvelinIGui3dEveChronothermostatProController sender);

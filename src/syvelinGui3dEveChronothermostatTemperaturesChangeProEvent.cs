@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dEveChronothermostatTemperaturesChangeProEvent(syvelinIGui3dEveChronothermostatProController sender);

@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public delegate void syvelinGui3dEveColorProEvent(syvelinIGui3dEveRGBProController sender, Color color);

@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public delegate void syvelinGui3dEveColorProPresetEvent(syvelinIGui3dEveRGBProController sender, int id, Color color);

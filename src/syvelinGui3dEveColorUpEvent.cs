@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public delegate void syvelinGui3dEveColorUpEvent(syvelinIGui3dEveRGBProController sender, Color color);

@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dEveDaysChangeProEvent(syvelinIGui3dEveDaysProController sender);

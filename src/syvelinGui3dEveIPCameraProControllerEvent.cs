@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dEveIPCameraProControllerEvent(syvelinIGui3dEveIPCameraProController sender);

@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dEveRGBRowProEvent(syvelinIGui3dEveRGBRowProController sender);

@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dEveRemoteControlButtonProEvent(syvelinIGui3dEveRemoteControlButtonProController sender);

@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dEveRemoteControlNumericPadProEvent(syvelinIGui3dEveRemoteControlProController sender, int sourceID, int number);

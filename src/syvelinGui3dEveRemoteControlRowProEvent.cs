@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dEveRemoteControlRowProEvent(syvelinIGui3dEveRemoteControlRowProController sender);

@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dEveRemoteNavigatorCommandEvent(syvelinIGui3dEveRemoteNavigatorProController sender, msNavigatorCommand command);

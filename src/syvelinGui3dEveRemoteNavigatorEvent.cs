@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dEveRemoteNavigatorEvent(syvelinIGui3dEveRemoteNavigatorProController sender);

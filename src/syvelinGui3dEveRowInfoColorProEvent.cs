@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dEveRowInfoColorProEvent(syvelinIGui3dEveRowInfoColorProController sender);

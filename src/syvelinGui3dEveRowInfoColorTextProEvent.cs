@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dEveRowInfoColorTextProEvent(syvelinIGui3dEveRowInfoColorTextProController sender);

@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dEveRowLockProEvent(syvelinIGui3dEveRowLockProController sender);

@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dEveRowProEvent(syvelinIGui3dEveRowProController sender);

@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dEveRowPulseProEvent(syvelinIGui3dEveRowPulseProController sender);

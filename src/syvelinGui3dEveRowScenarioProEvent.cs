@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dEveRowScenarioProEvent(syvelinIGui3dEveRowScenarioProController sender);

@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dEveRowSeekerProEvent(syvelinIGui3dEveRowSeekerProController sender, SeekerValue value);

@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dEveRowSwitchProEvent(syvelinIGui3dEveRowSwitchProController sender);

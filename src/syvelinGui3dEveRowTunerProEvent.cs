@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dEveRowTunerProEvent(syvelinIGui3dEveRowTunerProController sender);

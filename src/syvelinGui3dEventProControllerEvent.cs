@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dEventProControllerEvent(syvelinIGui3dEventProController sender);

@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dEventSummaryProControllerEvent(syvelinIGui3dEventSummaryProController sender);

@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public delegate void syvelinGui3dListOnContentUpdateChangeCallback(syvelinIGui3dListController sender, Vector3 normalizedPosition);

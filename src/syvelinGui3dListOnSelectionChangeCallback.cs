@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dListOnSelectionChangeCallback(syvelinIGui3dListController sender, syvelinIGui3dBaseController selected, syvelinIGui3dBaseController lost);

@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dListProEvenSelectionChanged(syvelinIGui3dListProController sender, syvelinIGui3dBaseController selected, syvelinIGui3dBaseController lost);

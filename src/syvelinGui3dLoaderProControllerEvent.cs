@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dLoaderProControllerEvent(syvelinIGui3dLoaderProController sender);

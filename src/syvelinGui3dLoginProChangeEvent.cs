@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dLoginProChangeEvent(syvelinIGui3dLoginProController sender, syvelinGui3dLoginProController.Login newLogin, syvelinGui3dLoginProController.Login oldLogin);

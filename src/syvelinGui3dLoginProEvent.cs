@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dLoginProEvent(syvelinIGui3dLoginProController sender, syvelinGui3dLoginProController.Login login);

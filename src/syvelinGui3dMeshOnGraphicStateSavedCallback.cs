@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dMeshOnGraphicStateSavedCallback(syvelinIGui3dMesh sender, int state);

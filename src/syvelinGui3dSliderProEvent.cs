@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dSliderProEvent(syvelinIGui3dSliderProController sender);

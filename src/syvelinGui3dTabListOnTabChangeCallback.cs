@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dTabListOnTabChangeCallback(syvelinIGui3dTabListController sender, syvelinIGui3dBaseController selected, syvelinIGui3dBaseController lost);

@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dTabProEvent(syvelinIGui3dTabProController sender);

@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dTimerProControllerEvent(syvelinIGui3dTimerProController sender);

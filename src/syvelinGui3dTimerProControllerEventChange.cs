@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dTimerProControllerEventChange(syvelinIGui3dTimerProController sender, syvelinIGui3dEventSummaryProController summary);

@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dTimerProControllerEventEdit(syvelinIGui3dTimerProController sender, syvelinIGui3dEventProController edit, syvelinIGui3dEventSummaryProController summary);

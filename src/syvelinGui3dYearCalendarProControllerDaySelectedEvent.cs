@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dYearCalendarProControllerDaySelectedEvent(syvelinIGui3dYearCalendarProController sender, syvelinIGui3dButtonProController button);

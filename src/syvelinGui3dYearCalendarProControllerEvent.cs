@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dYearCalendarProControllerEvent(syvelinIGui3dYearCalendarProController sender);

@@ -1,0 +1,3 @@
+using System;
+
+public delegate void syvelinGui3dYearCalendarProControllerGfxEvent(syvelinIGui3dYearCalendarProController sender, bool isTodayDay, DateTime date, syvelinIGui3dButtonProController button, syvelinGui3dButtonProController.EGfxState eState);

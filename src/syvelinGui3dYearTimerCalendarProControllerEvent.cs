@@ -1,0 +1,1 @@
+public delegate void syvelinGui3dYearTimerCalendarProControllerEvent(syvelinIGui3dYearTimerCalendarProController sender);

@@ -1,0 +1,4 @@
+public interface syvelinIGui3dMeshCircle
+{
+    void Update();
+}
