@@ -53,7 +53,7 @@ public class eve_main : MonoBehaviour
     }
     void Start()
     {
-        m_eve.Start("10.0.0.101", 18000, "admin", "password", "Connection Name");
+        m_eve.Start(System.Environment.GetEnvironmentVariable("EVE_HOST") ?? "10.0.0.101", 18000, "admin", "password", "Connection Name");
     }
 
 

@@ -84,6 +84,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
+        public bool useGUILayout = true;
         public Coroutine StartCoroutine(IEnumerator e) { return Engine.Start(this, e, null); }
         public Coroutine StartCoroutine(string m) { return StartCoroutine(m, null); }
         public Coroutine StartCoroutine(string m, object arg)

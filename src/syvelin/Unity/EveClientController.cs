@@ -8,9 +8,9 @@ namespace syvelin.Unity
   public class EveClientController : IEveClientController
   {
     MonoBehaviour             m_mono              = null;
-    Eden.TcpClientEve         m_eve               = new Eden.TcpClientEve(true, true);
+    Eden.TcpClientEve.Client  m_eve               = new Eden.TcpClientEve.Client(true, true);
     Eden.EdenLogicController  m_logic             = null;
-    Eden.SceneGraph           m_sceneGraph        = new Eden.SceneGraph();
+    Eden.SceneGraph.Graph     m_sceneGraph        = new Eden.SceneGraph.Graph();
     System.Threading.Timer    m_timer             = null;
     bool                      m_syncDb            = true;
     ushort                    m_maxFramesPerUpdate= 5;
