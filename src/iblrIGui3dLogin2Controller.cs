@@ -5,7 +5,7 @@ public delegate void syvelinLogin2ItemOnLoginCallback(syvelinIGui3dLogin2ItemCon
 public delegate void syvelinLogin2OnCallback(syvelinIGui3dLogin2Controller sender, syvelinIGui3dLogin2ItemController item);
 public delegate void syvelinLogin2OnChangedCallback(syvelinIGui3dLogin2Controller sender, syvelinIGui3dLogin2ItemController item, syvelinLogin2ItemProperties oldProperties);
 
-public interface syvelinIGui3dLogin2Controller : syvelinIGui3dBaseController
+public interface iblrIGui3dLogin2Controller : syvelinIGui3dBaseController
 {
     void Update();
 

@@ -10,7 +10,7 @@ public delegate void syvelinLoginOnChangeLoginCallback(syvelinIGui3dLoginControl
 public delegate void syvelinLoginOnDeleteLoginCallback(syvelinIGui3dLoginController oLogin, string name, string host, string user, string password);
 public delegate void syvelinLoginOnLostFocus(syvelinIGui3dLoginController oLogin);
 
-public interface syvelinIGui3dLoginController : syvelinIGui3dBaseController
+public interface iblrLoginController : syvelinIGui3dBaseController
 {
     //
     // Parameters

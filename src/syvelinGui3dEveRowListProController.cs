@@ -10,7 +10,6 @@ using System;
 using syvelin.Unity.Gui;
 using UnityEngine;
 
-public delegate void syvelinGui3dEveRowListEndAnimationProEvent();
 
 public class syvelinGui3dEveRowListProController : syvelinIGui3dBaseController, syvelinIGui3dEveRowListProController
 {
