@@ -5,6 +5,7 @@ using syvelin;
 using syvelin.Storage.Data;
 using Xunit;
 
+[Collection("Setting")]
 public class CoreTests
 {
 	[Fact]

@@ -1,0 +1,8 @@
+public enum msGesture
+{
+	unknow = 0,
+	up,
+	down,
+	left,
+	rigth
+};
