@@ -23,8 +23,8 @@ public class eve_main : MonoBehaviour
     {
         try
         {            
-            Storage.Data.Setting.pathDb = Globals.DirectoryUserData + Globals.DirectorySeparatorChar + "setting.eden";
-            Storage.Data.Setting.Create();            
+            syvelin.Storage.Data.Setting.pathDb = Globals.DirectoryUserData + Globals.DirectorySeparatorChar + "setting.eden";
+            syvelin.Storage.Data.Setting.Create();            
             syvelin.Unity.Gui.System.Init(this, 60, false, syvelinEGui3dSkinPro.Eve);
             syvelinGui3dSystem.Init(this);       
             m_eve = gameObject.AddComponent<EveClient>().syvelinController;            

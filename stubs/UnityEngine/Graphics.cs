@@ -6,7 +6,7 @@ namespace UnityEngine
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
     public enum FilterMode { Point, Bilinear, Trilinear }
     public enum TextureWrapMode { Repeat, Clamp }
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, PVRTC_RGBA4 = 33 }
     public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
     public class Shader : Object
@@ -48,6 +48,7 @@ namespace UnityEngine
         public Color32[] GetPixels32() { return (Color32[])px.Clone(); }
         public void Apply() { }
         public void Apply(bool mip) { }
+        public void Apply(bool mip, bool noLongerReadable) { }
         public bool LoadImage(byte[] d)
         {
             int w = 0, h = 0;

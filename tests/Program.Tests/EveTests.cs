@@ -70,7 +70,7 @@ public class EveTests : IDisposable
 	public void LoginDownloadsConfigurationWithProgressAndBuildsScene()
 	{
 		Scene _scene = login();
-		Assert.Empty(_errors);
+		Assert.True(_errors.Count == 0, string.Join(" | ", _errors));
 		Assert.True(_loading.Count >= 2);
 		Assert.True(_loading[0] > 0f && _loading[_loading.Count - 1] < 1f);
 		for(int i = 1; i < _loading.Count; i++) Assert.True(_loading[i] > _loading[i - 1]);
@@ -101,8 +101,9 @@ public class EveTests : IDisposable
 		List<Base> _changed = new List<Base>();
 		_dimmer.onValueChangeCallback = (sender, eChanger) => { if(eChanger == EChanger.Eve) _changed.Add(sender); };
 		_light.onValueChangeCallback = _dimmer.onValueChangeCallback;
+		_scene.components["2005"][0].onValueChangeCallback = _dimmer.onValueChangeCallback;
 		_eve.QueryAllParametersValue();
-		pump(() => _changed.Count == 2);
+		pump(() => _changed.Count == 3);
 		Assert.Equal(0.5f, _dimmer.value);
 		Assert.Equal(1, _light.value);
 		Assert.Equal(0xFF0000FFu, (_scene.components["2005"][0] as RGBLight).value);

@@ -43,6 +43,7 @@ namespace syvelin.Eden.TcpClientEve
     public EError  error         { get; set; }
     public string  errorInfo     { get; set; }
     public string  clientMd5File { get; set; }
+    internal byte[] file;
   }
 
   public class Client : IEveCommands
@@ -97,9 +98,20 @@ namespace syvelin.Eden.TcpClientEve
       m_paused = false;
       m_client.Open(m_host, m_port, m_user, m_password, EdenLogicProtocol.name);
     }
+    // a finished download is written and ends when its event is taken, so a query made before then still sees it running
     public IEdenEvent DequeueEvent()
     {
-      lock(m_events) { return m_events.Count > 0 ? m_events.Dequeue() : null; }
+      lock(m_events)
+      {
+        IEdenEvent iEvent = m_events.Count > 0 ? m_events.Dequeue() : null;
+        DownloadConfiguration info = iEvent != null && iEvent.eventDownloadConfiguration != null ? iEvent.eventDownloadConfiguration.downloadData as DownloadConfiguration : null;
+        if(info != null && info.isEnd)
+        {
+          if(info.file != null) System.IO.File.WriteAllBytes(info.fileName, info.file);
+          if(m_downloadFile == info.fileName) { m_downloadFile = null; m_download = null; }
+        }
+        return iEvent;
+      }
     }
     public void DeleteAllEvents()
     {
@@ -206,9 +218,8 @@ namespace syvelin.Eden.TcpClientEve
         info.error      = EError.None;
         if(buffer.Length >= total)
         {
-          byte[] file = buffer.ToArray();
-          System.IO.File.WriteAllBytes(info.fileName, file);
-          info.clientMd5File = Md5(file);
+          info.file          = buffer.ToArray();
+          info.clientMd5File = Md5(info.file);
           info.isEnd         = true;
         }
       }
@@ -219,11 +230,7 @@ namespace syvelin.Eden.TcpClientEve
         info.errorInfo = e.Message;
       }
 
-      lock(m_events)
-      {
-        if(info.isEnd && m_download == buffer) { m_downloadFile = null; m_download = null; }
-        m_events.Enqueue(EdenEvent.CreateDownload(info));
-      }
+      enqueue(EdenEvent.CreateDownload(info));
     }
 
     public static string Md5(byte[] data)

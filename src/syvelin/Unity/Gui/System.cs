@@ -1,0 +1,87 @@
+using UnityEngine;
+
+namespace syvelin.Unity.Gui
+{
+	//
+	//  Entry of the 3d gui: skin, orthogonal camera, selection, layers and the widget factories
+	//
+	public static class System
+	{
+		public const int mainLayerID = 8;
+		public const int popUpLayerID = 9;
+
+		private static MonoBehaviour					m_behaviour;
+		private static syvelinIGui3dSkinPro				m_skin;
+		private static syvelinGui3dOrthogonalCamera		m_mainCamera;
+		private static syvelinSelectionManager			m_selectionManager;
+		private static syvelinIGui3dBaseController		m_popUp;
+
+		public static MonoBehaviour behaviour { get { return m_behaviour; } }
+
+		public static syvelinIGui3dSkinPro skin { get { return m_skin; } }
+
+		public static syvelinGui3dOrthogonalCamera mainCamera { get { return m_mainCamera; } }
+
+		public static syvelinSelectionManager selectionManager { get { return m_selectionManager; } }
+
+		public static void Init(MonoBehaviour behaviour, int frameRate, bool bTouch, syvelinEGui3dSkinPro eSkin)
+		{
+			m_behaviour = behaviour;
+			syvelinSystem.forceDesktopInput = !bTouch;
+			if (behaviour.gameObject.GetComponent<syvelinSystem>() == null)
+			{
+				behaviour.gameObject.AddComponent<syvelinSystem>();
+			}
+			syvelinSystem.frameRate = frameRate;
+			m_skin = new syvelinGui3dSkinPro(eSkin);
+
+			GameObject _camera = new GameObject("mainCamera");
+			_camera.tag = "MainCamera";
+			m_mainCamera = _camera.AddComponent<syvelinGui3dOrthogonalCamera>();
+			m_selectionManager = _camera.AddComponent<syvelinSelectionManager>();
+			m_selectionManager.syvelinCamera = m_mainCamera.syvelinCamera;
+			m_selectionManager.layerMask = 1 << mainLayerID;
+		}
+
+		public static void Term()
+		{
+			if (m_mainCamera != null)
+			{
+				GameObject.Destroy(m_mainCamera.gameObject);
+			}
+			m_mainCamera = null;
+			m_selectionManager = null;
+			m_popUp = null;
+		}
+
+		public static GameObject CreateObject()
+		{
+			GameObject _object = new GameObject();
+			_object.layer = mainLayerID;
+			return _object;
+		}
+
+		public static syvelinIGui3dButtonProController CreateButton()
+		{
+			return syvelinGui3dSystem.Create3dButtonPro().syvelinController;
+		}
+
+		// only the pop-up layer takes the input until HideLayerPopUp
+		public static void ShowLayerPopUp(syvelinIGui3dBaseController popUp)
+		{
+			m_popUp = popUp;
+			popUp.item.layer = popUpLayerID;
+			m_selectionManager.layerMask = 1 << popUpLayerID;
+		}
+
+		public static void HideLayerPopUp()
+		{
+			if (m_popUp != null && m_popUp.item.gameObject != null)
+			{
+				m_popUp.item.layer = mainLayerID;
+			}
+			m_popUp = null;
+			m_selectionManager.layerMask = 1 << mainLayerID;
+		}
+	}
+}

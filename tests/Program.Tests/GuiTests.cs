@@ -1,0 +1,99 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// The gui, the engine loop and the input are process-wide: these tests run alone.
+[CollectionDefinition("Gui", DisableParallelization = true)]
+public class GuiCollection { }
+
+[Collection("Gui")]
+public class GuiTests : IDisposable
+{
+	private GameObject _host = new GameObject("host");
+	private System.Collections.Generic.List<GameObject> _created = new System.Collections.Generic.List<GameObject>();
+
+	public GuiTests()
+	{
+		syvelin.Unity.Gui.System.Init(_host.AddComponent<MonoBehaviour>(), 60, false, syvelinEGui3dSkinPro.Eve);
+		Engine.Step(0.02f);
+	}
+
+	public void Dispose()
+	{
+		syvelin.Unity.Gui.System.Term();
+		foreach (GameObject _object in _created) GameObject.Destroy(_object);
+		GameObject.Destroy(_host);
+		Engine.Step(0.02f);
+	}
+
+	private static void click(float x, float y, float holdSeconds = 0.02f)
+	{
+		Input.SetMouse(x, y, true);
+		Engine.Step(0.02f);
+		for (float _t = 0.02f; _t < holdSeconds; _t += 0.1f) Engine.Step(0.1f);
+		Input.SetMouse(x, y, false);
+		Engine.Step(0.02f);
+	}
+
+	private syvelinIGui3dButtonProController centeredButton()
+	{
+		syvelinIGui3dButtonProController _button = syvelin.Unity.Gui.System.CreateButton();
+		_button.item.size = new Vector3(2f, 1f, 0f);
+		_button.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
+		_button.Update();
+		_created.Add(_button.item.gameObject);
+		Engine.Step(0.02f);
+		return _button;
+	}
+
+	[Fact]
+	public void ClickOnAToggleButtonSelectsItAndAClickBesideItDoesNot()
+	{
+		syvelinIGui3dButtonProController _button = centeredButton();
+		_button.toggle = true;
+		int _clicked = 0;
+		_button.onClickedCallback += (sender) => _clicked++;
+
+		click(Screen.width / 2, Screen.height / 2);
+		Assert.Equal(1, _clicked);
+		Assert.True(_button.selected);
+
+		click(5, 5);
+		Assert.Equal(1, _clicked);
+		Assert.True(_button.selected);
+	}
+
+	[Fact]
+	public void HoldingALongDownButtonGivesLongDownInsteadOfAClick()
+	{
+		syvelinIGui3dButtonProController _button = centeredButton();
+		_button.longDown = true;
+		int _clicked = 0, _longDown = 0;
+		_button.onClickedCallback += (sender) => _clicked++;
+		_button.onLongDownCallback += (sender) => _longDown++;
+
+		click(Screen.width / 2, Screen.height / 2, syvelinGui3dButtonProController.longDownTime + 0.3f);
+		Assert.Equal(0, _clicked);
+		Assert.Equal(1, _longDown);
+	}
+
+	[Fact]
+	public void WhileAPopUpIsShownOnlyItTakesClicks()
+	{
+		syvelinIGui3dButtonProController _button = centeredButton();
+		syvelinIGui3dButtonProController _popUp = centeredButton();
+		_popUp.item.transform.position += new Vector3(0f, 0f, 1f);
+		int _buttonClicks = 0, _popUpClicks = 0;
+		_button.onClickedCallback += (sender) => _buttonClicks++;
+		_popUp.onClickedCallback += (sender) => _popUpClicks++;
+
+		syvelin.Unity.Gui.System.ShowLayerPopUp(_popUp);
+		click(Screen.width / 2, Screen.height / 2);
+		Assert.Equal(0, _buttonClicks);
+		Assert.Equal(1, _popUpClicks);
+
+		syvelin.Unity.Gui.System.HideLayerPopUp();
+		click(Screen.width / 2, Screen.height / 2);
+		Assert.Equal(1, _buttonClicks);
+	}
+}
