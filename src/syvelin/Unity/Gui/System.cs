@@ -83,5 +83,27 @@ namespace syvelin.Unity.Gui
 			m_popUp = null;
 			m_selectionManager.layerMask = 1 << mainLayerID;
 		}
+
+		// group D: tab, button matrix, colour
+		public static syvelinIGui3dTabProController CreateTab()
+		{
+			GameObject _object = CreateObject();
+			_object.name = "tab";
+			return _object.AddComponent<syvelinGui3dTabPro>().syvelinController;
+		}
+
+		public static syvelinIGui3dButtonMatrixProController CreateButtonMatrix()
+		{
+			GameObject _object = CreateObject();
+			_object.name = "buttonMatrix";
+			return _object.AddComponent<syvelinGui3dButtonMatrixPro>().syvelinController;
+		}
+
+		public static syvelinIGui3dColorProController CreateColor()
+		{
+			GameObject _object = CreateObject();
+			_object.name = "color";
+			return _object.AddComponent<syvelinGui3dColorPro>().syvelinController;
+		}
 	}
 }
