@@ -83,5 +83,20 @@ namespace syvelin.Unity.Gui
 			m_popUp = null;
 			m_selectionManager.layerMask = 1 << mainLayerID;
 		}
+
+		// group A: login, text, message box, resize
+		public static syvelinIGui3dLoginProController CreateLogin()
+		{
+			GameObject _object = CreateObject();
+			_object.name = "login";
+			return _object.AddComponent<syvelinGui3dLoginPro>().syvelinController;
+		}
+
+		public static syvelinIGui3dTextProController CreateText()
+		{
+			GameObject _object = CreateObject();
+			_object.name = "text";
+			return _object.AddComponent<syvelinGui3dTextPro>().syvelinController;
+		}
 	}
 }

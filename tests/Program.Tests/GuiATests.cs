@@ -1,0 +1,145 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+[Collection("Gui")]
+public class GuiATests : IDisposable
+{
+	private GameObject _host = new GameObject("host");
+	private System.Collections.Generic.List<GameObject> _created = new System.Collections.Generic.List<GameObject>();
+
+	public GuiATests()
+	{
+		syvelin.Unity.Gui.System.Init(_host.AddComponent<MonoBehaviour>(), 60, false, syvelinEGui3dSkinPro.Eve);
+		Engine.Step(0.02f);
+	}
+
+	public void Dispose()
+	{
+		syvelin.Unity.Gui.System.Term();
+		foreach (GameObject _object in _created) GameObject.Destroy(_object);
+		GameObject.Destroy(_host);
+		Engine.Step(0.02f);
+	}
+
+	private static void click(float x, float y)
+	{
+		Input.SetMouse(x, y, true);
+		Engine.Step(0.02f);
+		Input.SetMouse(x, y, false);
+		Engine.Step(0.02f);
+	}
+
+	private static void click(syvelinIGui3dBaseController oCtrl)
+	{
+		Vector3 _point = syvelin.Unity.Gui.System.mainCamera.camera.WorldToScreenPoint(oCtrl.item.transform.position);
+		click(_point.x, _point.y);
+	}
+
+	private static void type(string chars)
+	{
+		Input.AddText(chars);
+		Engine.Step(0.02f);
+	}
+
+	private static void key(KeyCode eKey)
+	{
+		Input.SetKey(eKey, true);
+		Engine.Step(0.02f);
+		Input.SetKey(eKey, false);
+		Engine.Step(0.02f);
+	}
+
+	// the shown button of a widget with this label (the n-th one)
+	private static syvelinIGui3dButtonProController button(syvelinIGui3dBaseController oParent, string label, int n = 0)
+	{
+		foreach (syvelinGui3dButtonPro _button in oParent.item.gameObject.GetComponentsInChildren<syvelinGui3dButtonPro>())
+		{
+			if (_button.gameObject.activeInHierarchy && _button.syvelinController.label == label && n-- == 0) return _button.syvelinController;
+		}
+		throw new InvalidOperationException("no button " + label);
+	}
+
+	private static syvelinIGui3dTextProController field(syvelinIGui3dBaseController oParent, string placeholder)
+	{
+		foreach (syvelinGui3dTextPro _text in oParent.item.gameObject.GetComponentsInChildren<syvelinGui3dTextPro>())
+		{
+			if (_text.gameObject.activeInHierarchy && _text.syvelinController.placeholderValue == placeholder) return _text.syvelinController;
+		}
+		throw new InvalidOperationException("no field " + placeholder);
+	}
+
+	private syvelinIGui3dLoginProController screenLogin()
+	{
+		syvelinIGui3dLoginProController _login = syvelin.Unity.Gui.System.CreateLogin();
+		Vector3 _size = syvelin.Unity.Gui.System.mainCamera.worldViewDelta;
+		_login.item.size = new Vector3(_size.x, _size.y, 0f);
+		_login.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
+		_created.Add(_login.item.gameObject);
+		Engine.Step(0.02f);
+		return _login;
+	}
+
+	[Fact]
+	public void TypingInAClickedTextReachesItsValueUntilReturn()
+	{
+		syvelinIGui3dTextProController _text = syvelin.Unity.Gui.System.CreateText();
+		_created.Add(_text.item.gameObject);
+		_text.item.size = new Vector3(2f, 0.5f, 0f);
+		_text.editable = true;
+		_text.Update();
+		string _actions = "";
+		_text.onKeyboardCallback += (sender, eAction, textController) => _actions += eAction + ":" + textController.textValue + " ";
+		Engine.Step(0.02f);
+
+		click(_text);
+		type("ab");
+		type("c");
+		key(KeyCode.Return);
+		type("x");
+		Assert.Equal("abc", _text.textValue);
+		Assert.Equal("Init: Done:abc ", _actions);
+	}
+
+	[Fact]
+	public void ALoginAddedInTheEditorConnectsToTheTypedHost()
+	{
+		syvelinIGui3dLoginProController _login = screenLogin();
+		_login.AddLogin(new syvelinGui3dLoginProController.Login("Live Demo !", "demo.example", "demo", "pw", true, null, null, null));
+		syvelinGui3dLoginProController.Login _changed = null, _connected = null;
+		_login.onChangeLoginCallback += (sender, newLogin, oldLogin) => _changed = newLogin;
+		_login.onConnectLoginCallback += (sender, login) => _connected = login;
+		Engine.Step(0.02f);
+
+		click(button(_login, "+"));
+		click(field(_login, "host"));
+		type("127.0.0.1");
+		click(field(_login, "user"));
+		type("admin");
+		click(button(_login, "OK"));
+		Assert.Equal("127.0.0.1", _changed.hostAddress);
+		Assert.Equal("New Account", _changed.connectionName);
+
+		click(button(_login, "New Account"));
+		Assert.Same(_changed, _connected);
+		Assert.Equal("admin", _connected.userName);
+	}
+
+	[Fact]
+	public void LoginNamesStayUniqueAndTheRowButtonsFavoriteAndRemove()
+	{
+		syvelinIGui3dLoginProController _login = screenLogin();
+		Assert.Equal("home", _login.AddLogin(new syvelinGui3dLoginProController.Login("home", "h", "u", "p", false, null, null, null)));
+		Assert.Equal("home*", _login.AddLogin(new syvelinGui3dLoginProController.Login("home", "h2", "u", "p", false, null, null, null)));
+		string _events = "";
+		_login.onFavoriteCallback += (sender, login) => _events += "favorite " + login.connectionName + " " + login.isFavorite + ";";
+		_login.onRemovedLoginCallback += (sender, login) => _events += "removed " + login.connectionName + ";";
+		Engine.Step(0.02f);
+
+		click(button(_login, "*", 1));
+		click(button(_login, "x", 0));
+		Assert.Equal("favorite home* True;removed home;", _events);
+		Assert.False(_login.RemoveLogin("home"));
+		Assert.True(_login.RemoveLogin("home*"));
+	}
+}
