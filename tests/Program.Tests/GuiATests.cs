@@ -142,4 +142,74 @@ public class GuiATests : IDisposable
 		Assert.False(_login.RemoveLogin("home"));
 		Assert.True(_login.RemoveLogin("home*"));
 	}
+
+	[Fact]
+	public void AMessageBoxButtonGivesItsIdAndTheAreaAroundItsCallback()
+	{
+		syvelinIGui3dMessageBoxProController _box = syvelin.Unity.Gui.System.CreateMessageBox();
+		_created.Add(_box.item.gameObject);
+		_box.SetButtons(true, "Yes", true, "No");
+		_box.message = "Sure?";
+		_box.FitToText();
+		_box.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
+		_box.Update();
+		int _buttons = 0, _area = 0;
+		_box.onButtonCallback += (sender) => _buttons++;
+		_box.onSelectionAreaCallback += (sender) => _area++;
+		Engine.Step(0.02f);
+
+		click(_box.GetButton(1));
+		Assert.Equal(1, _buttons);
+		Assert.Equal(1, _box.lastButtonID);
+		click(5, 5);
+		Assert.Equal(1, _area);
+		Assert.Equal(1, _buttons);
+	}
+
+	[Fact]
+	public void ShowMessageBoxTakesTheClicksUntilItsButton()
+	{
+		syvelinIGui3dButtonProController _button = syvelin.Unity.Gui.System.CreateButton();
+		_created.Add(_button.item.gameObject);
+		_button.item.size = new Vector3(1f, 1f, 0f);
+		_button.item.transform.position = new Vector3(-6f, 3f, 0f);
+		_button.Update();
+		int _clicked = 0;
+		_button.onClickedCallback += (sender) => _clicked++;
+		syvelinIGui3dMessageBoxProController _box = syvelin.Unity.Gui.System.ShowMessageBox("Saved");
+		Engine.Step(0.02f);
+
+		click(_button);
+		Assert.Equal(0, _clicked);
+		click(button(_box, "OK"));
+		click(_button);
+		Assert.Equal(1, _clicked);
+		Assert.True(_box.item.gameObject == null);
+	}
+
+	[Fact]
+	public void DraggingTheResizeHandleResizesTheWidgetFromItsTopLeftCorner()
+	{
+		syvelinIGui3dButtonProController _button = syvelin.Unity.Gui.System.CreateButton();
+		_created.Add(_button.item.gameObject);
+		_button.item.size = new Vector3(2f, 2f, 0f);
+		_button.Update();
+		syvelinIGui3dResizeProController _resize = syvelin.Unity.Gui.System.CreateResize();
+		_resize.item.size = new Vector3(0.1f, 0.1f);
+		_resize.AttachTo(_button);
+		_resize.Update();
+		Engine.Step(0.02f);
+
+		Camera _camera = syvelin.Unity.Gui.System.mainCamera.camera;
+		Vector3 _from = _camera.WorldToScreenPoint(new Vector3(1f, -1f, 0f)), _to = _camera.WorldToScreenPoint(new Vector3(2f, -3f, 0f));
+		Input.SetMouse(_from.x, _from.y, true);
+		Engine.Step(0.02f);
+		Input.SetMouse(_to.x, _to.y, true);
+		Engine.Step(0.02f);
+		Input.SetMouse(_to.x, _to.y, false);
+		Engine.Step(0.02f);
+		Assert.Equal(new Vector3(3f, 4f, 0f), _button.item.size);
+		Assert.Equal(new Vector3(0.5f, -1f, 0f), _button.item.transform.position);
+		Assert.Equal(new Vector3(2f, -3f, -0.1f), _resize.item.transform.position);
+	}
 }

@@ -98,5 +98,37 @@ namespace syvelin.Unity.Gui
 			_object.name = "text";
 			return _object.AddComponent<syvelinGui3dTextPro>().syvelinController;
 		}
+
+		public static syvelinIGui3dMessageBoxProController CreateMessageBox()
+		{
+			GameObject _object = CreateObject();
+			_object.name = "messageBox";
+			return _object.AddComponent<syvelinGui3dMessageBoxPro>().syvelinController;
+		}
+
+		// a message box with an OK button on the pop-up layer, destroyed by its button
+		public static syvelinIGui3dMessageBoxProController ShowMessageBox(string message)
+		{
+			syvelinIGui3dMessageBoxProController _messageBox = CreateMessageBox();
+			_messageBox.message = message;
+			_messageBox.SetButtons(true, "OK");
+			_messageBox.FitToText();
+			_messageBox.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
+			_messageBox.Update();
+			_messageBox.onButtonCallback = (sender) =>
+			{
+				HideLayerPopUp();
+				GameObject.Destroy(sender.item.gameObject);
+			};
+			ShowLayerPopUp(_messageBox);
+			return _messageBox;
+		}
+
+		public static syvelinIGui3dResizeProController CreateResize()
+		{
+			GameObject _object = CreateObject();
+			_object.name = "resize";
+			return _object.AddComponent<syvelinGui3dResizePro>().syvelinController;
+		}
 	}
 }
