@@ -7,9 +7,9 @@ using UnityEngine;
 //
 public class syvelinGui3dLoginProController : syvelinIGui3dLoginProController
 {
-	//
-	//  A saved login
-	//
+	/// <summary>
+	/// a saved login: connection name, host, user, password, favorite and its resources
+	/// </summary>
 	public class Login
 	{
 		public string connectionName { get; set; }
@@ -140,6 +140,9 @@ public class syvelinGui3dLoginProController : syvelinIGui3dLoginProController
 		m_item.Term();
 	}
 
+	/// <summary>
+	/// adds a row for the login; returns its name, with a '*' more when the name is taken
+	/// </summary>
 	public string AddLogin(Login login)
 	{
 		login.connectionName = unique_name(null, login.connectionName);
@@ -164,6 +167,9 @@ public class syvelinGui3dLoginProController : syvelinIGui3dLoginProController
 		return login.connectionName;
 	}
 
+	/// <summary>
+	/// removes the row of the login and hands it to onRemovedLoginCallback; false when there is none
+	/// </summary>
 	public bool RemoveLogin(string connectionName)
 	{
 		Row _row = m_rows.Find((oRow) => oRow.login.connectionName == connectionName);

@@ -88,11 +88,17 @@ public class syvelinGui3dMessageBoxProController : syvelinIGui3dMessageBoxProCon
 		m_item.Term();
 	}
 
+	/// <summary>
+	/// button 0 to 3
+	/// </summary>
 	public syvelinIGui3dButtonProController GetButton(int id)
 	{
 		return m_buttons[id];
 	}
 
+	/// <summary>
+	/// shows the enabled buttons with their names
+	/// </summary>
 	public void SetButtons(bool enable0 = false, string name0 = "0",
 		bool enable1 = false, string name1 = "1",
 		bool enable2 = false, string name2 = "2",

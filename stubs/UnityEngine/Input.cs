@@ -46,7 +46,7 @@ namespace UnityEngine
         public static void SetMouse(float x, float y, bool pressed) { mouse = new Vector3(x, y, 0); down = pressed; }
         public static void SetKey(KeyCode k, bool pressed)
         {
-            if (pressed) { if (keys.Add(k)) keysDown.Add(k); }
+            if (pressed) { if (keys.Add(k)) keysDown.Add(k); if (k == KeyCode.Backspace) inputString += "\b"; }
             else if (keys.Remove(k)) keysUp.Add(k);
         }
         public static void AddText(string s) { inputString += s; }

@@ -93,7 +93,8 @@ public class GuiATests : IDisposable
 		Engine.Step(0.02f);
 
 		click(_text);
-		type("ab");
+		type("abd");
+		key(KeyCode.Backspace);
 		type("c");
 		key(KeyCode.Return);
 		type("x");
