@@ -83,5 +83,36 @@ namespace syvelin.Unity.Gui
 			m_popUp = null;
 			m_selectionManager.layerMask = 1 << mainLayerID;
 		}
+
+		// group C: days, numeric pad, event, event summary, line border, timer, year calendar, year timer calendar (and title bar, button on a widget)
+		/// <summary>
+		/// A button laid on a widget: a child of its item, zHeight in front of it
+		/// </summary>
+		public static syvelinIGui3dButtonProController CreateButton(syvelinIGui3dItem parent, string label, float zHeight)
+		{
+			syvelinIGui3dButtonProController _button = CreateButton();
+			_button.label = label;
+			_button.item.transform.parent = parent.transform;
+			_button.item.transform.localPosition = new Vector3(0f, 0f, zHeight);
+			return _button;
+		}
+
+		public static syvelinIGui3dTitleBarProController CreateTitleBar() { return CreateObject().AddComponent<syvelinGui3dTitleBarPro>().syvelinController; }
+
+		public static syvelinIGui3dDaysProController CreateDays() { return CreateObject().AddComponent<syvelinGui3dDaysPro>().syvelinController; }
+
+		public static syvelinIGui3dNumericPadProController CreateNumbericPad() { return CreateObject().AddComponent<syvelinGui3dNumericPadPro>().syvelinController; }
+
+		public static syvelinIGui3dEventProController CreateEvent() { return CreateObject().AddComponent<syvelinGui3dEventPro>().syvelinController; }
+
+		public static syvelinIGui3dEventSummaryProController CreateEventSummary() { return CreateObject().AddComponent<syvelinGui3dEventSummaryPro>().syvelinController; }
+
+		public static syvelinIGui3dLineBorderProController CreateLineBorder() { return CreateObject().AddComponent<syvelinGui3dLineBorderPro>().syvelinController; }
+
+		public static syvelinIGui3dTimerProController CreateTimer() { return CreateObject().AddComponent<syvelinGui3dTimerPro>().syvelinController; }
+
+		public static syvelinIGui3dYearCalendarProController CreateYearCalendar() { return CreateObject().AddComponent<syvelinGui3dYearCalendarPro>().syvelinController; }
+
+		public static syvelinIGui3dYearTimerCalendarProController CreateYearTimerCalendar() { return CreateObject().AddComponent<syvelinGui3dYearTimerCalendarPro>().syvelinController; }
 	}
 }
