@@ -83,5 +83,16 @@ namespace syvelin.Unity.Gui
 			m_popUp = null;
 			m_selectionManager.layerMask = 1 << mainLayerID;
 		}
+
+		// group B: list, scroll bar, slider, image, loader, drop-down, title bar, window
+		public static syvelinIGui3dListProController CreateList()
+		{
+			return CreateObject().AddComponent<syvelinGui3dListPro>().syvelinController;
+		}
+
+		public static syvelinIGui3dScrollBarProController CreateScrollBar()
+		{
+			return CreateObject().AddComponent<syvelinGui3dScrollBarPro>().syvelinController;
+		}
 	}
 }
