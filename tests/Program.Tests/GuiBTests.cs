@@ -104,4 +104,81 @@ public class GuiBTests : IDisposable
 		Assert.Equal(0.5f, meshSize(_scrollBar.item, "handle").y, 3);
 		Assert.Equal(-0.25f, _scrollBar.item.transform.Find("handle").localPosition.y, 3);
 	}
+
+	[Fact]
+	public void AClickOnASliderTrackMovesTheHandlerToTheNearestStepAndTellsTheChange()
+	{
+		syvelinIGui3dSliderProController _slider = syvelin.Unity.Gui.System.CreateSlider();
+		_slider.max = 10f;
+		_slider.step = 1f;
+		centered(_slider, new Vector3(2.25f, 0.25f, 0f));
+		int _changes = 0;
+		_slider.onChangeCallback += (sender) => _changes++;
+
+		// the track is 2 long from x = -1: x = 0.44 is 0.72 of it
+		click(screenX(0.44f), screenY(0f));
+		Assert.Equal(1, _changes);
+		Assert.Equal(7f, _slider.value, 3);
+		Assert.Equal(0.7f, _slider.position, 3);
+		Assert.Equal(0.4f, _slider.handler.item.transform.localPosition.x, 3);
+	}
+
+	[Fact]
+	public void ALetterBoxedImageKeepsTheProportionsOfItsTexture()
+	{
+		syvelinIGui3dImageProController _image = syvelin.Unity.Gui.System.CreateImage();
+		_image.letterBox = true;
+		_image.image = new Texture2D(64, 32);
+		centered(_image, new Vector3(2f, 2f, 0f));
+
+		Vector3 _size = meshSize(_image.item, "image");
+		Assert.Equal(2f, _size.x, 3);
+		Assert.Equal(1f, _size.y, 3);
+	}
+
+	[Fact]
+	public void ALoaderCallsItsTimeoutOnceWhenTheTimeHasPassed()
+	{
+		syvelinIGui3dLoaderProController _loader = centered(syvelin.Unity.Gui.System.CreateLoader(), new Vector3(0.5f, 0.5f, 0f));
+		int _timeouts = 0;
+		_loader.onTimeoutCallback += (sender) => _timeouts++;
+		_loader.SetTimeout(0.5f);
+
+		Engine.Step(0.3f);
+		Assert.Equal(0, _timeouts);
+		Engine.Step(0.3f);
+		Engine.Step(0.3f);
+		Assert.Equal(1, _timeouts);
+	}
+
+	[Fact]
+	public void TheRightButtonOfATitleBarTakesAClickAtTheRightEnd()
+	{
+		syvelinIGui3dTitleBarProController _titleBar = centered(syvelin.Unity.Gui.System.CreateTitleBar(), new Vector3(4f, 0.5f, 0f));
+		int _left = 0, _right = 0;
+		_titleBar.buttonLeft.onClickedCallback += (sender) => _left++;
+		_titleBar.buttonRight.onClickedCallback += (sender) => _right++;
+
+		click(screenX(1.8f), screenY(0f));
+		Assert.Equal(0, _left);
+		Assert.Equal(1, _right);
+	}
+
+	[Fact]
+	public void AResizedWindowKeepsItsTitleBarOnTopAndHandsItsChildrenOn()
+	{
+		syvelinIGui3dWindowProController _window = centered(syvelin.Unity.Gui.System.CreateWindow(), new Vector3(2f, 2f, 0f));
+		syvelinIGui3dButtonProController _child = syvelin.Unity.Gui.System.CreateButton();
+		_window.AddChild(_child.item);
+		System.Collections.Generic.List<syvelinIGui3dItem> _resized = null;
+		_window.onResizeCallback += (sender, children) => _resized = children;
+		int _clicked = 0;
+		_window.titleBar.buttonRight.onClickedCallback += (sender) => _clicked++;
+
+		_window.item.size = new Vector3(4f, 3f, 0f);
+		Assert.Equal(new[] { _child.item }, _resized);
+		// the right button of the title bar (0.5 high) is at the top right corner
+		click(screenX(1.75f), screenY(1.25f));
+		Assert.Equal(1, _clicked);
+	}
 }

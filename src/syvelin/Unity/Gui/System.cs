@@ -94,5 +94,30 @@ namespace syvelin.Unity.Gui
 		{
 			return CreateObject().AddComponent<syvelinGui3dScrollBarPro>().syvelinController;
 		}
+
+		public static syvelinIGui3dSliderProController CreateSlider()
+		{
+			return CreateObject().AddComponent<syvelinGui3dSliderPro>().syvelinController;
+		}
+
+		public static syvelinIGui3dImageProController CreateImage()
+		{
+			return CreateObject().AddComponent<syvelinGui3dImagePro>().syvelinController;
+		}
+
+		public static syvelinIGui3dLoaderProController CreateLoader()
+		{
+			return CreateObject().AddComponent<syvelinGui3dLoaderPro>().syvelinController;
+		}
+
+		public static syvelinIGui3dTitleBarProController CreateTitleBar()
+		{
+			return CreateObject().AddComponent<syvelinGui3dTitleBarPro>().syvelinController;
+		}
+
+		public static syvelinIGui3dWindowProController CreateWindow()
+		{
+			return CreateObject().AddComponent<syvelinGui3dWindowPro>().syvelinController;
+		}
 	}
 }
