@@ -181,4 +181,33 @@ public class GuiBTests : IDisposable
 		click(screenX(1.75f), screenY(1.25f));
 		Assert.Equal(1, _clicked);
 	}
+
+	[Fact]
+	public void AClickOnADropDownOpensItsNamesAndAClickOnANameSelectsItAndClosesThem()
+	{
+		syvelinIGui3dDropDownProController _dropDown = syvelin.Unity.Gui.System.CreateDropDown();
+		_dropDown.AddItem("a");
+		_dropDown.AddItem("b", Color.red);
+		_dropDown.AddItem("c", Color.green, new Texture2D(8, 8), new Vector4(1f, 1f, 0f, 0f));
+		centered(_dropDown, new Vector3(2f, 0.3f, 0f));
+		int _changes = 0;
+		_dropDown.onSelectionChangedCallback += (sender) => _changes++;
+		Assert.Equal("a", _dropDown.text.text);
+
+		// the names are 0.3 high under the box: "c" is at y = -0.9
+		click(screenX(0f), screenY(-0.9f));
+		Assert.Equal(0, _changes);
+		click(screenX(0f), screenY(0f));
+		click(screenX(0f), screenY(-0.9f));
+		Assert.Equal(1, _changes);
+		Assert.Equal(2, _dropDown.selectedItem);
+		Assert.Equal("c", _dropDown.text.text);
+		Assert.Equal(Color.green, _dropDown.icon.item.mesh.color);
+
+		// closed again; a selection by the program is not a change by the user
+		click(screenX(0f), screenY(-0.6f));
+		_dropDown.selectedItem = 1;
+		Assert.Equal(1, _changes);
+		Assert.Equal("b", _dropDown.text.text);
+	}
 }

@@ -119,5 +119,10 @@ namespace syvelin.Unity.Gui
 		{
 			return CreateObject().AddComponent<syvelinGui3dWindowPro>().syvelinController;
 		}
+
+		public static syvelinIGui3dDropDownProController CreateDropDown()
+		{
+			return CreateObject().AddComponent<syvelinGui3dDropDownPro>().syvelinController;
+		}
 	}
 }
