@@ -27,7 +27,6 @@ public class syvelinGui3dDropDownProController : syvelinIGui3dDropDownProControl
 	// names shown at once in the open list, the others come by scrolling it
 	private const int VISIBLE_ITEMS = 5;
 
-	private MonoBehaviour						m_behaviour;
 	private syvelinGui3dItem					m_item;
 	private syvelinGui3dMeshText				m_text;
 	private syvelinIGui3dButtonProController	m_icon;
@@ -73,7 +72,6 @@ public class syvelinGui3dDropDownProController : syvelinIGui3dDropDownProControl
 
 	public void onAwake(MonoBehaviour behaviour)
 	{
-		m_behaviour = behaviour;
 		GameObject _gameObject = behaviour.gameObject;
 		m_item = new syvelinGui3dItem();
 		m_item.Init(_gameObject, _gameObject.GetComponent<BoxCollider>(), this);

@@ -6,7 +6,6 @@ using UnityEngine;
 //
 public class syvelinGui3dImageProController : syvelinIGui3dImageProController
 {
-	private MonoBehaviour					m_behaviour;
 	private syvelinGui3dItem				m_item;
 	private syvelinGui3dMeshText			m_text;
 	private syvelinGui3dMesh				m_image;
@@ -34,7 +33,6 @@ public class syvelinGui3dImageProController : syvelinIGui3dImageProController
 
 	public void onAwake(MonoBehaviour behaviour)
 	{
-		m_behaviour = behaviour;
 		GameObject _gameObject = behaviour.gameObject;
 		m_item = new syvelinGui3dItem();
 		m_item.Init(_gameObject, _gameObject.GetComponent<BoxCollider>(), this);

@@ -8,7 +8,6 @@ using UnityEngine;
 //
 public class syvelinGui3dListProController : syvelinIGui3dListProController
 {
-	private MonoBehaviour							m_behaviour;
 	private syvelinGui3dItem						m_item;
 	private syvelinGui3dMeshText					m_text;
 	private syvelinGui3dMesh						m_border;
@@ -59,7 +58,6 @@ public class syvelinGui3dListProController : syvelinIGui3dListProController
 
 	public void onAwake(MonoBehaviour behaviour)
 	{
-		m_behaviour = behaviour;
 		GameObject _gameObject = behaviour.gameObject;
 		m_item = new syvelinGui3dItem();
 		m_item.Init(_gameObject, _gameObject.GetComponent<BoxCollider>(), this);
@@ -104,7 +102,7 @@ public class syvelinGui3dListProController : syvelinIGui3dListProController
 		m_item.Term();
 	}
 
-	/// <summary>Keeps a camera that shows only the list area</summary>
+	/// <summary>Keeps the camera that crops the list</summary>
 	public void AttachCropCamera(Camera oCamera)
 	{
 		m_cropCamera = oCamera;

@@ -6,7 +6,6 @@ using UnityEngine;
 //
 public class syvelinGui3dSliderProController : syvelinIGui3dSliderProController
 {
-	private MonoBehaviour						m_behaviour;
 	private syvelinGui3dItem					m_item;
 	private syvelinGui3dMeshText				m_text;
 	private syvelinGui3dMesh					m_area;
@@ -50,7 +49,6 @@ public class syvelinGui3dSliderProController : syvelinIGui3dSliderProController
 
 	public void onAwake(MonoBehaviour behaviour)
 	{
-		m_behaviour = behaviour;
 		GameObject _gameObject = behaviour.gameObject;
 		m_item = new syvelinGui3dItem();
 		m_item.Init(_gameObject, _gameObject.GetComponent<BoxCollider>(), this);

@@ -5,7 +5,6 @@ using UnityEngine;
 //
 public class syvelinGui3dTitleBarProController : syvelinIGui3dTitleBarProController
 {
-	private MonoBehaviour						m_behaviour;
 	private syvelinGui3dItem					m_item;
 	private syvelinGui3dMeshText				m_text;
 	private syvelinIGui3dButtonProController	m_buttonLeft;
@@ -28,7 +27,6 @@ public class syvelinGui3dTitleBarProController : syvelinIGui3dTitleBarProControl
 
 	public void onAwake(MonoBehaviour behaviour)
 	{
-		m_behaviour = behaviour;
 		GameObject _gameObject = behaviour.gameObject;
 		m_item = new syvelinGui3dItem();
 		m_item.Init(_gameObject, _gameObject.GetComponent<BoxCollider>(), this);

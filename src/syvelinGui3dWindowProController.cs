@@ -7,7 +7,6 @@ using UnityEngine;
 //
 public class syvelinGui3dWindowProController : syvelinIGui3dWindowProController
 {
-	private MonoBehaviour						m_behaviour;
 	private syvelinGui3dItem					m_item;
 	private syvelinGui3dMeshText				m_text;
 	private syvelinIGui3dTitleBarProController	m_titleBar;
@@ -30,7 +29,6 @@ public class syvelinGui3dWindowProController : syvelinIGui3dWindowProController
 
 	public void onAwake(MonoBehaviour behaviour)
 	{
-		m_behaviour = behaviour;
 		GameObject _gameObject = behaviour.gameObject;
 		m_item = new syvelinGui3dItem();
 		m_item.Init(_gameObject, _gameObject.GetComponent<BoxCollider>(), this);
