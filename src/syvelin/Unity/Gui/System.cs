@@ -153,7 +153,7 @@ namespace syvelin.Unity.Gui
 			return _object.AddComponent<syvelinGui3dResizePro>().syvelinController;
 		}
 
-		// group C: days, numeric pad, event, event summary, line border, timer, year calendar, year timer calendar (and title bar, button on a widget)
+		// group C: days, numeric pad, event, event summary, line border, timer, year calendar, year timer calendar (and a button on a widget)
 		/// <summary>
 		/// A button laid on a widget: a child of its item, zHeight in front of it
 		/// </summary>
@@ -165,8 +165,6 @@ namespace syvelin.Unity.Gui
 			_button.item.transform.localPosition = new Vector3(0f, 0f, zHeight);
 			return _button;
 		}
-
-		public static syvelinIGui3dTitleBarProController CreateTitleBar() { return CreateObject().AddComponent<syvelinGui3dTitleBarPro>().syvelinController; }
 
 		public static syvelinIGui3dDaysProController CreateDays() { return CreateObject().AddComponent<syvelinGui3dDaysPro>().syvelinController; }
 
@@ -183,5 +181,46 @@ namespace syvelin.Unity.Gui
 		public static syvelinIGui3dYearCalendarProController CreateYearCalendar() { return CreateObject().AddComponent<syvelinGui3dYearCalendarPro>().syvelinController; }
 
 		public static syvelinIGui3dYearTimerCalendarProController CreateYearTimerCalendar() { return CreateObject().AddComponent<syvelinGui3dYearTimerCalendarPro>().syvelinController; }
+
+		// group B: list, scroll bar, slider, image, loader, drop-down, title bar, window
+		public static syvelinIGui3dListProController CreateList()
+		{
+			return CreateObject().AddComponent<syvelinGui3dListPro>().syvelinController;
+		}
+
+		public static syvelinIGui3dScrollBarProController CreateScrollBar()
+		{
+			return CreateObject().AddComponent<syvelinGui3dScrollBarPro>().syvelinController;
+		}
+
+		public static syvelinIGui3dSliderProController CreateSlider()
+		{
+			return CreateObject().AddComponent<syvelinGui3dSliderPro>().syvelinController;
+		}
+
+		public static syvelinIGui3dImageProController CreateImage()
+		{
+			return CreateObject().AddComponent<syvelinGui3dImagePro>().syvelinController;
+		}
+
+		public static syvelinIGui3dLoaderProController CreateLoader()
+		{
+			return CreateObject().AddComponent<syvelinGui3dLoaderPro>().syvelinController;
+		}
+
+		public static syvelinIGui3dTitleBarProController CreateTitleBar()
+		{
+			return CreateObject().AddComponent<syvelinGui3dTitleBarPro>().syvelinController;
+		}
+
+		public static syvelinIGui3dWindowProController CreateWindow()
+		{
+			return CreateObject().AddComponent<syvelinGui3dWindowPro>().syvelinController;
+		}
+
+		public static syvelinIGui3dDropDownProController CreateDropDown()
+		{
+			return CreateObject().AddComponent<syvelinGui3dDropDownPro>().syvelinController;
+		}
 	}
 }
