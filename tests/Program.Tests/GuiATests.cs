@@ -3,39 +3,8 @@ using UnityEngine;
 using Xunit;
 
 [Collection("Gui")]
-public class GuiATests : IDisposable
+public class GuiATests : GuiFixture
 {
-	private GameObject _host = new GameObject("host");
-	private System.Collections.Generic.List<GameObject> _created = new System.Collections.Generic.List<GameObject>();
-
-	public GuiATests()
-	{
-		syvelin.Unity.Gui.System.Init(_host.AddComponent<MonoBehaviour>(), 60, false, syvelinEGui3dSkinPro.Eve);
-		Engine.Step(0.02f);
-	}
-
-	public void Dispose()
-	{
-		syvelin.Unity.Gui.System.Term();
-		foreach (GameObject _object in _created) GameObject.Destroy(_object);
-		GameObject.Destroy(_host);
-		Engine.Step(0.02f);
-	}
-
-	private static void click(float x, float y)
-	{
-		Input.SetMouse(x, y, true);
-		Engine.Step(0.02f);
-		Input.SetMouse(x, y, false);
-		Engine.Step(0.02f);
-	}
-
-	private static void click(syvelinIGui3dBaseController oCtrl)
-	{
-		Vector3 _point = syvelin.Unity.Gui.System.mainCamera.camera.WorldToScreenPoint(oCtrl.item.transform.position);
-		click(_point.x, _point.y);
-	}
-
 	private static void type(string chars)
 	{
 		Input.AddText(chars);

@@ -4,35 +4,10 @@ using Xunit;
 
 // List, scroll bar, slider, image, loader, drop-down, title bar and window on the gui
 [Collection("Gui")]
-public class GuiBTests : IDisposable
+public class GuiBTests : GuiFixture
 {
-	private GameObject _host = new GameObject("host");
-	private System.Collections.Generic.List<GameObject> _created = new System.Collections.Generic.List<GameObject>();
-
 	// pixels of a world unit on the 1280x720 screen (orthographic size 5)
 	private const float PIXELS = 72f;
-
-	public GuiBTests()
-	{
-		syvelin.Unity.Gui.System.Init(_host.AddComponent<MonoBehaviour>(), 60, false, syvelinEGui3dSkinPro.Eve);
-		Engine.Step(0.02f);
-	}
-
-	public void Dispose()
-	{
-		syvelin.Unity.Gui.System.Term();
-		foreach (GameObject _object in _created) GameObject.Destroy(_object);
-		GameObject.Destroy(_host);
-		Engine.Step(0.02f);
-	}
-
-	private static void click(float x, float y)
-	{
-		Input.SetMouse(x, y, true);
-		Engine.Step(0.02f);
-		Input.SetMouse(x, y, false);
-		Engine.Step(0.02f);
-	}
 
 	private static void drag(float x, float y, float toX, float toY)
 	{

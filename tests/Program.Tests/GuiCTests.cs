@@ -3,43 +3,13 @@ using UnityEngine;
 using Xunit;
 
 [Collection("Gui")]
-public class GuiCTests : IDisposable
+public class GuiCTests : GuiFixture
 {
-	private GameObject _host = new GameObject("host");
-	private System.Collections.Generic.List<GameObject> _created = new System.Collections.Generic.List<GameObject>();
-
-	public GuiCTests()
-	{
-		syvelin.Unity.Gui.System.Init(_host.AddComponent<MonoBehaviour>(), 60, false, syvelinEGui3dSkinPro.Eve);
-		Engine.Step(0.02f);
-	}
-
-	public void Dispose()
-	{
-		syvelin.Unity.Gui.System.Term();
-		foreach (GameObject _object in _created) GameObject.Destroy(_object);
-		GameObject.Destroy(_host);
-		Engine.Step(0.02f);
-	}
-
-	private static void click(float x, float y)
-	{
-		Input.SetMouse(x, y, true);
-		Engine.Step(0.02f);
-		Input.SetMouse(x, y, false);
-		Engine.Step(0.02f);
-	}
-
 	// click on the point of the world at offset from the center of item
 	private static void click(syvelinIGui3dItem item, float x, float y)
 	{
 		Vector3 _screen = syvelin.Unity.Gui.System.mainCamera.camera.WorldToScreenPoint(item.transform.position + new Vector3(x, y, 0f));
 		click(_screen.x, _screen.y);
-	}
-
-	private static void click(syvelinIGui3dBaseController controller)
-	{
-		click(controller.item, 0f, 0f);
 	}
 
 	private T centered<T>(T controller, float width, float height) where T : syvelinIGui3dBaseController

@@ -3,25 +3,8 @@ using UnityEngine;
 using Xunit;
 
 [Collection("Gui")]
-public class GuiDTests : IDisposable
+public class GuiDTests : GuiFixture
 {
-	private GameObject _host = new GameObject("host");
-	private System.Collections.Generic.List<GameObject> _created = new System.Collections.Generic.List<GameObject>();
-
-	public GuiDTests()
-	{
-		syvelin.Unity.Gui.System.Init(_host.AddComponent<MonoBehaviour>(), 60, false, syvelinEGui3dSkinPro.Eve);
-		Engine.Step(0.02f);
-	}
-
-	public void Dispose()
-	{
-		syvelin.Unity.Gui.System.Term();
-		foreach (GameObject _object in _created) GameObject.Destroy(_object);
-		GameObject.Destroy(_host);
-		Engine.Step(0.02f);
-	}
-
 	private static Vector3 screen(Vector3 world)
 	{
 		return syvelin.Unity.Gui.System.mainCamera.syvelinCamera.WorldToScreenPoint(world);

@@ -6,13 +6,13 @@ using Xunit;
 [CollectionDefinition("Gui", DisableParallelization = true)]
 public class GuiCollection { }
 
-[Collection("Gui")]
-public class GuiTests : IDisposable
+// The gui on a host object, the objects a test made destroyed after it, clicks on the screen.
+public abstract class GuiFixture : IDisposable
 {
-	private GameObject _host = new GameObject("host");
-	private System.Collections.Generic.List<GameObject> _created = new System.Collections.Generic.List<GameObject>();
+	protected GameObject _host = new GameObject("host");
+	protected System.Collections.Generic.List<GameObject> _created = new System.Collections.Generic.List<GameObject>();
 
-	public GuiTests()
+	protected GuiFixture()
 	{
 		syvelin.Unity.Gui.System.Init(_host.AddComponent<MonoBehaviour>(), 60, false, syvelinEGui3dSkinPro.Eve);
 		Engine.Step(0.02f);
@@ -26,7 +26,7 @@ public class GuiTests : IDisposable
 		Engine.Step(0.02f);
 	}
 
-	private static void click(float x, float y, float holdSeconds = 0.02f)
+	protected static void click(float x, float y, float holdSeconds = 0.02f)
 	{
 		Input.SetMouse(x, y, true);
 		Engine.Step(0.02f);
@@ -35,6 +35,16 @@ public class GuiTests : IDisposable
 		Engine.Step(0.02f);
 	}
 
+	protected static void click(syvelinIGui3dBaseController oCtrl)
+	{
+		Vector3 _point = syvelin.Unity.Gui.System.mainCamera.camera.WorldToScreenPoint(oCtrl.item.transform.position);
+		click(_point.x, _point.y);
+	}
+}
+
+[Collection("Gui")]
+public class GuiTests : GuiFixture
+{
 	private syvelinIGui3dButtonProController centeredButton()
 	{
 		syvelinIGui3dButtonProController _button = syvelin.Unity.Gui.System.CreateButton();
