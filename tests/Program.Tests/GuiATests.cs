@@ -44,7 +44,6 @@ public class GuiATests : GuiFixture
 		Vector3 _size = syvelin.Unity.Gui.System.mainCamera.worldViewDelta;
 		_login.item.size = new Vector3(_size.x, _size.y, 0f);
 		_login.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
-		_created.Add(_login.item.gameObject);
 		Engine.Step(0.02f);
 		return _login;
 	}
@@ -53,7 +52,6 @@ public class GuiATests : GuiFixture
 	public void TypingInAClickedTextReachesItsValueUntilReturn()
 	{
 		syvelinIGui3dTextProController _text = syvelin.Unity.Gui.System.CreateText();
-		_created.Add(_text.item.gameObject);
 		_text.item.size = new Vector3(2f, 0.5f, 0f);
 		_text.editable = true;
 		_text.Update();
@@ -117,7 +115,6 @@ public class GuiATests : GuiFixture
 	public void AMessageBoxButtonGivesItsIdAndTheAreaAroundItsCallback()
 	{
 		syvelinIGui3dMessageBoxProController _box = syvelin.Unity.Gui.System.CreateMessageBox();
-		_created.Add(_box.item.gameObject);
 		_box.SetButtons(true, "Yes", true, "No");
 		_box.message = "Sure?";
 		_box.FitToText();
@@ -140,7 +137,6 @@ public class GuiATests : GuiFixture
 	public void ShowMessageBoxTakesTheClicksUntilItsButton()
 	{
 		syvelinIGui3dButtonProController _button = syvelin.Unity.Gui.System.CreateButton();
-		_created.Add(_button.item.gameObject);
 		_button.item.size = new Vector3(1f, 1f, 0f);
 		_button.item.transform.position = new Vector3(-6f, 3f, 0f);
 		_button.Update();
@@ -161,7 +157,6 @@ public class GuiATests : GuiFixture
 	public void DraggingTheResizeHandleResizesTheWidgetFromItsTopLeftCorner()
 	{
 		syvelinIGui3dButtonProController _button = syvelin.Unity.Gui.System.CreateButton();
-		_created.Add(_button.item.gameObject);
 		_button.item.size = new Vector3(2f, 2f, 0f);
 		_button.Update();
 		syvelinIGui3dResizeProController _resize = syvelin.Unity.Gui.System.CreateResize();

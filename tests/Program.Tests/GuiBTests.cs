@@ -28,7 +28,6 @@ public class GuiBTests : GuiFixture
 		widget.item.size = size;
 		widget.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
 		widget.Update();
-		_created.Add(widget.item.gameObject);
 		Engine.Step(0.02f);
 		return widget;
 	}
@@ -70,7 +69,6 @@ public class GuiBTests : GuiFixture
 	public void AScrollBarHandleShowsTheVisiblePartOfTheContent()
 	{
 		syvelinIGui3dScrollBarProController _scrollBar = syvelin.Unity.Gui.System.CreateScrollBar();
-		_created.Add(_scrollBar.item.gameObject);
 		_scrollBar.visibleArea = Vector3.one;
 		_scrollBar.contentArea = Vector3.one * 2f;
 		_scrollBar.position = 1f;

@@ -17,7 +17,6 @@ public class GuiCTests : GuiFixture
 		controller.item.size = new Vector3(width, height, 0f);
 		controller.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
 		controller.Update();
-		_created.Add(controller.item.gameObject);
 		Engine.Step(0.02f);
 		return controller;
 	}

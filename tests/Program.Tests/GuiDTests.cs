@@ -36,7 +36,6 @@ public class GuiDTests : GuiFixture
 	public void AClickOnAMatrixButtonReachesTheButtonAtThatRowAndColumn()
 	{
 		syvelinIGui3dButtonMatrixProController _matrix = syvelin.Unity.Gui.System.CreateButtonMatrix();
-		_created.Add(_matrix.item.gameObject);
 		_matrix.CreateMatrix(3, 2);
 		_matrix.item.size = new Vector3(3f, 2f, 0f);
 		_matrix.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
@@ -53,7 +52,6 @@ public class GuiDTests : GuiFixture
 	private syvelinIGui3dTabProController tabs(int[] ends)
 	{
 		syvelinIGui3dTabProController _tab = syvelin.Unity.Gui.System.CreateTab();
-		_created.Add(_tab.item.gameObject);
 		_tab.item.size = new Vector3(4f, 2f, 0f);
 		_tab.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
 		for (int i = 0; i < 3; i++) _tab.AddTab("tab" + i);
@@ -100,7 +98,6 @@ public class GuiDTests : GuiFixture
 	private syvelinIGui3dColorProController colorPicker()
 	{
 		syvelinIGui3dColorProController _color = syvelin.Unity.Gui.System.CreateColor();
-		_created.Add(_color.item.gameObject);
 		_color.item.size = new Vector3(2f, 2f, 0f);
 		_color.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
 		_color.Update();

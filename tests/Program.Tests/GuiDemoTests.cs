@@ -15,9 +15,8 @@ public class GuiDemoTests : IDisposable
 	private string _dir = Path.Combine(Path.GetTempPath(), "demo-" + Guid.NewGuid());
 	private string _oldDataPath = Environment.GetEnvironmentVariable("UNITY_DATA_PATH");
 
-	// every object of the engine: what the demos leave is destroyed after each test
-	private static System.Collections.Generic.List<GameObject> objects = (System.Collections.Generic.List<GameObject>)typeof(Engine).GetField("objects", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-	private GameObject[] _before = objects.ToArray();
+	// what the demos leave is destroyed after each test
+	private GameObject[] _before = GuiFixture.objects.ToArray();
 
 	public GuiDemoTests()
 	{
@@ -30,7 +29,7 @@ public class GuiDemoTests : IDisposable
 	public void Dispose()
 	{
 		syvelin.Unity.Gui.System.HideLayerPopUp();
-		foreach (GameObject _object in objects.ToArray()) if (Array.IndexOf(_before, _object) < 0) GameObject.Destroy(_object);
+		foreach (GameObject _object in GuiFixture.objects.ToArray()) if (Array.IndexOf(_before, _object) < 0) GameObject.Destroy(_object);
 		Engine.Step(0.02f);
 		System.Console.SetOut(_out);
 		Environment.SetEnvironmentVariable("UNITY_DATA_PATH", _oldDataPath);

@@ -9,8 +9,10 @@ public class GuiCollection { }
 // The gui on a host object, the objects a test made destroyed after it, clicks on the screen.
 public abstract class GuiFixture : IDisposable
 {
+	// every object of the engine
+	internal static System.Collections.Generic.List<GameObject> objects = (System.Collections.Generic.List<GameObject>)typeof(Engine).GetField("objects", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+	private GameObject[] _before = objects.ToArray();
 	protected GameObject _host = new GameObject("host");
-	protected System.Collections.Generic.List<GameObject> _created = new System.Collections.Generic.List<GameObject>();
 
 	protected GuiFixture()
 	{
@@ -21,8 +23,7 @@ public abstract class GuiFixture : IDisposable
 	public void Dispose()
 	{
 		syvelin.Unity.Gui.System.Term();
-		foreach (GameObject _object in _created) GameObject.Destroy(_object);
-		GameObject.Destroy(_host);
+		foreach (GameObject _object in objects.ToArray()) if (Array.IndexOf(_before, _object) < 0) GameObject.Destroy(_object);
 		Engine.Step(0.02f);
 	}
 
@@ -51,7 +52,6 @@ public class GuiTests : GuiFixture
 		_button.item.size = new Vector3(2f, 1f, 0f);
 		_button.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
 		_button.Update();
-		_created.Add(_button.item.gameObject);
 		Engine.Step(0.02f);
 		return _button;
 	}
