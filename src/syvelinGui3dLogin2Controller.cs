@@ -6,6 +6,9 @@ public class syvelinGui3dLogin2Controller : syvelinIGui3dBaseController, syvelin
 {
     #region Variables
 
+    // version shown by the app info (the one of eden_main, which does not compile yet)
+    public static string appVersion = "1.5.1 (05/01/2016 20:31:08)";
+
     private float _zHeight = 0;
 
     private syvelinGui3dItem _baseItem = null;
@@ -510,7 +513,7 @@ public class syvelinGui3dLogin2Controller : syvelinIGui3dBaseController, syvelin
         oInfo.item.name = "info_view";
         oInfo.item.isInteractive = false;
         oInfo.item.mesh.isTrasparent = true;
-        oInfo.label = "EVE Remote v." + eden_main.VERSION + "\n\nby jalrovex\n\nwww.jalrovex.example\n";
+        oInfo.label = "EVE Remote v." + appVersion + "\n\nby jalrovex\n\nwww.jalrovex.example\n";
         oInfo.onGfxStateCallback += (sender, eState) =>
                 {
                     sender.text.color = syvelinGui3dSystem.skin.textColor;
@@ -538,13 +541,20 @@ public class syvelinGui3dLogin2Controller : syvelinIGui3dBaseController, syvelin
         Vector3 v = this._baseItem.size;
         v.y = 0.2f;
         this._titleBar.syvelinController.item.size = v;
+        // the items are centered: the title bar on the top edge, the list and the item view below it
+        Vector3 vBarPosition = this._titleBar.gameObject.transform.localPosition;
+        vBarPosition.y = (this._baseItem.size.y - v.y) * 0.5f;
+        this._titleBar.gameObject.transform.localPosition = vBarPosition;
 
         v.y = this._baseItem.size.y - this._titleBar.syvelinController.item.size.y;
         {
             Vector3 oPosition = this._loginList.syvelinIGui3dItem.transform.localPosition;
-            oPosition.y = -this._titleBar.syvelinController.item.size.y;
+            oPosition.y = -this._titleBar.syvelinController.item.size.y * 0.5f;
             this._loginList.syvelinIGui3dItem.transform.localPosition = oPosition;
             this._loginList.syvelinIGui3dItem.size = v;
+            oPosition.z = this._loginItemView.transform.localPosition.z;
+            this._loginItemView.transform.localPosition = oPosition;
+            this._loginItemView.syvelinController.item.size = v;
 
             List<syvelinIGui3dBaseController> oList = this._loginList.syvelinIGui3dListController.children;
             for (int i = 0; i < oList.Count; ++i)

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class syvelinGui3dLogin2Item : MonoBehaviour
+public class syvelinGui3dLogin2Item : MonoBehaviour, syvelinIGui3dLogin2Item
 {
     private syvelinGui3dLogin2ItemController _controller = new syvelinGui3dLogin2ItemController();
 

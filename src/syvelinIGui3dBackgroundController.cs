@@ -1,0 +1,3 @@
+public interface syvelinIGui3dBackgroundController : syvelinIGui3dBaseController
+{
+};
