@@ -240,6 +240,16 @@ public class GuiETests : IDisposable
 		syvelinIGui3dLogin2ItemController _item = _view.currentItem;
 		Assert.Equal("New Account", _item.properties.name);
 
+		// the name value is the first row below the image, on the right two thirds
+		Vector3 _viewSize = _view.item.size;
+		click(_view.item.transform.TransformPoint(new Vector3(_viewSize.x / 6f, -_viewSize.y / 16f, 0f)));
+		Input.AddText("Home");
+		Engine.Step(0.02f);
+		Input.SetKey(KeyCode.Return, true);
+		Engine.Step(0.02f);
+		Input.SetKey(KeyCode.Return, false);
+		Engine.Step(0.02f);
+		Assert.Equal("New AccountHome", _view.titleValue);
 		_view.titleValue = "Home";
 		_view.ipAddressValue = "127.0.0.1";
 		click(_login.titleBar.left.item);
@@ -252,5 +262,39 @@ public class GuiETests : IDisposable
 		click(_item.slideItem.item);
 		Assert.Same(_item, _started);
 		Assert.Same(_item, _login.currentLogin);
+	}
+
+	[Fact]
+	public void Login2DragToTheLeftOpensTheEditButtonAndTheTitleBarDeletesTheLogin()
+	{
+		GameObject _object = newObject();
+		syvelinGui3dLogin2Controller _login = new syvelinGui3dLogin2Controller();
+		_login.onAwake(_object);
+		_login.item.size = new Vector3(4f, 3f, 0f);
+		syvelinLogin2ItemProperties _properties = new syvelinLogin2ItemProperties();
+		_properties.name = "Home";
+		syvelinIGui3dLogin2ItemController _item = _login.AddLogin(_properties);
+		syvelinIGui3dLogin2ItemController _removed = null;
+		_login.onRemoveCallback += (sender, item) => _removed = item;
+		Engine.Step(0.02f);
+
+		Vector3 _screen = syvelin.Unity.Gui.System.mainCamera.camera.WorldToScreenPoint(_item.slideItem.item.bounds.center);
+		Input.SetMouse(_screen.x, _screen.y, true);
+		Engine.Step(0.02f);
+		for (int i = 1; i <= 5; i++)
+		{
+			Input.SetMouse(_screen.x - i * 20f, _screen.y, true);
+			Engine.Step(0.02f);
+		}
+		Input.SetMouse(_screen.x - 100f, _screen.y, false);
+		for (int i = 0; i < 30; i++) Engine.Step(0.02f);
+		Assert.True(_item.isInEditMode);
+		Assert.Equal(-_item.editItem.item.size.x, _item.slideItem.item.transform.localPosition.x, 3);
+
+		click(_item.editItem.item);
+		Assert.Same(_item, _login.sharedItemView.currentItem);
+		click(_login.titleBar.right.item);
+		Assert.Same(_item, _removed);
+		Assert.Empty(_login.item.gameObject.GetComponentsInChildren<syvelinGui3dLogin2Item>());
 	}
 }
