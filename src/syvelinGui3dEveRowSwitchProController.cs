@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using syvelinGui3dSystem = syvelin.Unity.Gui.System;
 
 public class syvelinGui3dEveRowSwitchProController : syvelinIGui3dBaseController, syvelinIGui3dEveRowSwitchProController {
 

@@ -42,6 +42,12 @@ namespace UnityEngine
         public bool Resize(int w, int h, TextureFormat f, bool mip) { format = f; return Resize(w, h); }
         public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) px[y * width + x] = c; }
         public Color GetPixel(int x, int y) { return x >= 0 && y >= 0 && x < width && y < height ? (Color)px[y * width + x] : Color.clear; }
+        public Color GetPixelBilinear(float u, float v)
+        {
+            float x = u * width - 0.5f, y = v * height - 0.5f; int x0 = (int)Math.Floor(x), y0 = (int)Math.Floor(y); float fx = x - x0, fy = y - y0;
+            Func<int, int, Color> at = (i, j) => GetPixel(Math.Clamp(i, 0, width - 1), Math.Clamp(j, 0, height - 1));
+            return Color.Lerp(Color.Lerp(at(x0, y0), at(x0 + 1, y0), fx), Color.Lerp(at(x0, y0 + 1), at(x0 + 1, y0 + 1), fx), fy);
+        }
         public void SetPixels(Color[] c) { for (int i = 0; i < c.Length && i < px.Length; i++) px[i] = c[i]; }
         public Color[] GetPixels() { Color[] c = new Color[px.Length]; for (int i = 0; i < c.Length; i++) c[i] = px[i]; return c; }
         public void SetPixels32(Color32[] c) { Array.Copy(c, px, Math.Min(c.Length, px.Length)); }

@@ -4,7 +4,7 @@ namespace UnityEngine
 {
     public struct RaycastHit
     {
-        public Vector3 point, normal; public float distance; public Collider collider;
+        public Vector3 point, normal; public float distance; public Collider collider; public Vector2 textureCoord;
         public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
@@ -23,7 +23,9 @@ namespace UnityEngine
         {
             hit = new RaycastHit(); float d;
             if (!enabled || !bounds.IntersectRay(r, out d) || d > max) return false;
-            hit.distance = d; hit.point = r.GetPoint(d); hit.normal = -r.direction; hit.collider = this; return true;
+            hit.distance = d; hit.point = r.GetPoint(d); hit.normal = -r.direction; hit.collider = this;
+            Bounds lb = LocalBounds(); Vector3 lp = transform.InverseTransformPoint(hit.point);
+            hit.textureCoord = new Vector2(lb.size.x > 0 ? (lp.x - lb.min.x) / lb.size.x : 0f, lb.size.y > 0 ? (lp.y - lb.min.y) / lb.size.y : 0f); return true;
         }
     }
 
