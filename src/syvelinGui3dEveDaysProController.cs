@@ -64,6 +64,7 @@ public class syvelinGui3dEveDaysProController : syvelinGui3dDaysProController, s
 	{
 		base.onAwake(behaviour);
 		toggle = true;
+		multiSelection = false;
 		alwaysOneSelected = true;
 		m_text = new syvelinGui3dMeshText();
 		m_text.Init();
