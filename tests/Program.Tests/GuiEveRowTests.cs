@@ -203,4 +203,33 @@ public class GuiEveRowTests : IDisposable
 		_days.editMode = false;
 		Assert.Equal(new List<int> { 3 }, _days.GetSelectedDayList);
 	}
+
+	[Fact]
+	public void ChronothermostatCopiesTheShownDayOntoTheDaysSelectedInEditMode()
+	{
+		GameObject _object = syvelin.Unity.Gui.System.CreateObject();
+		_created.Add(_object);
+		syvelinIGui3dEveChronothermostatProController _chrono = _object.AddComponent<syvelinGui3dEveChronothermostatPro>().syvelinController;
+		_chrono.item.size = new Vector3(7f, 5f, 0f);
+		_chrono.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
+		_chrono.Update();
+		Engine.Step(0.02f);
+		float[] _temperatures = new float[168];
+		for (int h = 0; h < 24; h++) _temperatures[h] = 20f + h % 3;
+		_chrono.SetValue(_temperatures);
+		int _changed = 0;
+		_chrono.onTemperaturesChangeCallback += (sender) => _changed++;
+		syvelinIGui3dEveDaysProController _days = null;
+		for (int i = 0; i < _chrono.item.transform.childCount; i++)
+		{
+			syvelinGui3dEveDaysPro _component = _chrono.item.transform.GetChild(i).GetComponent<syvelinGui3dEveDaysPro>();
+			if (_component != null) _days = _component.syvelinController;
+		}
+
+		_days.editMode = true;
+		click(screen(_days.item.transform.GetChild(4)));
+		Assert.Equal(1, _changed);
+		Assert.Equal(new ArraySegment<float>(_temperatures, 0, 24), new ArraySegment<float>(_chrono.GetTemperaturesValue(), 4 * 24, 24));
+		Assert.Equal(0f, _chrono.GetTemperaturesValue()[2 * 24]);
+	}
 }
