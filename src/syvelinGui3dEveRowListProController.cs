@@ -143,7 +143,7 @@ public class syvelinGui3dEveRowListProController : syvelinIGui3dBaseController, 
 			anim.end = new Vector3(Gui.System.mainCamera.worldViewMin.x + msUtility.CalculateHeightRow(0), 1, _base.item.transform.localPosition.z);
 			// onEndAnimation is raised when the slide begins, not when it finishes.
 			anim.onStartCallback += (sender, easeDelta) => {_onEndAnimation(); };
-			anim.onUpdateCallback += (sender, easeDelta) => {_base.item.transform.localPosition = Vector3.Lerp(sender.start, sender.end, easeDelta);};
+			anim.onUpdateCallback += (sender, easeDelta) => {_base.item.transform.localPosition = Vector3.Lerp((Vector3)sender.start, (Vector3)sender.end, easeDelta);};
 			anim.onEndCallback += (sender, easeDelta) => {};
 			anim.Start();
 		}
@@ -167,7 +167,7 @@ public class syvelinGui3dEveRowListProController : syvelinIGui3dBaseController, 
 				anim.start = _base.item.transform.localPosition;
 				anim.end = new Vector3(Gui.System.mainCamera.worldViewMax.x, 1, _base.item.transform.localPosition.z);
 				anim.onStartCallback += (sender, easeDelta) => {};
-				anim.onUpdateCallback += (sender, easeDelta) => { _base.item.transform.localPosition = Vector3.Lerp(sender.start, sender.end, easeDelta); };
+				anim.onUpdateCallback += (sender, easeDelta) => { _base.item.transform.localPosition = Vector3.Lerp((Vector3)sender.start, (Vector3)sender.end, easeDelta); };
 				anim.onEndCallback += (sender, easeDelta) => { isHide = ! isHide; Show();};
 				anim.Start();
 			}
@@ -189,7 +189,7 @@ public class syvelinGui3dEveRowListProController : syvelinIGui3dBaseController, 
 			anim.start = _base.item.transform.localPosition;
 			anim.end = new Vector3(Gui.System.mainCamera.worldViewMax.x, 1, _base.item.transform.localPosition.z);
 			anim.onStartCallback += (sender, easeDelta) => {};
-			anim.onUpdateCallback += (sender, easeDelta) => { _base.item.transform.localPosition = Vector3.Lerp(sender.start, sender.end, easeDelta); };
+			anim.onUpdateCallback += (sender, easeDelta) => { _base.item.transform.localPosition = Vector3.Lerp((Vector3)sender.start, (Vector3)sender.end, easeDelta); };
 			// isHide flips only once the slide-out has ended, just before onEndHide is raised.
 			anim.onEndCallback += (sender, easeDelta) => { isHide = ! isHide; _onEndHide(); };
 			anim.Start();

@@ -167,9 +167,9 @@ public class syvelinGui3dEveTabListProController : syvelinIGui3dBaseController, 
 			anim.start = _base.item.transform.position;
 			
 			anim.end = new Vector3 ( _base.item.transform.position.x, Gui.System.mainCamera.worldViewMax.y, _base.item.transform.position.z );
-			anim.onStartCallback += delegate(syvelinIAnimationClip sender, float easeDelta) { item.transform.localPosition = Vector3.Lerp(sender.start, sender.end, easeDelta); };
-			anim.onUpdateCallback += delegate(syvelinIAnimationClip sender, float easeDelta) { item.transform.localPosition = Vector3.Lerp(sender.start, sender.end, easeDelta); };
-			anim.onEndCallback += delegate(syvelinIAnimationClip sender, float easeDelta) { item.transform.localPosition = Vector3.Lerp(sender.start, sender.end, easeDelta); isOnAnimation = false; };
+			anim.onStartCallback += delegate(syvelinIAnimationClip sender, float easeDelta) { item.transform.localPosition = Vector3.Lerp((Vector3)sender.start, (Vector3)sender.end, easeDelta); };
+			anim.onUpdateCallback += delegate(syvelinIAnimationClip sender, float easeDelta) { item.transform.localPosition = Vector3.Lerp((Vector3)sender.start, (Vector3)sender.end, easeDelta); };
+			anim.onEndCallback += delegate(syvelinIAnimationClip sender, float easeDelta) { item.transform.localPosition = Vector3.Lerp((Vector3)sender.start, (Vector3)sender.end, easeDelta); isOnAnimation = false; };
 			anim.Start();
 		}
 	}
@@ -188,9 +188,9 @@ public class syvelinGui3dEveTabListProController : syvelinIGui3dBaseController, 
 			anim.start = _base.item.transform.position;
 			// Hide flips isHide before its slide, whereas Animate flips it only at the end.
 			anim.end = new Vector3 ( _base.item.transform.position.x, 5, _base.item.transform.position.z );
-			anim.onStartCallback += delegate(syvelinIAnimationClip sender, float easeDelta) { item.transform.localPosition = Vector3.Lerp(sender.start, sender.end, easeDelta); };
-			anim.onUpdateCallback += delegate(syvelinIAnimationClip sender, float easeDelta) { item.transform.localPosition = Vector3.Lerp(sender.start, sender.end, easeDelta); };
-			anim.onEndCallback += delegate(syvelinIAnimationClip sender, float easeDelta) { item.transform.localPosition = Vector3.Lerp(sender.start, sender.end, easeDelta); isOnAnimation = false; };
+			anim.onStartCallback += delegate(syvelinIAnimationClip sender, float easeDelta) { item.transform.localPosition = Vector3.Lerp((Vector3)sender.start, (Vector3)sender.end, easeDelta); };
+			anim.onUpdateCallback += delegate(syvelinIAnimationClip sender, float easeDelta) { item.transform.localPosition = Vector3.Lerp((Vector3)sender.start, (Vector3)sender.end, easeDelta); };
+			anim.onEndCallback += delegate(syvelinIAnimationClip sender, float easeDelta) { item.transform.localPosition = Vector3.Lerp((Vector3)sender.start, (Vector3)sender.end, easeDelta); isOnAnimation = false; };
 			anim.Start();
 		}
 	}
@@ -210,11 +210,11 @@ public class syvelinGui3dEveTabListProController : syvelinIGui3dBaseController, 
 				anim.start = _base.item.transform.position;
 				
 				anim.end = new Vector3 ( _base.item.transform.position.x, 5, _base.item.transform.position.z );
-				anim.onStartCallback += delegate(syvelinIAnimationClip sender, float easeDelta) { item.transform.localPosition = Vector3.Lerp(sender.start, sender.end, easeDelta); };
-				anim.onUpdateCallback += delegate(syvelinIAnimationClip sender, float easeDelta) { item.transform.localPosition = Vector3.Lerp(sender.start, sender.end, easeDelta); };
+				anim.onStartCallback += delegate(syvelinIAnimationClip sender, float easeDelta) { item.transform.localPosition = Vector3.Lerp((Vector3)sender.start, (Vector3)sender.end, easeDelta); };
+				anim.onUpdateCallback += delegate(syvelinIAnimationClip sender, float easeDelta) { item.transform.localPosition = Vector3.Lerp((Vector3)sender.start, (Vector3)sender.end, easeDelta); };
 				// When the slide-out ends, isHide becomes true and Show starts the slide back in.
 				// Show sets isOnAnimation again, so the layout stays paused through both legs.
-				anim.onEndCallback += delegate(syvelinIAnimationClip sender, float easeDelta) { item.transform.localPosition = Vector3.Lerp(sender.start, sender.end, easeDelta); isHide = ! isHide; Show(); };
+				anim.onEndCallback += delegate(syvelinIAnimationClip sender, float easeDelta) { item.transform.localPosition = Vector3.Lerp((Vector3)sender.start, (Vector3)sender.end, easeDelta); isHide = ! isHide; Show(); };
 				anim.Start();
 			}
 		}

@@ -155,7 +155,7 @@ public class syvelinGui3dItem : syvelinIGui3dItem, syvelinIDraggableCallbacksInf
 			m_collider.size = new Vector3(value.x, value.y, Mathf.Max(value.z, 0.001f));
 			m_mesh.size = value;
 			m_mesh.Update();
-			if (m_onSizeChangedCallback != null) m_onSizeChangedCallback(this, value, _previous);
+			if (m_onSizeChangedCallback != null && value != _previous) m_onSizeChangedCallback(this, value, _previous);
 		}
 	}
 

@@ -1,0 +1,1 @@
+public delegate void msButtonProEvent(syvelinIGui3dBaseController sender, syvelin.Tree<syvelin.Eden.SceneGraph.Base> node);
