@@ -76,7 +76,7 @@ public class syvelinGui3dEveMainListProController : syvelinIGui3dBaseController,
 	}
 	private void onLayerChanged(GameObject oObj, Int32 previousLayer)
 	{
-		_list.item.layer = _base.item.layer = oObj.layer;
+		_list.item.layer = oObj.layer;
 	}
 	private void onSizeChanged(syvelinIGui3dItem oObj, Vector3 newSize, Vector3 previousSize)
 	{

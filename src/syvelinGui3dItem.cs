@@ -130,7 +130,7 @@ public class syvelinGui3dItem : syvelinIGui3dItem, syvelinIDraggableCallbacksInf
 		{
 			int _previous = m_gameObject.layer;
 			m_gameObject.layer = value;
-			if (m_onLayerChangedCallback != null) m_onLayerChangedCallback(m_gameObject, _previous);
+			if (m_onLayerChangedCallback != null && value != _previous) m_onLayerChangedCallback(m_gameObject, _previous);
 		}
 	}
 

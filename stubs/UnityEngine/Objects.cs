@@ -114,6 +114,7 @@ namespace UnityEngine
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool keepWorld)
         {
+            if (p == this) return; // like the engine: an object is never its own parent
             Vector3 wp = position; Quaternion wr = rotation;
             if (par != null) par.children.Remove(this);
             par = p; if (p != null) p.children.Add(this);
