@@ -35,6 +35,7 @@ public class EveModelTests : IDisposable
 	public void Dispose()
 	{
 		syvelin.Unity.Gui.System.HideLayerPopUp();
+		syvelin.Unity.Gui.System.Term();
 		foreach (GameObject _object in objects.ToArray()) if (Array.IndexOf(_before, _object) < 0) GameObject.Destroy(_object);
 		Engine.Step(0.02f);
 		_device.Stop();
@@ -65,5 +66,44 @@ public class EveModelTests : IDisposable
 		syvelinIGui3dMenuProController _menu = _host.GetComponentInChildren<syvelinGui3dMenuPro>().syvelinController;
 		Assert.Equal(2, _menu.itemsCount);
 		Assert.Contains("List Interface", _log.ToString());
+	}
+
+	private static Vector3 screen(Transform oTransform)
+	{
+		return syvelin.Unity.Gui.System.mainCamera.camera.WorldToScreenPoint(oTransform.GetComponent<BoxCollider>().bounds.center);
+	}
+
+	private static void click(Vector3 point)
+	{
+		Input.SetMouse(point.x, point.y, true);
+		Engine.Step(0.02f);
+		Input.SetMouse(point.x, point.y, false);
+		Engine.Step(0.02f);
+	}
+
+	[Fact]
+	public void EveModelOpensAMainBarAndItsSwitchRowSetsTheControllerValue()
+	{
+		eve_model _model = _host.AddComponent<eve_model>();
+		Engine.Step(0.02f);
+		syvelin.Unity.IEveClientController _eve = (syvelin.Unity.IEveClientController)typeof(eve_model).GetField("m_eve", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_model);
+		msSceneController _ctrl = (msSceneController)typeof(eve_model).GetField("ctrl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_model);
+		_eve.Start("127.0.0.1", (ushort)_port, "admin", "password");
+		frames(() => _ctrl.MainList != null && _ctrl.MainList.ChildCount == 2);
+		Engine.Step(0.5f);
+
+		syvelinIGui3dBaseController _house = _ctrl.MainList.item.gameObject.GetComponentsInChildren<syvelinGui3dEveIconPro>()[0].syvelinController;
+		click(screen(_house.item.transform));
+		frames(() => _ctrl.RowList.list.children.Count == 5);
+		Engine.Step(0.5f);
+		Assert.Equal("House", _ctrl.CurrentNode.data.name);
+
+		syvelinIGui3dEveRowSwitchProController _light = (syvelinIGui3dEveRowSwitchProController)_ctrl.RowList.list.children[0];
+		Assert.True(_light.GetValue());
+		click(screen(_light.item.transform.Find("button")));
+		Assert.True(_light.isFeedbackBarVisible);
+		frames(() => !_light.isFeedbackBarVisible);
+		Assert.False(_light.GetValue());
+		Assert.Equal(0, ((syvelin.Eden.SceneGraph.Switch)_eve.scene.data.scene.components["2001"][0]).value);
 	}
 }
