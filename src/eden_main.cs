@@ -6,6 +6,7 @@ using syvelin.Unity;
 using syvelin.Unity.Gui;
 
 using Console = syvelin.Console;
+using Storage = syvelin.Storage;
 
 public class eden_main : MonoBehaviour
 {

@@ -2,5 +2,6 @@ public enum syvelinEGui3dSkinPro : int
 {
 	Unknown = 0,
 	Hiqoo,
-	Eve
+	Eve,
+	Quadera
 }

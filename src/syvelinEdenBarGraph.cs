@@ -120,7 +120,7 @@ public class syvelinEdenBarGraph : MonoBehaviour
         }
         else
         {
-            syvelinGui3dMeshTextGraphicState buttonState = _btn.text.GetGraphicState((uint)0);
+            syvelinGui3dMeshTextGraphicState buttonState = _btn.text.GetGraphicState(0);
    
             Color textColor = buttonState.color;
             _bar.text.color = textColor;
@@ -133,7 +133,7 @@ public class syvelinEdenBarGraph : MonoBehaviour
                 case syvelinEEdenConponentGuiViewMode.Modal:
                     break;
                 default:
-                    _btn.item.mesh.SetGraphicState((uint)0);
+                    _btn.item.mesh.SetGraphicState(0);
                     break;
             }
         }

@@ -101,7 +101,7 @@ public class syvelinEdenChart : MonoBehaviour
     void refresh_gui()
     {
 
-        _btn.item.mesh.SetGraphicState((uint)0);
+        _btn.item.mesh.SetGraphicState(0);
         switch (_componentGui.viewMode)
         {
             case syvelinEEdenConponentGuiViewMode.Hidden:

@@ -6,9 +6,6 @@ public class syvelinGui3dLogin2Controller : syvelinIGui3dBaseController, syvelin
 {
     #region Variables
 
-    // version shown by the app info (the one of eden_main, which does not compile yet)
-    public static string appVersion = "1.5.1 (05/01/2016 20:31:08)";
-
     private float _zHeight = 0;
 
     private syvelinGui3dItem _baseItem = null;
@@ -513,7 +510,7 @@ public class syvelinGui3dLogin2Controller : syvelinIGui3dBaseController, syvelin
         oInfo.item.name = "info_view";
         oInfo.item.isInteractive = false;
         oInfo.item.mesh.isTrasparent = true;
-        oInfo.label = "EVE Remote v." + appVersion + "\n\nby jalrovex\n\nwww.jalrovex.example\n";
+        oInfo.label = "EVE Remote v." + eden_main.VERSION + "\n\nby jalrovex\n\nwww.jalrovex.example\n";
         oInfo.onGfxStateCallback += (sender, eState) =>
                 {
                     sender.text.color = syvelinGui3dSystem.skin.textColor;

@@ -31,6 +31,7 @@ namespace UnityEngine
         bool active = true;
         public string tag = "Untagged";
         public int layer;
+        public bool isStatic;
         public Transform transform { get; private set; }
         public GameObject gameObject { get { return this; } }
         public GameObject() : this("New Game Object") { }

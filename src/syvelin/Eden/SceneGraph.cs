@@ -16,7 +16,7 @@ using System.Text.Json;
 // SceneGraph is a namespace (callers write `using syvelin.Eden.SceneGraph;`); the graph itself is SceneGraph.Graph.
 namespace syvelin.Eden.SceneGraph
 {
-  public enum EType { Scene, MainBar, TabBar, Switch, Pulse, Lock, Shutter, Combo, Slider, Tuner, Thermostat, TimedThermostat, Scenario, RGBLight, ColorPreset, Seeker, Info, InfoColor, InfoText, IPCamera }
+  public enum EType { Scene, MainBar, TabBar, Switch, Pulse, Lock, Shutter, Combo, Slider, Tuner, Thermostat, TimedThermostat, Scenario, RGBLight, ColorPreset, Seeker, Info, InfoColor, InfoText, IPCamera, Chart, BarGraph }
   public enum EChanger { Model, Eve }
   public enum EShutterValue : byte { Stop = 0, Open = 1, Close = 2 }
   public enum ESeekerValue : byte { PrevStop, PrevPlay, NextStop, NextPlay }
