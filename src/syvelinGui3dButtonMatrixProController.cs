@@ -4,19 +4,34 @@ using UnityEngine;
 //
 //  Button matrix: xCount by yCount buttons laid out in a grid over the item, the first row on top
 //
-public class syvelinGui3dButtonMatrixProController : syvelinIGui3dButtonMatrixProController
+public class syvelinGui3dButtonMatrixProController : syvelinGui3dButtonMatrixProController<syvelinIGui3dButtonProController>, syvelinIGui3dButtonMatrixProController
 {
+	public syvelinGui3dButtonMatrixProController() : base(() => syvelin.Unity.Gui.System.CreateButton()) { }
+}
+
+//
+//  Grid of the buttons that createButton makes
+//
+public class syvelinGui3dButtonMatrixProController<T> : syvelinIGui3dBaseController where T : class, syvelinIGui3dBaseController
+{
+	private System.Func<T>								m_createButton;
 	private syvelinGui3dItem							m_item;
 	private syvelinGui3dMeshText						m_text;
 	private float										m_zHeight = -0.001f;
 	private byte										m_xCount;
 	private byte										m_yCount;
-	private List<syvelinIGui3dButtonProController>		m_buttons = new List<syvelinIGui3dButtonProController>();
+	private List<T>									m_buttons = new List<T>();
 
 	/// <summary>
 	/// Item of the matrix
 	/// </summary>
 	public syvelinIGui3dItem item { get { return m_item; } }
+
+	public syvelinGui3dButtonMatrixProController(System.Func<T> createButton)
+	{
+		m_createButton = createButton;
+	}
+
 	/// <summary>
 	/// Text of the matrix
 	/// </summary>
@@ -50,9 +65,9 @@ public class syvelinGui3dButtonMatrixProController : syvelinIGui3dButtonMatrixPr
 		m_item.Init(_gameObject, _gameObject.GetComponent<BoxCollider>(), this);
 		m_item.mesh.color = syvelin.Unity.Gui.System.skin.backgroundColor;
 		m_item.mesh.texture = syvelin.Unity.Gui.System.skin.backgroundTexture;
-		m_item.onLayerChangedCallback += (oObj, previousLayer) => { foreach (syvelinIGui3dButtonProController _button in m_buttons) _button.item.layer = oObj.layer; };
+		m_item.onLayerChangedCallback += (oObj, previousLayer) => { foreach (T _button in m_buttons) _button.item.layer = oObj.layer; };
 		m_item.onSizeChangedCallback += (oObj, newSize, previousSize) => { Update(); };
-		m_item.onTransparencyCallback += (transparency) => { foreach (syvelinIGui3dButtonProController _button in m_buttons) _button.item.transparency = transparency; };
+		m_item.onTransparencyCallback += (transparency) => { foreach (T _button in m_buttons) _button.item.transparency = transparency; };
 
 		m_text = new syvelinGui3dMeshText();
 		m_text.Init();
@@ -73,7 +88,7 @@ public class syvelinGui3dButtonMatrixProController : syvelinIGui3dButtonMatrixPr
 	/// </summary>
 	public void CreateMatrix(byte xCount, byte yCount)
 	{
-		foreach (syvelinIGui3dButtonProController _button in m_buttons)
+		foreach (T _button in m_buttons)
 		{
 			GameObject.Destroy(_button.item.gameObject);
 		}
@@ -82,7 +97,7 @@ public class syvelinGui3dButtonMatrixProController : syvelinIGui3dButtonMatrixPr
 		m_yCount = yCount;
 		for (int i = 0; i < xCount * yCount; i++)
 		{
-			syvelinIGui3dButtonProController _button = syvelin.Unity.Gui.System.CreateButton();
+			T _button = m_createButton();
 			_button.item.name = "button" + i;
 			_button.item.transform.parent = m_item.transform;
 			_button.item.layer = m_item.layer;
@@ -94,7 +109,7 @@ public class syvelinGui3dButtonMatrixProController : syvelinIGui3dButtonMatrixPr
 	/// <summary>
 	/// Button at id, null when there is none
 	/// </summary>
-	public syvelinIGui3dButtonProController GetButton(int id)
+	public T GetButton(int id)
 	{
 		return id >= 0 && id < m_buttons.Count ? m_buttons[id] : null;
 	}
@@ -102,7 +117,7 @@ public class syvelinGui3dButtonMatrixProController : syvelinIGui3dButtonMatrixPr
 	/// <summary>
 	/// Id of the button, -1 when it is not in the matrix
 	/// </summary>
-	public int GetButtonID(syvelinIGui3dButtonProController btn)
+	public int GetButtonID(T btn)
 	{
 		return m_buttons.IndexOf(btn);
 	}
@@ -133,7 +148,7 @@ public class syvelinGui3dButtonMatrixProController : syvelinIGui3dButtonMatrixPr
 		for (int i = 0; i < m_buttons.Count; i++)
 		{
 			int _x = i % m_xCount, _y = i / m_xCount;
-			syvelinIGui3dButtonProController _button = m_buttons[i];
+			T _button = m_buttons[i];
 			_button.item.transform.localPosition = new Vector3((_x + 0.5f) * _size.x - m_item.size.x * 0.5f, m_item.size.y * 0.5f - (_y + 0.5f) * _size.y, m_zHeight);
 			_button.item.transform.localRotation = Quaternion.identity;
 			_button.item.size = _size;

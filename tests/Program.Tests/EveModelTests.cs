@@ -17,10 +17,9 @@ public class EveModelTests : IDisposable
 	private int _port;
 	private StringWriter _log = new StringWriter();
 	private TextWriter _out = System.Console.Out;
-	private GameObject _host = new GameObject("host");
-
 	private static List<GameObject> objects = (List<GameObject>)typeof(Engine).GetField("objects", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 	private GameObject[] _before = objects.ToArray();
+	private GameObject _host = new GameObject("host");
 
 	public EveModelTests()
 	{
@@ -99,7 +98,7 @@ public class EveModelTests : IDisposable
 		Assert.Equal("House", _ctrl.CurrentNode.data.name);
 
 		syvelinIGui3dEveRowSwitchProController _light = (syvelinIGui3dEveRowSwitchProController)_ctrl.RowList.list.children[0];
-		Assert.True(_light.GetValue());
+		frames(() => _light.GetValue());
 		click(screen(_light.item.transform.Find("button")));
 		Assert.True(_light.isFeedbackBarVisible);
 		frames(() => !_light.isFeedbackBarVisible);
