@@ -134,7 +134,7 @@ public class syvelinGui3dButtonMatrixProController : syvelinIGui3dButtonMatrixPr
 		{
 			int _x = i % m_xCount, _y = i / m_xCount;
 			syvelinIGui3dButtonProController _button = m_buttons[i];
-			_button.item.transform.localPosition = new Vector3((_x + 0.5f) * _size.x - m_item.size.x * 0.5f, m_item.size.y * 0.5f - (_y + 0.5f) * _size.y, m_zHeight);
+			_button.item.transform.localPosition = new Vector3(_x * _size.x, -_y * _size.y, m_zHeight);
 			_button.item.transform.localRotation = Quaternion.identity;
 			_button.item.size = _size;
 			_button.Update();

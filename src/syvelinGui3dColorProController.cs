@@ -128,8 +128,8 @@ public class syvelinGui3dColorProController : syvelinIGui3dColorProController
 		// the wheel in the middle of the part over the presets, the handle a quarter of the wheel
 		float _presetsHeight = _size.y * PRESETS_HEIGHT;
 		float _side = Mathf.Min(_size.x, _size.y - _presetsHeight) * 0.95f;
-		m_center = new Vector3(0f, _presetsHeight * 0.5f, m_zHeight);
-		m_circle.transform.localPosition = new Vector3(m_center.x, m_center.y, -0.001f);
+		m_center = syvelinGui3dItem.FromCentre(new Vector3(0f, _presetsHeight * 0.5f, m_zHeight), _size, new Vector3(_side * 0.25f, _side * 0.25f, 0f));
+		m_circle.transform.localPosition = syvelinGui3dItem.FromCentre(new Vector3(0f, _presetsHeight * 0.5f, -0.001f), _size, new Vector3(_side, _side, 0f));
 		m_circle.size = new Vector3(_side, _side, 0f);
 		m_circle.Update();
 		m_handle.item.size = new Vector3(_side * 0.25f, _side * 0.25f, 0f);
@@ -137,7 +137,7 @@ public class syvelinGui3dColorProController : syvelinIGui3dColorProController
 		update_handle();
 
 		m_presets.item.size = new Vector3(_size.x, _presetsHeight, 0f);
-		m_presets.item.transform.localPosition = new Vector3(0f, (_presetsHeight - _size.y) * 0.5f, m_zHeight);
+		m_presets.item.transform.localPosition = new Vector3(0f, _presetsHeight - _size.y, m_zHeight);
 		m_presets.Update();
 	}
 

@@ -81,7 +81,7 @@ public class syvelinGui3dDaysProController : syvelinIGui3dDaysProController
 		for (int i = 0; i < m_days.Length; i++)
 		{
 			m_days[i].item.size = new Vector3(_width, _size.y, 0f);
-			m_days[i].item.transform.localPosition = new Vector3(-_size.x * 0.5f + _width * (i + 0.5f), 0f, m_zHeight);
+			m_days[i].item.transform.localPosition = new Vector3(_width * i, 0f, m_zHeight);
 			m_days[i].Update();
 		}
 		m_item.mesh.Update();

@@ -156,7 +156,7 @@ public class syvelinGui3dDropDownProController : syvelinIGui3dDropDownProControl
 	{
 		Vector3 _size = m_item.size;
 		m_icon.item.size = new Vector3(_size.y, _size.y, 0f);
-		m_icon.item.transform.localPosition = new Vector3(-_size.x * 0.5f + _size.y * 0.5f, 0f, m_zHeight);
+		m_icon.item.transform.localPosition = new Vector3(0f, 0f, m_zHeight);
 		bool _selected = m_selectedItem >= 0 && m_selectedItem < m_items.Count;
 		Item _item = _selected ? m_items[m_selectedItem] : new Item { name = string.Empty };
 		m_icon.item.mesh.isEmpty = _item.texture == null;
@@ -173,7 +173,7 @@ public class syvelinGui3dDropDownProController : syvelinIGui3dDropDownProControl
 
 		float _height = _size.y * Mathf.Min(m_items.Count, VISIBLE_ITEMS);
 		m_list.item.size = new Vector3(_size.x, _height, 0f);
-		m_list.item.transform.localPosition = new Vector3(0f, -_size.y * 0.5f - _height * 0.5f, m_zHeight * 2f);
+		m_list.item.transform.localPosition = new Vector3(0f, -_size.y, m_zHeight * 2f);
 		foreach (syvelinIGui3dBaseController _name in m_list.children)
 		{
 			_name.item.size = _size;

@@ -104,15 +104,15 @@ public class syvelinGui3dEveChronothermostatProController : syvelinIGui3dEveChro
 		Vector3 _size = m_item.size;
 		float _row = _size.y / (m_hours.Length + 1);
 		m_days.item.size = new Vector3(_size.x - _row, _row, 0f);
-		m_days.item.transform.localPosition = new Vector3(-_row * 0.5f, (_size.y - _row) * 0.5f, m_zHeight);
+		m_days.item.transform.localPosition = new Vector3(0f, 0f, m_zHeight);
 		m_days.Update();
 		m_state.item.size = new Vector3(_row, _row, 0f);
-		m_state.item.transform.localPosition = new Vector3((_size.x - _row) * 0.5f, (_size.y - _row) * 0.5f, m_zHeight);
+		m_state.item.transform.localPosition = new Vector3(_size.x - _row, 0f, m_zHeight);
 		m_state.Update();
 		for (int i = 0; i < m_hours.Length; i++)
 		{
 			m_hours[i].item.size = new Vector3(_size.x, _row, 0f);
-			m_hours[i].item.transform.localPosition = new Vector3(0f, (_size.y - _row) * 0.5f - (i + 1) * _row, m_zHeight);
+			m_hours[i].item.transform.localPosition = new Vector3(0f, -(i + 1) * _row, m_zHeight);
 			m_hours[i].Update();
 		}
 		m_text.containerSize = _size;

@@ -249,7 +249,6 @@ public class syvelinGui3dEveRowProController : syvelinIGui3dBaseController, syve
                 //
                 RaycastHit sInfo = (RaycastHit)oData.selectionManager.syvelinHitInfo;
                 grRelPoint = sInfo.transform.InverseTransformPoint(oData.selectionManager.syvelinHitInfo.point);
-                grRelPoint.x += _baseItem.size.x / 2.0f; // the item's mesh is centred on its object
 
                 if(grRelPoint.x < ((_percentualAreaRegion / 100) * _baseItem.size.x) && grRelPoint.x >= 0)
                 {

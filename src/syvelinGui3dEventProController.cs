@@ -86,12 +86,12 @@ public class syvelinGui3dEventProController : syvelinIGui3dEventProController
 		Vector3 _size = m_item.size;
 		float _row = _size.y / 6f;
 		m_titleBar.item.size = m_days.item.size = new Vector3(_size.x, _row, 0f);
-		m_titleBar.item.transform.localPosition = new Vector3(0f, (_size.y - _row) * 0.5f, m_zHeight);
-		m_days.item.transform.localPosition = new Vector3(0f, _size.y * 0.5f - _row * 1.5f, m_zHeight);
+		m_titleBar.item.transform.localPosition = new Vector3(0f, 0f, m_zHeight);
+		m_days.item.transform.localPosition = new Vector3(0f, -_row, m_zHeight);
 		m_text.containerSize = new Vector3(_size.x, _row, 0f);
-		m_text.transform.localPosition = new Vector3(0f, _size.y * 0.5f - _row * 2.5f, m_zHeight);
+		m_text.transform.localPosition = new Vector3(0f, -_row * 2f, m_zHeight);
 		m_numericPad.item.size = new Vector3(_size.x, _size.y * 0.5f, 0f);
-		m_numericPad.item.transform.localPosition = new Vector3(0f, -_size.y * 0.25f, m_zHeight);
+		m_numericPad.item.transform.localPosition = new Vector3(0f, -_size.y * 0.5f, m_zHeight);
 		m_titleBar.Update();
 		m_days.Update();
 		m_numericPad.Update();

@@ -78,9 +78,9 @@ public class syvelinGui3dEventSummaryProController : syvelinIGui3dEventSummaryPr
 		Vector3 _size = m_item.size;
 		m_state.item.size = m_value.item.size = new Vector3(_size.y, _size.y, 0f);
 		m_time.item.size = new Vector3(_size.x - _size.y * 2f, _size.y, 0f);
-		m_state.item.transform.localPosition = new Vector3((_size.y - _size.x) * 0.5f, 0f, m_zHeight);
-		m_time.item.transform.localPosition = new Vector3(0f, 0f, m_zHeight);
-		m_value.item.transform.localPosition = new Vector3((_size.x - _size.y) * 0.5f, 0f, m_zHeight);
+		m_state.item.transform.localPosition = new Vector3(0f, 0f, m_zHeight);
+		m_time.item.transform.localPosition = new Vector3(_size.y, 0f, m_zHeight);
+		m_value.item.transform.localPosition = new Vector3(_size.x - _size.y, 0f, m_zHeight);
 		m_state.Update();
 		m_time.Update();
 		m_value.Update();

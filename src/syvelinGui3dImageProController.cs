@@ -81,6 +81,7 @@ public class syvelinGui3dImageProController : syvelinIGui3dImageProController
 			}
 		}
 		m_image.size = _size;
+		m_image.gameObject.transform.localPosition = syvelinGui3dItem.FromCentre(new Vector3(0f, 0f, m_zHeight), m_item.size, _size);
 		m_image.Update();
 		m_text.containerSize = m_item.size;
 		m_text.Update();

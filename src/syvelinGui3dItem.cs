@@ -153,10 +153,17 @@ public class syvelinGui3dItem : syvelinIGui3dItem, syvelinIDraggableCallbacksInf
 			Vector3 _previous = m_size;
 			m_size = value;
 			m_collider.size = new Vector3(value.x, value.y, Mathf.Max(value.z, 0.001f));
+			m_collider.center = new Vector3(value.x * 0.5f, -value.y * 0.5f, 0f);
 			m_mesh.size = value;
 			m_mesh.Update();
 			if (m_onSizeChangedCallback != null && value != _previous) m_onSizeChangedCallback(this, value, _previous);
 		}
+	}
+
+	// local position of a child of the given size whose centre is at oCentre from the centre of its parent
+	public static Vector3 FromCentre(Vector3 oCentre, Vector3 oParentSize, Vector3 oSize)
+	{
+		return oCentre + new Vector3((oParentSize.x - oSize.x) * 0.5f, (oSize.y - oParentSize.y) * 0.5f, 0f);
 	}
 
 	public void SetDragAxes(bool x, bool y, bool z)

@@ -132,7 +132,7 @@ public class syvelinGui3dListController : syvelinIGui3dListController
 	public void ForceUpdate()
 	{
 		m_item.mesh.Update();
-		m_driver.transform.localPosition = new Vector3(-m_item.size.x * 0.5f, m_item.size.y * 0.5f, m_zHeight) + m_driverOffset;
+		m_driver.transform.localPosition = new Vector3(0f, 0f, m_zHeight) + m_driverOffset;
 		update_cursor();
 	}
 
@@ -144,7 +144,7 @@ public class syvelinGui3dListController : syvelinIGui3dListController
 		m_children.Add(oItem);
 		oItem.item.transform.parent = m_driver.transform;
 		oItem.item.size = size;
-		oItem.item.transform.localPosition = new Vector3(pos.x + size.x * 0.5f, pos.y - size.y * 0.5f, pos.z);
+		oItem.item.transform.localPosition = pos;
 		oItem.item.layer = m_item.layer;
 		oItem.item.selectionCallbacks.lostClickIfDragged = true;
 		oItem.item.selectionCallbacks.onClickedCallback += (oData) => { SelectItem(oItem.item.gameObject); };
@@ -202,7 +202,7 @@ public class syvelinGui3dListController : syvelinIGui3dListController
 				_height = _child.item.size.y;
 			}
 			Vector3 _local = _child.item.transform.localPosition;
-			_child.item.transform.localPosition = new Vector3(_local.x, _y - _height * 0.5f, _local.z);
+			_child.item.transform.localPosition = new Vector3(_local.x, _y, _local.z);
 			_y -= _height;
 		}
 		update_cursor();
@@ -222,7 +222,7 @@ public class syvelinGui3dListController : syvelinIGui3dListController
 				_width = _child.item.size.x;
 			}
 			Vector3 _local = _child.item.transform.localPosition;
-			_child.item.transform.localPosition = new Vector3(_x + _width * 0.5f, _local.y, _local.z);
+			_child.item.transform.localPosition = new Vector3(_x, _local.y, _local.z);
 			_x += _width;
 		}
 		update_cursor();

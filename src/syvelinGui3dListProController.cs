@@ -221,15 +221,15 @@ public class syvelinGui3dListProController : syvelinIGui3dListProController
 		{
 			Vector3 _childSize = _child.item.size;
 			float _childLength = m_horizontal ? _childSize.x : _childSize.y;
-			float _along = _start - m_scroll + _childLength * 0.5f;
+			float _along = _start - m_scroll;
 			Vector3 _position;
 			if (m_horizontal)
 			{
-				_position = new Vector3(-_size.x * 0.5f + _along, m_centerItems ? 0f : _size.y * 0.5f - _childSize.y * 0.5f, m_zHeight);
+				_position = new Vector3(_along, m_centerItems ? (_childSize.y - _size.y) * 0.5f : 0f, m_zHeight);
 			}
 			else
 			{
-				_position = new Vector3(m_centerItems ? 0f : -_size.x * 0.5f + _childSize.x * 0.5f, _size.y * 0.5f - _along, m_zHeight);
+				_position = new Vector3(m_centerItems ? (_size.x - _childSize.x) * 0.5f : 0f, -_along, m_zHeight);
 			}
 			_child.item.transform.localPosition = _position;
 			_child.item.isActive = _start + _childLength > m_scroll && _start < m_scroll + _visible;

@@ -85,6 +85,7 @@ public class syvelinGui3dLoaderProController : syvelinIGui3dLoaderProController
 	{
 		float _side = Mathf.Min(m_item.size.x, m_item.size.y);
 		m_wheel.size = new Vector3(_side, _side, 0f);
+		m_wheel.gameObject.transform.localPosition = syvelinGui3dItem.FromCentre(new Vector3(0f, 0f, m_zHeight), m_item.size, m_wheel.size);
 		m_wheel.Update();
 		m_text.containerSize = m_item.size;
 		m_text.Update();

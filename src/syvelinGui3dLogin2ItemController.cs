@@ -83,9 +83,9 @@ public class syvelinGui3dLogin2ItemController : syvelinIGui3dLogin2ItemControlle
 		Vector3 _square = new Vector3(_size.y, _size.y, 0f);
 		m_slideItem.item.size = new Vector3(_size.x, _size.y, 0f);
 		m_editItem.item.size = _square;
-		m_editItem.item.transform.localPosition = new Vector3((_size.x - _size.y) * 0.5f, 0f, m_zHeight);
+		m_editItem.item.transform.localPosition = new Vector3(_size.x - _size.y, 0f, m_zHeight);
 		m_favoriteItem.item.size = _square;
-		m_favoriteItem.item.transform.localPosition = new Vector3(-(_size.x - _size.y) * 0.5f, 0f, m_zHeight);
+		m_favoriteItem.item.transform.localPosition = new Vector3(0f, 0f, m_zHeight);
 		m_slideItem.Update();
 		m_editItem.Update();
 		m_favoriteItem.Update();

@@ -89,15 +89,15 @@ public class syvelinGui3dLogin2ItemViewController : syvelinIGui3dLogin2ItemViewC
 		Vector3 _size = m_item.size;
 		float _row = _size.y * 0.5f / m_titles.Length;
 		m_image.size = new Vector3(_size.x, _size.y * 0.5f, 0f);
-		m_image.transform.localPosition = new Vector3(0f, _size.y * 0.25f, m_zHeight);
+		m_image.transform.localPosition = new Vector3(0f, 0f, m_zHeight);
 		for (int i = 0; i < m_titles.Length; i++)
 		{
-			float _y = -(i + 0.5f) * _row;
+			float _y = -_size.y * 0.5f - i * _row;
 			m_titles[i].containerSize = new Vector3(_size.x / 3f, _row, 0f);
-			m_titles[i].transform.localPosition = new Vector3(-_size.x / 3f, _y, m_zHeight);
+			m_titles[i].transform.localPosition = new Vector3(0f, _y, m_zHeight);
 			m_titles[i].Update();
 			m_values[i].item.size = new Vector3(_size.x * 2f / 3f, _row * 0.9f, 0f);
-			m_values[i].item.transform.localPosition = new Vector3(_size.x / 6f, _y, m_zHeight);
+			m_values[i].item.transform.localPosition = new Vector3(_size.x / 3f, _y - _row * 0.05f, m_zHeight);
 			m_values[i].Update();
 		}
 		m_text.containerSize = _size;

@@ -225,7 +225,7 @@ public class syvelinGui3dLoginProController : syvelinIGui3dLoginProController
 	// puts a child with its top left corner at x, y of the login
 	private void place(syvelinIGui3dBaseController oChild, float x, float y, float width, float height)
 	{
-		oChild.item.transform.localPosition = new Vector3(x + width * 0.5f, y - height * 0.5f, m_zHeight);
+		oChild.item.transform.localPosition = new Vector3(x, y, m_zHeight);
 		oChild.item.size = new Vector3(width, height, 0f);
 	}
 

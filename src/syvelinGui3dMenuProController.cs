@@ -124,9 +124,9 @@ public class syvelinGui3dMenuProController : syvelinIGui3dMenuProController
 		Vector3 _size = m_item.size;
 		float _height = m_titleBar.item.isActive ? syvelin.Unity.Gui.System.skin.titelBarHeight : 0f;
 		m_titleBar.item.size = new Vector3(_size.x, _height, 0f);
-		m_titleBar.item.transform.localPosition = new Vector3(0f, _size.y * 0.5f - _height * 0.5f, m_zHeight);
+		m_titleBar.item.transform.localPosition = new Vector3(0f, 0f, m_zHeight);
 		m_list.item.size = new Vector3(_size.x, _size.y - _height, 0f);
-		m_list.item.transform.localPosition = new Vector3(0f, -_height * 0.5f, m_zHeight);
+		m_list.item.transform.localPosition = new Vector3(0f, -_height, m_zHeight);
 		m_list.Update();
 		m_item.mesh.Update();
 	}

@@ -15,7 +15,7 @@ public class syvelinGui3dMeshGraphicState
 }
 
 //
-//  Quad mesh of a 3d item, centered on its game object
+//  Quad mesh of a 3d item, its top left corner on its game object
 //
 public class syvelinGui3dMesh : syvelinIGui3dMesh
 {
@@ -104,8 +104,8 @@ public class syvelinGui3dMesh : syvelinIGui3dMesh
 		{
 			return;
 		}
-		Vector3 _half = new Vector3(m_size.x * m_scale.x * 0.5f, m_size.y * m_scale.y * 0.5f, 0f);
-		_mesh.vertices = new Vector3[] { new Vector3(-_half.x, -_half.y, 0f), new Vector3(-_half.x, _half.y, 0f), new Vector3(_half.x, -_half.y, 0f), new Vector3(_half.x, _half.y, 0f) };
+		Vector3 _size = new Vector3(m_size.x * m_scale.x, m_size.y * m_scale.y, 0f);
+		_mesh.vertices = new Vector3[] { new Vector3(0f, -_size.y, 0f), Vector3.zero, new Vector3(_size.x, -_size.y, 0f), new Vector3(_size.x, 0f, 0f) };
 		Vector2[] _uv = m_uv;
 		if (_uv == null)
 		{

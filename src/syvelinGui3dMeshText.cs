@@ -127,7 +127,7 @@ public class syvelinGui3dMeshText : syvelinIGui3dMeshText
 		int _row = (int)m_anchor / 3;
 		_center.x = _column == 0 ? -m_containerSize.x * 0.5f + _size.x * 0.5f : _column == 2 ? m_containerSize.x * 0.5f - _size.x * 0.5f : 0f;
 		_center.y = _row == 0 ? m_containerSize.y * 0.5f - _size.y * 0.5f : _row == 2 ? -m_containerSize.y * 0.5f + _size.y * 0.5f : 0f;
-		_center += _column == 2 ? -m_offset : m_offset;
+		_center += (_column == 2 ? -m_offset : m_offset) + new Vector3(m_containerSize.x * 0.5f, -m_containerSize.y * 0.5f, 0f);
 		m_textBounds = new Bounds(_center, _size);
 
 		Mesh _mesh = m_filter.mesh;

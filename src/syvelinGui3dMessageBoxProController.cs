@@ -133,24 +133,24 @@ public class syvelinGui3dMessageBoxProController : syvelinIGui3dMessageBoxProCon
 		float _height = button_count() > 0 ? syvelin.Unity.Gui.System.skin.titelBarHeight : 0f;
 		m_item.mesh.Update();
 		m_text.containerSize = new Vector3(_size.x, _size.y - _height, 0f);
-		m_text.transform.localPosition = new Vector3(0f, _height * 0.5f, m_zHeight);
+		m_text.transform.localPosition = new Vector3(0f, 0f, m_zHeight);
 		m_text.Update();
 
 		float _width = _size.x / Mathf.Max(1, button_count());
-		float _x = -_size.x * 0.5f + _width * 0.5f;
+		float _x = 0f;
 		foreach (syvelinIGui3dButtonProController _button in m_buttons)
 		{
 			if (!_button.item.isActive)
 			{
 				continue;
 			}
-			_button.item.transform.localPosition = new Vector3(_x, (_height - _size.y) * 0.5f, m_zHeight);
+			_button.item.transform.localPosition = new Vector3(_x, _height - _size.y, m_zHeight);
 			_button.item.size = new Vector3(_width, _height, 0f);
 			_x += _width;
 		}
 
 		syvelinGui3dOrthogonalCamera _camera = syvelin.Unity.Gui.System.mainCamera;
-		Vector3 _center = (_camera.worldViewMin + _camera.worldViewMax) * 0.5f;
+		Vector3 _center = new Vector3(_camera.worldViewMin.x, _camera.worldViewMax.y, 0f);
 		_center.z = m_item.transform.position.z - m_zHeight;
 		m_selectionArea.item.transform.position = _center;
 		m_selectionArea.item.size = new Vector3(_camera.worldViewDelta.x, _camera.worldViewDelta.y, 0f);

@@ -56,7 +56,7 @@ public class syvelinGui3dNumericPadProController : syvelinIGui3dNumericPadProCon
 			int _column = i == 0 ? 1 : (i - 1) % 3;
 			int _row = i == 0 ? 3 : (i - 1) / 3;
 			m_numbers[i].item.size = _cell;
-			m_numbers[i].item.transform.localPosition = new Vector3(-_size.x * 0.5f + _cell.x * (_column + 0.5f), _size.y * 0.5f - _cell.y * (_row + 0.5f), m_zHeight);
+			m_numbers[i].item.transform.localPosition = new Vector3(_cell.x * _column, -_cell.y * _row, m_zHeight);
 			m_numbers[i].Update();
 		}
 		m_item.mesh.Update();

@@ -55,7 +55,7 @@ public class syvelinGui3dResizeProController : syvelinIGui3dResizeProController
 			return;
 		}
 		Vector3 _size = m_attached.item.size;
-		m_item.transform.localPosition = new Vector3(_size.x * 0.5f, -_size.y * 0.5f, m_zHeight);
+		m_item.transform.localPosition = new Vector3(_size.x - m_item.size.x * 0.5f, m_item.size.y * 0.5f - _size.y, m_zHeight);
 	}
 
 	// the widget grows or shrinks to the dragged corner, never smaller than the handle
@@ -67,10 +67,9 @@ public class syvelinGui3dResizeProController : syvelinIGui3dResizeProController
 		}
 		Transform _transform = m_attached.item.transform;
 		Vector3 _size = m_attached.item.size;
-		Vector3 _topLeft = _transform.position + new Vector3(-_size.x * 0.5f, _size.y * 0.5f, 0f);
-		Vector3 _corner = m_item.transform.position;
+		Vector3 _topLeft = _transform.position;
+		Vector3 _corner = m_item.bounds.center;
 		Vector3 _newSize = new Vector3(Mathf.Max(_corner.x - _topLeft.x, m_item.size.x), Mathf.Max(_topLeft.y - _corner.y, m_item.size.y), _size.z);
-		_transform.position = _topLeft + new Vector3(_newSize.x * 0.5f, -_newSize.y * 0.5f, 0f);
 		m_attached.item.size = _newSize;
 		m_attached.Update();
 		Update();

@@ -77,15 +77,15 @@ public class syvelinGui3dScrollBarProController : syvelinIGui3dScrollBarProContr
 		float _visible = _vertical ? m_visibleArea.y : m_visibleArea.x;
 		float _content = Mathf.Max(_vertical ? m_contentArea.y : m_contentArea.x, _visible);
 		float _handle = _content > 0f ? _visible * _visible / _content : 0f;
-		float _offset = (_visible - _handle) * (m_position - 0.5f);
-		float _side = (_vertical ? m_visibleArea.x : m_visibleArea.y) * 0.5f - m_thickness * 0.5f;
+		float _offset = (_visible - _handle) * m_position;
+		float _side = (_vertical ? m_visibleArea.x : m_visibleArea.y) - m_thickness;
 		Vector3 _localPosition = m_item.transform.localPosition;
 		switch (m_orientation)
 		{
 			case EScrollBarOrientation.RightVertical: _localPosition.x = _side; _localPosition.y = 0f; break;
-			case EScrollBarOrientation.LeftVertical: _localPosition.x = -_side; _localPosition.y = 0f; break;
+			case EScrollBarOrientation.LeftVertical: _localPosition.x = 0f; _localPosition.y = 0f; break;
 			case EScrollBarOrientation.BottomHorizontal: _localPosition.x = 0f; _localPosition.y = -_side; break;
-			case EScrollBarOrientation.TopHorizontal: _localPosition.x = 0f; _localPosition.y = _side; break;
+			case EScrollBarOrientation.TopHorizontal: _localPosition.x = 0f; _localPosition.y = 0f; break;
 		}
 		m_item.transform.localPosition = _localPosition;
 		m_item.size = _vertical ? new Vector3(m_thickness, _visible, 0f) : new Vector3(_visible, m_thickness, 0f);

@@ -100,9 +100,9 @@ public class syvelinGui3dSliderController : syvelinIGui3dSliderController
 		Vector3 _size = m_item.size;
 		float _x = -_size.x * 0.5f + GetNormalizedValue() * _size.x;
 		m_slider.size = new Vector3(_size.y, _size.y, 0f);
-		m_slider.transform.localPosition = new Vector3(_x, 0f, m_zHeight);
+		m_slider.transform.localPosition = syvelinGui3dItem.FromCentre(new Vector3(_x, 0f, m_zHeight), _size, m_slider.size);
 		m_text.containerSize = _size;
-		m_text.transform.localPosition = new Vector3(m_moveInfoWithSlider ? _x : 0f, 0f, m_zHeight * 2f);
+		m_text.transform.localPosition = new Vector3(m_moveInfoWithSlider ? _x + _size.x * 0.5f : 0f, 0f, m_zHeight * 2f);
 		m_text.text = m_onFormatInfoCallback != null ? m_onFormatInfoCallback(m_value) : m_value.ToString() + m_suffix;
 		m_item.mesh.Update();
 	}
@@ -123,7 +123,7 @@ public class syvelinGui3dSliderController : syvelinIGui3dSliderController
 	public void SetValueFromRayCast(RaycastHit hit)
 	{
 		Vector3 _local = m_item.transform.InverseTransformPoint(hit.point);
-		SetFromNormalizedValue(_local.x / m_item.size.x + 0.5f);
+		SetFromNormalizedValue(_local.x / m_item.size.x);
 		if (m_onChangedCallback != null) m_onChangedCallback(m_value);
 	}
 

@@ -120,12 +120,13 @@ public class syvelinGui3dSliderProController : syvelinIGui3dSliderProController
 		Vector3 _size = m_item.size;
 		float _track = _size.x - _size.y;
 		m_area.size = new Vector3(_track, _size.y * 0.25f, 0f);
+		m_area.gameObject.transform.localPosition = syvelinGui3dItem.FromCentre(new Vector3(0f, 0f, m_area.gameObject.transform.localPosition.z), _size, m_area.size);
 		m_area.Update();
 		m_filledArea.size = new Vector3(_track * m_position, _size.y * 0.25f, 0f);
-		m_filledArea.gameObject.transform.localPosition = new Vector3(-_track * 0.5f + _track * m_position * 0.5f, 0f, m_zHeight * 2f);
+		m_filledArea.gameObject.transform.localPosition = syvelinGui3dItem.FromCentre(new Vector3(-_track * 0.5f + _track * m_position * 0.5f, 0f, m_zHeight * 2f), _size, m_filledArea.size);
 		m_filledArea.Update();
 		m_handler.item.size = new Vector3(_size.y, _size.y, 0f);
-		m_handler.item.transform.localPosition = new Vector3(-_track * 0.5f + _track * m_position, 0f, m_zHeight * 3f);
+		m_handler.item.transform.localPosition = syvelinGui3dItem.FromCentre(new Vector3(-_track * 0.5f + _track * m_position, 0f, m_zHeight * 3f), _size, m_handler.item.size);
 		m_text.containerSize = _size;
 		m_text.Update();
 		m_item.mesh.Update();
@@ -147,6 +148,6 @@ public class syvelinGui3dSliderProController : syvelinIGui3dSliderProController
 	{
 		Vector3 _local = m_item.transform.InverseTransformPoint(oData.camera.ScreenToWorldPoint(oData.position));
 		float _track = m_item.size.x - m_item.size.y;
-		SetPosition(_track > 0f ? _local.x / _track + 0.5f : 0f);
+		SetPosition(_track > 0f ? (_local.x - m_item.size.y * 0.5f) / _track : 0f);
 	}
 }

@@ -118,7 +118,7 @@ public class syvelinGui3dSystem
 		syvelinIGui3dItem _item = _region.syvelinController.item;
 		_item.mesh.color = modalRegionColor;
 		_item.size = new Vector3(mainCamera.worldViewDelta.x, mainCamera.worldViewDelta.y, 0f);
-		_item.transform.position = new Vector3(0.5f * (mainCamera.worldViewMax.x + mainCamera.worldViewMin.x), 0.5f * (mainCamera.worldViewMax.y + mainCamera.worldViewMin.y), oItem.transform.position.z + 0.01f);
+		_item.transform.position = new Vector3(mainCamera.worldViewMin.x, mainCamera.worldViewMax.y, oItem.transform.position.z + 0.01f);
 		_item.layer = oItem.layer;
 		_item.selectionCallbacks.onClickedCallback += (oData) =>
 		{

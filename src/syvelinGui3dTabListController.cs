@@ -121,9 +121,9 @@ public class syvelinGui3dTabListController : syvelinIGui3dTabListController
 	{
 		Vector3 _size = m_item.size;
 		m_tabs.item.size = new Vector3(_size.x, m_tabsSize.y, 0f);
-		m_tabs.item.transform.localPosition = new Vector3(0f, (_size.y - m_tabsSize.y) * 0.5f, zHeight);
+		m_tabs.item.transform.localPosition = new Vector3(0f, 0f, zHeight);
 		m_tabs.ForceUpdate();
-		m_driver.transform.localPosition = new Vector3(0f, -m_tabsSize.y * 0.5f, zHeight);
+		m_driver.transform.localPosition = new Vector3(0f, -m_tabsSize.y, zHeight);
 	}
 
 	public void onScreenChanged(float w, float h)

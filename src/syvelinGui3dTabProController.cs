@@ -174,7 +174,7 @@ public class syvelinGui3dTabProController : syvelinIGui3dTabProController
 		for (int i = 0; i < m_tabs.Count; i++)
 		{
 			syvelinIGui3dButtonProController _tab = m_tabs[i];
-			_tab.item.transform.localPosition = new Vector3((i + 0.5f) * _size.x - m_item.size.x * 0.5f, (m_item.size.y - _size.y) * 0.5f, m_zHeight);
+			_tab.item.transform.localPosition = new Vector3(i * _size.x, 0f, m_zHeight);
 			_tab.item.size = _size;
 			_tab.selected = i == m_currentID;
 			_tab.Update();

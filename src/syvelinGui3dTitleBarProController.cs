@@ -58,8 +58,8 @@ public class syvelinGui3dTitleBarProController : syvelinIGui3dTitleBarProControl
 	{
 		Vector3 _size = m_item.size;
 		m_buttonLeft.item.size = m_buttonRight.item.size = new Vector3(_size.y, _size.y, 0f);
-		m_buttonLeft.item.transform.localPosition = new Vector3(-_size.x * 0.5f + _size.y * 0.5f, 0f, m_zHeight);
-		m_buttonRight.item.transform.localPosition = new Vector3(_size.x * 0.5f - _size.y * 0.5f, 0f, m_zHeight);
+		m_buttonLeft.item.transform.localPosition = new Vector3(0f, 0f, m_zHeight);
+		m_buttonRight.item.transform.localPosition = new Vector3(_size.x - _size.y, 0f, m_zHeight);
 		m_text.containerSize = _size;
 		m_text.Update();
 		m_item.mesh.Update();

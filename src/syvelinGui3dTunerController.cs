@@ -53,10 +53,10 @@ public class syvelinGui3dTunerController : syvelinIGui3dTunerController
 		Vector3 _size = m_item.size;
 		float _side = _size.y;
 		m_sub.item.size = m_add.item.size = new Vector3(_side, _side, 0f);
-		m_sub.item.transform.localPosition = new Vector3(-(_size.x - _side) * 0.5f, 0f, m_zHeight);
-		m_add.item.transform.localPosition = new Vector3((_size.x - _side) * 0.5f, 0f, m_zHeight);
+		m_sub.item.transform.localPosition = new Vector3(0f, 0f, m_zHeight);
+		m_add.item.transform.localPosition = new Vector3(_size.x - _side, 0f, m_zHeight);
 		m_tuner.item.size = new Vector3(Mathf.Max(0f, _size.x - _side * 2f), _side, 0f);
-		m_tuner.item.transform.localPosition = new Vector3(0f, 0f, m_zHeight);
+		m_tuner.item.transform.localPosition = new Vector3(_side, 0f, m_zHeight);
 		m_sub.Update();
 		m_add.Update();
 		m_tuner.Update();

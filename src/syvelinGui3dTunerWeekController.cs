@@ -147,10 +147,10 @@ public class syvelinGui3dTunerWeekController : syvelinIGui3dTunerWeekController
 	{
 		Vector3 _size = m_item.size;
 		float _row = _size.y / 5f;
-		layout_row(m_days, _size.y * 0.5f - _row * 0.5f, _size.x, _row);
-		layout_row(new syvelinIGui3dButtonController[] { m_btnOn, m_btnOff, m_btnCopy, m_btnPaste, m_btnEdit }, -_size.y * 0.5f + _row * 0.5f, _size.x, _row);
+		layout_row(m_days, 0f, _size.x, _row);
+		layout_row(new syvelinIGui3dButtonController[] { m_btnOn, m_btnOff, m_btnCopy, m_btnPaste, m_btnEdit }, _row - _size.y, _size.x, _row);
 		m_hours.item.size = new Vector3(_size.x, _row * 3f, 0f);
-		m_hours.item.transform.localPosition = new Vector3(0f, 0f, m_zHeight);
+		m_hours.item.transform.localPosition = new Vector3(0f, -_row, m_zHeight);
 		m_hours.Update();
 
 		// a column an hour, from the bottom left corner of the hours
@@ -164,7 +164,7 @@ public class syvelinGui3dTunerWeekController : syvelinIGui3dTunerWeekController
 		m_chart.eType = EChartType.Column;
 		m_chart.size = m_hours.item.size;
 		m_chart.canvasSize = new Vector3(1f, Mathf.Max(m_max - m_min, 0.0001f), 1f);
-		m_chart.transform.localPosition = new Vector3(-_size.x * 0.5f, -_row * 1.5f, m_zHeight);
+		m_chart.transform.localPosition = new Vector3(0f, -_row * 4f, m_zHeight);
 		m_chart.Update();
 
 		float _current = m_hoursWeekValues[m_day * HOURS + DateTime.Now.Hour];
@@ -183,8 +183,8 @@ public class syvelinGui3dTunerWeekController : syvelinIGui3dTunerWeekController
 		}
 		Vector3 _local = m_hours.item.transform.InverseTransformPoint(_hit.point);
 		Vector3 _size = m_hours.item.size;
-		int _hour = Mathf.Clamp((int)((_local.x / _size.x + 0.5f) * HOURS), 0, HOURS - 1);
-		float _value = m_min + Mathf.Clamp01(_local.y / _size.y + 0.5f) * (m_max - m_min);
+		int _hour = Mathf.Clamp((int)(_local.x / _size.x * HOURS), 0, HOURS - 1);
+		float _value = m_min + Mathf.Clamp01(_local.y / _size.y + 1f) * (m_max - m_min);
 		if (m_snap > 0f)
 		{
 			_value = (float)syvelinMathUtility.RoundWithStep(_value, m_snap);
@@ -205,7 +205,7 @@ public class syvelinGui3dTunerWeekController : syvelinIGui3dTunerWeekController
 		for (int i = 0; i < buttons.Length; i++)
 		{
 			buttons[i].item.size = new Vector3(_width, height, 0f);
-			buttons[i].item.transform.localPosition = new Vector3(-width * 0.5f + _width * (i + 0.5f), y, m_zHeight);
+			buttons[i].item.transform.localPosition = new Vector3(_width * i, y, m_zHeight);
 			buttons[i].Update();
 		}
 	}

@@ -78,7 +78,7 @@ public class syvelinGui3dWindowProController : syvelinIGui3dWindowProController
 		Vector3 _size = m_item.size;
 		float _height = syvelin.Unity.Gui.System.skin.titelBarHeight;
 		m_titleBar.item.size = new Vector3(_size.x, _height, 0f);
-		m_titleBar.item.transform.localPosition = new Vector3(0f, _size.y * 0.5f - _height * 0.5f, m_zHeight);
+		m_titleBar.item.transform.localPosition = new Vector3(0f, 0f, m_zHeight);
 		m_text.containerSize = _size;
 		m_text.Update();
 		m_item.mesh.Update();

@@ -135,14 +135,14 @@ public class syvelinGui3dYearCalendarProController : syvelinIGui3dYearCalendarPr
 	{
 		Vector3 _size = m_item.size;
 		Vector3 _cell = new Vector3(_size.x / 7f, _size.y / 7f, 0f);
-		float _top = m_bottomTitleBar ? _size.y * 0.5f : _size.y * 0.5f - _cell.y;
+		float _top = m_bottomTitleBar ? 0f : -_cell.y;
 		m_titleBar.item.size = new Vector3(_size.x, _cell.y, 0f);
-		m_titleBar.item.transform.localPosition = new Vector3(0f, m_bottomTitleBar ? (_cell.y - _size.y) * 0.5f : (_size.y - _cell.y) * 0.5f, m_zHeight);
+		m_titleBar.item.transform.localPosition = new Vector3(0f, m_bottomTitleBar ? _cell.y - _size.y : 0f, m_zHeight);
 		m_titleBar.Update();
 		for (int i = 0; i < m_days.Length; i++)
 		{
 			m_days[i].item.size = _cell;
-			m_days[i].item.transform.localPosition = new Vector3(-_size.x * 0.5f + _cell.x * (i % 7 + 0.5f), _top - _cell.y * (i / 7 + 0.5f), m_zHeight);
+			m_days[i].item.transform.localPosition = new Vector3(_cell.x * (i % 7), _top - _cell.y * (i / 7), m_zHeight);
 			m_days[i].Update();
 		}
 		m_item.mesh.Update();

@@ -160,16 +160,16 @@ public class syvelinGui3dYearTimerCalendarProController : syvelinIGui3dYearTimer
 		Vector3 _size = m_item.size;
 		float _row = _size.y / 8f;
 		m_titleBar.item.size = new Vector3(_size.x, _row, 0f);
-		m_titleBar.item.transform.localPosition = new Vector3(0f, (_size.y - _row) * 0.5f, m_zHeight);
+		m_titleBar.item.transform.localPosition = new Vector3(0f, 0f, m_zHeight);
 		float _width = _size.x / Mathf.Max(1, m_timers.Count);
 		for (int i = 0; i < m_timers.Count; i++)
 		{
 			m_timers[i].item.size = new Vector3(_width, _row, 0f);
-			m_timers[i].item.transform.localPosition = new Vector3(-_size.x * 0.5f + _width * (i + 0.5f), _size.y * 0.5f - _row * 1.5f, m_zHeight);
+			m_timers[i].item.transform.localPosition = new Vector3(_width * i, -_row, m_zHeight);
 			m_timers[i].Update();
 		}
 		m_calendar.item.size = new Vector3(_size.x, _size.y - _row * 2f, 0f);
-		m_calendar.item.transform.localPosition = new Vector3(0f, -_row, m_zHeight);
+		m_calendar.item.transform.localPosition = new Vector3(0f, -_row * 2f, m_zHeight);
 		m_titleBar.Update();
 		m_calendar.Update();
 		m_item.mesh.Update();

@@ -166,7 +166,7 @@ public class GuiATests : GuiFixture
 		Engine.Step(0.02f);
 
 		Camera _camera = syvelin.Unity.Gui.System.mainCamera.camera;
-		Vector3 _from = _camera.WorldToScreenPoint(new Vector3(1f, -1f, 0f)), _to = _camera.WorldToScreenPoint(new Vector3(2f, -3f, 0f));
+		Vector3 _from = _camera.WorldToScreenPoint(new Vector3(2f, -2f, 0f)), _to = _camera.WorldToScreenPoint(new Vector3(3f, -4f, 0f));
 		Input.SetMouse(_from.x, _from.y, true);
 		Engine.Step(0.02f);
 		Input.SetMouse(_to.x, _to.y, true);
@@ -174,7 +174,7 @@ public class GuiATests : GuiFixture
 		Input.SetMouse(_to.x, _to.y, false);
 		Engine.Step(0.02f);
 		Assert.Equal(new Vector3(3f, 4f, 0f), _button.item.size);
-		Assert.Equal(new Vector3(0.5f, -1f, 0f), _button.item.transform.position);
-		Assert.Equal(new Vector3(2f, -3f, -0.1f), _resize.item.transform.position);
+		Assert.Equal(Vector3.zero, _button.item.transform.position);
+		Assert.Equal(new Vector3(3f, -4f, -0.1f), _resize.item.bounds.center);
 	}
 }

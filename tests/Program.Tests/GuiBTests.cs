@@ -75,7 +75,7 @@ public class GuiBTests : GuiFixture
 		_scrollBar.Update();
 
 		Assert.Equal(0.5f, meshSize(_scrollBar.item, "handle").y, 3);
-		Assert.Equal(-0.25f, _scrollBar.item.transform.Find("handle").localPosition.y, 3);
+		Assert.Equal(-0.5f, _scrollBar.item.transform.Find("handle").localPosition.y, 3);
 	}
 
 	[Fact]
@@ -93,7 +93,7 @@ public class GuiBTests : GuiFixture
 		Assert.Equal(1, _changes);
 		Assert.Equal(7f, _slider.value, 3);
 		Assert.Equal(0.7f, _slider.position, 3);
-		Assert.Equal(0.4f, _slider.handler.item.transform.localPosition.x, 3);
+		Assert.Equal(1.4f, _slider.handler.item.transform.localPosition.x, 3);
 	}
 
 	[Fact]
@@ -150,8 +150,8 @@ public class GuiBTests : GuiFixture
 
 		_window.item.size = new Vector3(4f, 3f, 0f);
 		Assert.Equal(new[] { _child.item }, _resized);
-		// the right button of the title bar (0.5 high) is at the top right corner
-		click(screenX(1.75f), screenY(1.25f));
+		// the window grows from its top left corner: the right button of the title bar (0.5 high) is at its top right corner
+		click(screenX(2.75f), screenY(0.75f));
 		Assert.Equal(1, _clicked);
 	}
 

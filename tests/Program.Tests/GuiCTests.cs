@@ -8,7 +8,7 @@ public class GuiCTests : GuiFixture
 	// click on the point of the world at offset from the center of item
 	private static void click(syvelinIGui3dItem item, float x, float y)
 	{
-		Vector3 _screen = syvelin.Unity.Gui.System.mainCamera.camera.WorldToScreenPoint(item.transform.position + new Vector3(x, y, 0f));
+		Vector3 _screen = syvelin.Unity.Gui.System.mainCamera.camera.WorldToScreenPoint(item.bounds.center + new Vector3(x, y, 0f));
 		click(_screen.x, _screen.y);
 	}
 

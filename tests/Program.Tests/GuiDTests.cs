@@ -43,9 +43,9 @@ public class GuiDTests : GuiFixture
 		int _clicked = -1;
 		for (int i = 0; i < _matrix.count; i++) _matrix.GetButton(i).onClickedCallback += (sender) => _clicked = _matrix.GetButtonID(sender);
 
-		click(_matrix.item.transform.position + new Vector3(0f, -0.5f, 0f));
+		click(_matrix.item.bounds.center + new Vector3(0f, -0.5f, 0f));
 		Assert.Equal(4, _clicked);
-		click(_matrix.item.transform.position + new Vector3(-1f, 0.5f, 0f));
+		click(_matrix.item.bounds.center + new Vector3(-1f, 0.5f, 0f));
 		Assert.Equal(0, _clicked);
 	}
 
@@ -68,7 +68,7 @@ public class GuiDTests : GuiFixture
 		int _changed = 0;
 		_tab.onChangedCallback += (sender) => _changed++;
 
-		click(_tab.item.transform.position + new Vector3(4f / 3f, 0.75f, 0f));
+		click(_tab.item.bounds.center + new Vector3(4f / 3f, 0.75f, 0f));
 		Assert.Equal(2, _tab.currentID);
 		Assert.Equal(0, _tab.previousID);
 		Assert.Equal(1, _changed);
@@ -83,7 +83,7 @@ public class GuiDTests : GuiFixture
 		syvelinIGui3dTabProController _tab = tabs(_ends);
 		int _neighbour = -2;
 		_tab.onInteractCallback += (sender, indices, deltas, positions, rotations) => _neighbour = indices[1];
-		Vector3 _strip = _tab.item.transform.position + new Vector3(0f, 0.75f, 0f);
+		Vector3 _strip = _tab.item.bounds.center + new Vector3(0f, 0.75f, 0f);
 
 		drag(_strip, new Vector3(-1.2f, 0f, 0f));
 		Assert.Equal(1, _neighbour);
@@ -114,7 +114,7 @@ public class GuiDTests : GuiFixture
 		_color.onColorChangeCallback += (sender, color) => _changed = color;
 		_color.onColorPresetChangeCallback += (sender, id, color) => { _savedID = id; _changed = color; };
 		// presets: 6 by 2 buttons over the lowest 0.6 of the item
-		Vector3 _preset1 = _color.item.transform.position + new Vector3(-1f + 2f / 6f * 1.5f, -1f + 0.45f, 0f);
+		Vector3 _preset1 = _color.item.bounds.center + new Vector3(-1f + 2f / 6f * 1.5f, -1f + 0.45f, 0f);
 		Vector3 _preset2 = _preset1 + new Vector3(2f / 6f, 0f, 0f);
 
 		click(_preset1);
@@ -137,7 +137,7 @@ public class GuiDTests : GuiFixture
 		int _changes = 0;
 		_color.onColorChangeCallback += (sender, color) => _changes++;
 		// the wheel is centered 0.3 over the item center
-		drag(_color.item.transform.position + new Vector3(0f, 0.3f, 0f), new Vector3(2f, 0f, 0f));
+		drag(_color.item.bounds.center + new Vector3(0f, 0.3f, 0f), new Vector3(2f, 0f, 0f));
 
 		Assert.True(_changes > 0);
 		Assert.Equal(1f, _color.saturation, 3);

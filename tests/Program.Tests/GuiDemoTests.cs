@@ -38,7 +38,7 @@ public class GuiDemoTests : IDisposable
 
 	private static void click(syvelinIGui3dBaseController oCtrl)
 	{
-		Vector3 _point = syvelin.Unity.Gui.System.mainCamera.camera.WorldToScreenPoint(oCtrl.item.transform.position);
+		Vector3 _point = syvelin.Unity.Gui.System.mainCamera.camera.WorldToScreenPoint(oCtrl.item.bounds.center);
 		Input.SetMouse(_point.x, _point.y, true);
 		Engine.Step(0.02f);
 		Input.SetMouse(_point.x, _point.y, false);

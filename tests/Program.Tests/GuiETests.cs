@@ -58,12 +58,12 @@ public class GuiETests : GuiFixture
 		_slider.onChangedCallback += (value) => _changed = value;
 		Engine.Step(0.02f);
 
-		click(_slider.item.transform.position + new Vector3(1f, 0f, 0f));
+		click(_slider.item.bounds.center + new Vector3(1f, 0f, 0f));
 
 		Assert.Equal(0.75f, _slider.value, 3);
 		Assert.Equal(0.75f, _changed, 3);
 		Assert.Equal("75 %", _slider.text.text);
-		Assert.Equal(1f, _slider.slider.transform.localPosition.x, 3);
+		Assert.Equal(2.75f, _slider.slider.transform.localPosition.x, 3);
 	}
 
 	[Fact]
@@ -100,7 +100,7 @@ public class GuiETests : GuiFixture
 		click(_week.GetDay(2).item);
 		click(_week.btnEdit.item);
 		// hours area: 4.8 wide, 1.5 high at the center; hour 12 is just right of the center, the top is 30
-		click(_week.item.transform.position + new Vector3(0.1f, 0.74f, 0f));
+		click(_week.item.bounds.center + new Vector3(0.1f, 0.74f, 0f));
 		Assert.Equal(30f, _week.hoursWeekValues[2 * 24 + 12], 3);
 		Assert.Equal(0f, _week.hoursWeekValues[2 * 24 + 11], 3);
 
@@ -211,7 +211,7 @@ public class GuiETests : GuiFixture
 
 		// the name value is the first row below the image, on the right two thirds
 		Vector3 _viewSize = _view.item.size;
-		click(_view.item.transform.TransformPoint(new Vector3(_viewSize.x / 6f, -_viewSize.y / 16f, 0f)));
+		click(_view.item.transform.TransformPoint(new Vector3(_viewSize.x * 2f / 3f, -_viewSize.y * 9f / 16f, 0f)));
 		Input.AddText("Home");
 		Engine.Step(0.02f);
 		Input.SetKey(KeyCode.Return, true);

@@ -6,25 +6,8 @@ using Xunit;
 // The Eve rows as msTest builds them (a gui object with the row component, sized to a row) and
 // driven by clicks on their own buttons
 [Collection("Gui")]
-public class GuiEveRowTests : IDisposable
+public class GuiEveRowTests : GuiFixture
 {
-	private GameObject _host = new GameObject("host");
-	private List<GameObject> _created = new List<GameObject>();
-
-	public GuiEveRowTests()
-	{
-		syvelin.Unity.Gui.System.Init(_host.AddComponent<MonoBehaviour>(), 60, false, syvelinEGui3dSkinPro.Eve);
-		Engine.Step(0.02f);
-	}
-
-	public void Dispose()
-	{
-		syvelin.Unity.Gui.System.Term();
-		foreach (GameObject _object in _created) GameObject.Destroy(_object);
-		GameObject.Destroy(_host);
-		Engine.Step(0.02f);
-	}
-
 	private T row<T>() where T : MonoBehaviour
 	{
 		GameObject _object = syvelin.Unity.Gui.System.CreateObject();
@@ -35,7 +18,6 @@ public class GuiEveRowTests : IDisposable
 		_controller.item.layer = syvelin.Unity.Gui.System.mainLayerID;
 		_controller.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
 		_controller.Update();
-		_created.Add(_object);
 		Engine.Step(0.02f);
 		return _row;
 	}
@@ -153,7 +135,6 @@ public class GuiEveRowTests : IDisposable
 	public void PresetLongDownReachesTheMatrixWithThePresetAsSender()
 	{
 		GameObject _object = syvelin.Unity.Gui.System.CreateObject();
-		_created.Add(_object);
 		syvelinIGui3dEveButtonMatrixProController _matrix = _object.AddComponent<syvelinGui3dEveButtonMatrixPro>().syvelinController;
 		_matrix.item.size = new Vector3(6f, 2f, 0f);
 		_matrix.CreateMatrix(6, 2);
@@ -177,7 +158,6 @@ public class GuiEveRowTests : IDisposable
 	public void EveDaysInEditModeSelectMoreDaysAndTellOnDaysChange()
 	{
 		GameObject _object = syvelin.Unity.Gui.System.CreateObject();
-		_created.Add(_object);
 		syvelinIGui3dEveDaysProController _days = _object.AddComponent<syvelinGui3dEveDaysPro>().syvelinController;
 		_days.item.size = new Vector3(7f, 1f, 0f);
 		_days.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
@@ -208,7 +188,6 @@ public class GuiEveRowTests : IDisposable
 	public void ChronothermostatCopiesTheShownDayOntoTheDaysSelectedInEditMode()
 	{
 		GameObject _object = syvelin.Unity.Gui.System.CreateObject();
-		_created.Add(_object);
 		syvelinIGui3dEveChronothermostatProController _chrono = _object.AddComponent<syvelinGui3dEveChronothermostatPro>().syvelinController;
 		_chrono.item.size = new Vector3(7f, 5f, 0f);
 		_chrono.item.AlignToScreen(syvelinAlignUtility.EMode.Center);

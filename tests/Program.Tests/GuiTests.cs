@@ -38,7 +38,7 @@ public abstract class GuiFixture : IDisposable
 
 	protected static void click(syvelinIGui3dBaseController oCtrl)
 	{
-		Vector3 _point = syvelin.Unity.Gui.System.mainCamera.camera.WorldToScreenPoint(oCtrl.item.transform.position);
+		Vector3 _point = syvelin.Unity.Gui.System.mainCamera.camera.WorldToScreenPoint(oCtrl.item.bounds.center);
 		click(_point.x, _point.y);
 	}
 }
