@@ -192,7 +192,7 @@ public class syvelinGui3dLoginProController : syvelinIGui3dLoginProController
 	{
 		Vector3 _size = m_item.size;
 		float _height = syvelin.Unity.Gui.System.skin.titelBarHeight;
-		float _left = -_size.x * 0.5f, _right = _size.x * 0.5f, _top = _size.y * 0.5f;
+		float _left = 0f, _right = _size.x, _top = 0f;
 		m_text.containerSize = _size;
 		m_text.Update();
 		m_item.mesh.Update();
@@ -211,7 +211,7 @@ public class syvelinGui3dLoginProController : syvelinIGui3dLoginProController
 			place(m_fields[i], _left, _top - _height * (i + 1), _size.x, _height);
 		}
 		place(m_ok, _left, _top - _height * (m_fields.Length + 1), _size.x * 0.5f, _height);
-		place(m_cancel, 0f, _top - _height * (m_fields.Length + 1), _size.x * 0.5f, _height);
+		place(m_cancel, _size.x * 0.5f, _top - _height * (m_fields.Length + 1), _size.x * 0.5f, _height);
 	}
 
 	private syvelinIGui3dButtonProController create_button(GameObject oParent, string label)

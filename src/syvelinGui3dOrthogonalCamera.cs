@@ -30,7 +30,7 @@ public class syvelinGui3dOrthogonalCamera : MonoBehaviour, syvelinIGui3dOrthogon
 			m_camera = gameObject.AddComponent<Camera>();
 		}
 		m_camera.orthographic = true;
-		m_camera.orthographicSize = 5f;
+		m_camera.orthographicSize = 1f;
 		m_camera.nearClipPlane = 0.1f;
 		m_camera.farClipPlane = 100f;
 		m_camera.transform.position = new Vector3(0f, 0f, -10f);

@@ -37,6 +37,7 @@ public class EveModelTests : IDisposable
 		syvelin.Unity.Gui.System.HideLayerPopUp();
 		syvelin.Unity.Gui.System.Term();
 		foreach (GameObject _object in objects.ToArray()) if (Array.IndexOf(_before, _object) < 0) GameObject.Destroy(_object);
+		GameObject.Destroy(_host);
 		Engine.Step(0.02f);
 		_device.Stop();
 		System.Console.SetOut(_out);
@@ -99,7 +100,7 @@ public class EveModelTests : IDisposable
 		Assert.Equal("House", _ctrl.CurrentNode.data.name);
 
 		syvelinIGui3dEveRowSwitchProController _light = (syvelinIGui3dEveRowSwitchProController)_ctrl.RowList.list.children[0];
-		Assert.True(_light.GetValue());
+		frames(() => _light.GetValue());
 		click(screen(_light.item.transform.Find("button")));
 		Assert.True(_light.isFeedbackBarVisible);
 		frames(() => !_light.isFeedbackBarVisible);

@@ -6,8 +6,8 @@ using Xunit;
 [Collection("Gui")]
 public class GuiBTests : GuiFixture
 {
-	// pixels of a world unit on the 1280x720 screen (orthographic size 5)
-	private const float PIXELS = 72f;
+	// pixels of a world unit on the 1280x720 screen (orthographic size 1)
+	private const float PIXELS = 360f;
 
 	private static void drag(float x, float y, float toX, float toY)
 	{
@@ -127,12 +127,12 @@ public class GuiBTests : GuiFixture
 	[Fact]
 	public void TheRightButtonOfATitleBarTakesAClickAtTheRightEnd()
 	{
-		syvelinIGui3dTitleBarProController _titleBar = centered(syvelin.Unity.Gui.System.CreateTitleBar(), new Vector3(4f, 0.5f, 0f));
+		syvelinIGui3dTitleBarProController _titleBar = centered(syvelin.Unity.Gui.System.CreateTitleBar(), new Vector3(3f, 0.5f, 0f));
 		int _left = 0, _right = 0;
 		_titleBar.buttonLeft.onClickedCallback += (sender) => _left++;
 		_titleBar.buttonRight.onClickedCallback += (sender) => _right++;
 
-		click(screenX(1.8f), screenY(0f));
+		click(screenX(1.3f), screenY(0f));
 		Assert.Equal(0, _left);
 		Assert.Equal(1, _right);
 	}
@@ -148,10 +148,10 @@ public class GuiBTests : GuiFixture
 		int _clicked = 0;
 		_window.titleBar.buttonRight.onClickedCallback += (sender) => _clicked++;
 
-		_window.item.size = new Vector3(4f, 3f, 0f);
+		_window.item.size = new Vector3(2.5f, 1.5f, 0f);
 		Assert.Equal(new[] { _child.item }, _resized);
 		// the window grows from its top left corner: the right button of the title bar (0.5 high) is at its top right corner
-		click(screenX(2.75f), screenY(0.75f));
+		click(screenX(1.25f), screenY(0.75f));
 		Assert.Equal(1, _clicked);
 	}
 

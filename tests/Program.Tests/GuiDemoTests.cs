@@ -30,6 +30,7 @@ public class GuiDemoTests : IDisposable
 	{
 		syvelin.Unity.Gui.System.HideLayerPopUp();
 		foreach (GameObject _object in GuiFixture.objects.ToArray()) if (Array.IndexOf(_before, _object) < 0) GameObject.Destroy(_object);
+		GameObject.Destroy(_host);
 		Engine.Step(0.02f);
 		System.Console.SetOut(_out);
 		Environment.SetEnvironmentVariable("UNITY_DATA_PATH", _oldDataPath);

@@ -184,7 +184,7 @@ public class GuiETests : GuiFixture
 		syvelinGui3dSystem.ShowModalRegionUnder(_button.item, true, false, () => _closed++);
 		Engine.Step(0.02f);
 
-		click(new Vector3(3f, 3f, 0f));
+		click(new Vector3(1.5f, 0.9f, 0f));
 		Assert.Equal(1, _closed);
 		click(_button.item);
 		Assert.Equal(1, _clicked);
