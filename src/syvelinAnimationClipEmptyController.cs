@@ -119,7 +119,7 @@ public class syvelinAnimationClipEmptyController : syvelinIAnimationClip
 		{
 			yield return null;
 			m_delta = m_duration > 0f ? Mathf.Min(1f, m_delta + Time.deltaTime / m_duration) : 1f;
-			if (m_delta < 1f && m_onUpdateCallback != null) m_onUpdateCallback(this, ease());
+			if (m_onUpdateCallback != null) m_onUpdateCallback(this, ease());
 		}
 		m_coroutine = null;
 		m_isRunning = false;

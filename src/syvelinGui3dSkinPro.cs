@@ -72,7 +72,7 @@ public class syvelinGui3dSkinPro : syvelinIGui3dSkinPro
 	public Texture2D shadowCircleTexture { get { return m_blank; } }
 
 	public float showFadeTime { get { return 0.3f; } }
-	public float titelBarHeight { get { return 0.5f; } }
+	public float titelBarHeight { get { return 0.1f; } }
 
 	public Texture2D eveBackgroundTexture { get { return m_blank; } }
 	public Texture2D eveBarBackground { get { return m_blank; } }

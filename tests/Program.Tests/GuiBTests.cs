@@ -150,8 +150,8 @@ public class GuiBTests : GuiFixture
 
 		_window.item.size = new Vector3(2.5f, 1.5f, 0f);
 		Assert.Equal(new[] { _child.item }, _resized);
-		// the window grows from its top left corner: the right button of the title bar (0.5 high) is at its top right corner
-		click(screenX(1.25f), screenY(0.75f));
+		// the window grows from its top left corner: the right button of the title bar (0.1 high) is at its top right corner
+		click(screenX(1.45f), screenY(0.95f));
 		Assert.Equal(1, _clicked);
 	}
 
