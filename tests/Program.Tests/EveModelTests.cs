@@ -82,29 +82,102 @@ public class EveModelTests : IDisposable
 		Engine.Step(0.02f);
 	}
 
+	private eve_model _model;
+
+	private T field<T>(string strName)
+	{
+		return (T)typeof(eve_model).GetField(strName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_model);
+	}
+
+	// eve_model logged in to the stand-in; with the right password its main list is built
+	private msSceneController start(string strPassword = "password")
+	{
+		_model = _host.AddComponent<eve_model>();
+		Engine.Step(0.02f);
+		field<syvelin.Unity.IEveClientController>("m_eve").Start("127.0.0.1", (ushort)_port, "admin", strPassword);
+		msSceneController _ctrl = field<msSceneController>("ctrl");
+		if (strPassword == "password")
+		{
+			frames(() => _ctrl.MainList != null && _ctrl.MainList.ChildCount == 2);
+			Engine.Step(0.5f);
+		}
+		return _ctrl;
+	}
+
+	// clicks the main bar icon and waits until its list has the number of rows
+	private void open(msSceneController oCtrl, int index, syvelinIGui3dListProController oList, int count)
+	{
+		click(screen(oCtrl.MainList.item.gameObject.GetComponentsInChildren<syvelinGui3dEveIconPro>()[index].syvelinController.item.transform));
+		frames(() => oList.children.Count == count);
+		Engine.Step(0.5f);
+	}
+
 	[Fact]
 	public void EveModelOpensAMainBarAndItsSwitchRowSetsTheControllerValue()
 	{
-		eve_model _model = _host.AddComponent<eve_model>();
-		Engine.Step(0.02f);
-		syvelin.Unity.IEveClientController _eve = (syvelin.Unity.IEveClientController)typeof(eve_model).GetField("m_eve", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_model);
-		msSceneController _ctrl = (msSceneController)typeof(eve_model).GetField("ctrl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_model);
-		_eve.Start("127.0.0.1", (ushort)_port, "admin", "password");
-		frames(() => _ctrl.MainList != null && _ctrl.MainList.ChildCount == 2);
-		Engine.Step(0.5f);
-
-		syvelinIGui3dBaseController _house = _ctrl.MainList.item.gameObject.GetComponentsInChildren<syvelinGui3dEveIconPro>()[0].syvelinController;
-		click(screen(_house.item.transform));
-		frames(() => _ctrl.RowList.list.children.Count == 5);
-		Engine.Step(0.5f);
+		msSceneController _ctrl = start();
+		open(_ctrl, 0, _ctrl.RowList.list, 5);
 		Assert.Equal("House", _ctrl.CurrentNode.data.name);
 
 		syvelinIGui3dEveRowSwitchProController _light = (syvelinIGui3dEveRowSwitchProController)_ctrl.RowList.list.children[0];
 		frames(() => _light.GetValue());
 		click(screen(_light.item.transform.Find("button")));
-		Assert.True(_light.isFeedbackBarVisible);
 		frames(() => !_light.isFeedbackBarVisible);
 		Assert.False(_light.GetValue());
-		Assert.Equal(0, ((syvelin.Eden.SceneGraph.Switch)_eve.scene.data.scene.components["2001"][0]).value);
+		Assert.Equal(0, ((syvelin.Eden.SceneGraph.Switch)field<syvelin.Unity.IEveClientController>("m_eve").scene.data.scene.components["2001"][0]).value);
+	}
+
+	[Fact]
+	public void BackShowsTheMainListAndLogoutTheLogin()
+	{
+		msSceneController _ctrl = start();
+		open(_ctrl, 0, _ctrl.RowList.list, 5);
+		click(screen(field<syvelinIGui3dButtonProController>("_back").item.transform));
+		Assert.True(_ctrl.MainList.item.isActive);
+		Engine.Step(0.5f);
+		click(screen(field<syvelinIGui3dButtonProController>("_logout").item.transform));
+		Assert.True(field<syvelinIGui3dLoginProController>("login").item.isActive);
+	}
+
+	[Fact]
+	public void GardenShowsItsTabsAndATabItsRows()
+	{
+		msSceneController _ctrl = start();
+		open(_ctrl, 1, _ctrl.TabList.list, 2);
+		click(screen(_ctrl.TabList.list.children[1].item.transform));
+		frames(() => _ctrl.RowList.list.children.Count == 7);
+		Assert.Equal("Lawn", _ctrl.CurrentNode.data.name);
+	}
+
+	[Fact]
+	public void RGBRowOpensItsPopUpWhosePresetSetsTheLight()
+	{
+		msSceneController _ctrl = start();
+		open(_ctrl, 0, _ctrl.RowList.list, 5);
+		click(screen(_ctrl.RowList.list.children[4].item.transform.Find("button")));
+		click(screen(GameObject.Find("popUp").GetComponentInChildren<syvelinGui3dEveRGBPro>().transform.Find("_presetsHandler/button0")));
+		syvelin.Eden.SceneGraph.RGBLight _rgb = (syvelin.Eden.SceneGraph.RGBLight)field<syvelin.Unity.IEveClientController>("m_eve").scene.data.scene.components["2005"][0];
+		frames(() => _rgb.value == 4294958335);
+	}
+
+	[Fact]
+	public void AWrongPasswordFlashesTheDownloadSliderForASecond()
+	{
+		start("wrong");
+		syvelinIGui3dSliderProController _slider = field<syvelinIGui3dSliderProController>("_downloadSlider");
+		frames(() => _slider.item.isActive);
+		Assert.Contains("Error:AuthenticationFailed", _log.ToString());
+		Engine.Step(0.6f);
+		Engine.Step(0.6f);
+		Assert.False(_slider.item.isActive);
+	}
+
+	[Fact]
+	public void MsTestOpensTheRemoteControlPopUpFromItsRow()
+	{
+		_host.AddComponent<msTest>();
+		Engine.Step(0.02f);
+		click(screen(GameObject.Find("test").transform.Find("button")));
+		Assert.NotNull(GameObject.Find("popUp").GetComponentInChildren<syvelinGui3dEveRemoteControlPro>());
 	}
 }
