@@ -983,7 +983,7 @@ public class syvelinGui3dBarController : syvelinIGui3dBaseController, syvelinIGu
     }
     /// <summary>
     /// Each button is a square with side w, the bar height. Example: a bar 2 by 0.2 gives w 0.2 and
-    /// x positions -0.9, 0 and 0.9 (the items are centered), so the right button ends at the bar's right edge.
+    /// x positions 0, 0.9 and 1.8, so the right button ends at the bar's right edge.
     /// </summary>
     void update_presentation()
     {
@@ -996,18 +996,18 @@ public class syvelinGui3dBarController : syvelinIGui3dBaseController, syvelinIGu
 		// left
 		pos = _leftButton.item.transform.localPosition;
 		_leftButton.item.size = new Vector3(w, w, 0);
-		pos.x = -_baseItem.size.x*0.5f + w*0.5f;
+		pos.x = 0;
 		pos.y = 0;
 		_leftButton.item.transform.localPosition = pos;
 		
 		// center
 		_centerButton.item.size = new Vector3(w, w, 0);
-		pos.x = 0;
+		pos.x = _baseItem.size.x*0.5f - w*0.5f;
 		_centerButton.item.transform.localPosition = pos;
 				
 		// right
 		_rightButton.item.size = new Vector3(w, w, 0);
-		pos.x = _baseItem.size.x*0.5f - w*0.5f;
+		pos.x = _baseItem.size.x - w;
 		_rightButton.item.transform.localPosition = pos;
 		
     }

@@ -188,9 +188,9 @@ public class syvelinGui3dChartController : syvelinIGui3dChartController
 		float _x = point.x, _y = m_max > m_min ? point.y / (m_max - m_min) : 0f;
 		if (m_eOrientation == EChartOrientation.Vertical)
 		{
-			return new Vector3(-_size.x * 0.5f + _y * _size.x, _size.y * 0.5f - _x * _size.y, 0f);
+			return new Vector3(_y * _size.x, -_x * _size.y, 0f);
 		}
-		return new Vector3(-_size.x * 0.5f + _x * _size.x, -_size.y * 0.5f + _y * _size.y, 0f);
+		return new Vector3(_x * _size.x, (_y - 1f) * _size.y, 0f);
 	}
 
 	private void on_layer(int layer)

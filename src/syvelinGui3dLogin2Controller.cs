@@ -541,15 +541,11 @@ public class syvelinGui3dLogin2Controller : syvelinIGui3dBaseController, syvelin
         Vector3 v = this._baseItem.size;
         v.y = 0.2f;
         this._titleBar.syvelinController.item.size = v;
-        // the items are centered: the title bar on the top edge, the list and the item view below it
-        Vector3 vBarPosition = this._titleBar.gameObject.transform.localPosition;
-        vBarPosition.y = (this._baseItem.size.y - v.y) * 0.5f;
-        this._titleBar.gameObject.transform.localPosition = vBarPosition;
 
         v.y = this._baseItem.size.y - this._titleBar.syvelinController.item.size.y;
         {
             Vector3 oPosition = this._loginList.syvelinIGui3dItem.transform.localPosition;
-            oPosition.y = -this._titleBar.syvelinController.item.size.y * 0.5f;
+            oPosition.y = -this._titleBar.syvelinController.item.size.y;
             this._loginList.syvelinIGui3dItem.transform.localPosition = oPosition;
             this._loginList.syvelinIGui3dItem.size = v;
             oPosition.z = this._loginItemView.transform.localPosition.z;
