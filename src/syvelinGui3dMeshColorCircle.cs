@@ -1,7 +1,7 @@
 using UnityEngine;
 
 //
-//  Colour wheel mesh centered on its game object: white in the centre, the hue turning around the
+//  Colour wheel mesh with its top left corner on its game object: white in the centre, the hue turning around the
 //  rim (right 1, down 0.25, left 0.5, up 0.75) and full saturation on the outer ring of thickness
 //
 public class syvelinGui3dMeshColorCircle : syvelinIGui3dMeshColorCircle
@@ -90,13 +90,13 @@ public class syvelinGui3dMeshColorCircle : syvelinIGui3dMeshColorCircle
 		Vector3[] _vertices = new Vector3[1 + _count * 2];
 		Color[] _colors = new Color[_vertices.Length];
 		int[] _triangles = new int[(_count - 1) * 9];
-		_vertices[0] = Vector3.zero;
+		_vertices[0] = new Vector3(m_size.x * 0.5f, -m_size.y * 0.5f, 0f);
 		_colors[0] = Color.white;
 		for (int i = 0; i < _count; i++)
 		{
 			Vector3 _outer = Vector3.Scale(m_directions[i], m_size * 0.5f);
-			_vertices[1 + i] = _outer * (1f - m_thickness);
-			_vertices[1 + _count + i] = _outer;
+			_vertices[1 + i] = _vertices[0] + _outer * (1f - m_thickness);
+			_vertices[1 + _count + i] = _vertices[0] + _outer;
 			_colors[1 + i] = _colors[1 + _count + i] = m_colors[i];
 		}
 		for (int i = 0; i < _count - 1; i++)
