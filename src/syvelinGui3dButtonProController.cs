@@ -56,8 +56,8 @@ public class syvelinGui3dButtonProController : syvelinIGui3dButtonProController
 			{
 				return;
 			}
+			// drawn on the next press only: the Eve rows restyle their buttons themselves when they set it
 			m_selected = value;
-			Draw();
 			if (m_onSelectCallback != null) m_onSelectCallback(this);
 		}
 	}

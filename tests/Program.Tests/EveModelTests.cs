@@ -104,6 +104,15 @@ public class EveModelTests : IDisposable
 		return _ctrl;
 	}
 
+	private static void settle()
+	{
+		for (int i = 0; i < 20; i++)
+		{
+			Engine.Step(0.05f);
+			System.Threading.Thread.Sleep(5);
+		}
+	}
+
 	// clicks the main bar icon and waits until its list has the number of rows
 	private void open(msSceneController oCtrl, int index, syvelinIGui3dListProController oList, int count)
 	{
@@ -125,6 +134,25 @@ public class EveModelTests : IDisposable
 		frames(() => !_light.isFeedbackBarVisible);
 		Assert.False(_light.GetValue());
 		Assert.Equal(0, ((syvelin.Eden.SceneGraph.Switch)field<syvelin.Unity.IEveClientController>("m_eve").scene.data.scene.components["2001"][0]).value);
+	}
+
+	[Fact]
+	public void AShutterValueComingBackFromTheControllerIsNotSentAgain()
+	{
+		msSceneController _ctrl = start();
+		open(_ctrl, 0, _ctrl.RowList.list, 5);
+		syvelinIGui3dEveRowShutterProController _shutter = (syvelinIGui3dEveRowShutterProController)_ctrl.RowList.list.children[3];
+		List<Transform> _buttons = new List<Transform>();
+		for (int i = 0; i < _shutter.item.transform.childCount; i++) if (_shutter.item.transform.GetChild(i).name == "button") _buttons.Add(_shutter.item.transform.GetChild(i));
+		// up, then down
+		click(screen(_buttons[1]));
+		settle();
+		click(screen(_buttons[0]));
+		settle();
+		int _sent = _log.ToString().Split("Set 2004").Length;
+		settle();
+		Assert.Equal(_sent, _log.ToString().Split("Set 2004").Length);
+		Assert.Equal(1, _shutter.GetValue());
 	}
 
 	[Fact]
