@@ -30,6 +30,7 @@ public class GuiDemoTests : IDisposable
 	{
 		syvelin.Unity.Gui.System.HideLayerPopUp();
 		foreach (GameObject _object in GuiFixture.objects.ToArray()) if (Array.IndexOf(_before, _object) < 0) GameObject.Destroy(_object);
+		GameObject.Destroy(_host);
 		Engine.Step(0.02f);
 		System.Console.SetOut(_out);
 		Environment.SetEnvironmentVariable("UNITY_DATA_PATH", _oldDataPath);
@@ -38,7 +39,7 @@ public class GuiDemoTests : IDisposable
 
 	private static void click(syvelinIGui3dBaseController oCtrl)
 	{
-		Vector3 _point = syvelin.Unity.Gui.System.mainCamera.camera.WorldToScreenPoint(oCtrl.item.transform.position);
+		Vector3 _point = syvelin.Unity.Gui.System.mainCamera.camera.WorldToScreenPoint(oCtrl.item.bounds.center);
 		Input.SetMouse(_point.x, _point.y, true);
 		Engine.Step(0.02f);
 		Input.SetMouse(_point.x, _point.y, false);
