@@ -192,7 +192,7 @@ public class syvelinGui3dLoginProController : syvelinIGui3dLoginProController
 	{
 		Vector3 _size = m_item.size;
 		float _height = syvelin.Unity.Gui.System.skin.titelBarHeight;
-		float _left = -_size.x * 0.5f, _right = _size.x * 0.5f, _top = _size.y * 0.5f;
+		float _left = 0f, _right = _size.x, _top = 0f;
 		m_text.containerSize = _size;
 		m_text.Update();
 		m_item.mesh.Update();
@@ -211,7 +211,7 @@ public class syvelinGui3dLoginProController : syvelinIGui3dLoginProController
 			place(m_fields[i], _left, _top - _height * (i + 1), _size.x, _height);
 		}
 		place(m_ok, _left, _top - _height * (m_fields.Length + 1), _size.x * 0.5f, _height);
-		place(m_cancel, 0f, _top - _height * (m_fields.Length + 1), _size.x * 0.5f, _height);
+		place(m_cancel, _size.x * 0.5f, _top - _height * (m_fields.Length + 1), _size.x * 0.5f, _height);
 	}
 
 	private syvelinIGui3dButtonProController create_button(GameObject oParent, string label)
@@ -225,7 +225,7 @@ public class syvelinGui3dLoginProController : syvelinIGui3dLoginProController
 	// puts a child with its top left corner at x, y of the login
 	private void place(syvelinIGui3dBaseController oChild, float x, float y, float width, float height)
 	{
-		oChild.item.transform.localPosition = new Vector3(x + width * 0.5f, y - height * 0.5f, m_zHeight);
+		oChild.item.transform.localPosition = new Vector3(x, y, m_zHeight);
 		oChild.item.size = new Vector3(width, height, 0f);
 	}
 

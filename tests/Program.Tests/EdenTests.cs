@@ -51,7 +51,7 @@ public class EdenTests : GuiFixture, IDisposable
 	private void connect()
 	{
 		_scene.client.LoginStart("127.0.0.1", (ushort)_port, "admin", "password", "Home");
-		frames(() => _log.ToString().Contains("parameter Tank (2008) = 0.75 m3"));
+		frames(() => _log.ToString().Contains("parameter Tank (2021) = 0.75 m3"));
 	}
 
 	[Fact]
