@@ -84,4 +84,13 @@ public class EdenTests : GuiFixture, IDisposable
 		frames(() => _bar.syvelinIGui3dBarGraphController.value == 0.5f);
 		Assert.False(_bar.syvelinIEdenParameterController.waitingResponse);
 	}
+
+	[Fact]
+	public void AWrongPasswordKeepsTheLoginAndBuildsNoPlant()
+	{
+		_scene.client.LoginStart("127.0.0.1", (ushort)_port, "admin", "wrong");
+		frames(() => _log.ToString().Contains("Eden: AuthenticationFailed"));
+		Assert.DoesNotContain("Eden: plant", _log.ToString());
+		Assert.True(_scene.login.item.isActive);
+	}
 }
