@@ -47,7 +47,8 @@ namespace EveController
     {
       int port = args.Length > 0 ? int.Parse(args[0]) : 18000;
       new Controller(Path.Combine(AppContext.BaseDirectory, "eve.eden")).Start(port);
-      Console.WriteLine("Eve controller stand-in on 127.0.0.1:" + port + " (user " + User + ", password " + Password + ")");
+      Camera.Start(18080);
+      Console.WriteLine("Eve controller stand-in on 127.0.0.1:" + port + " (user " + User + ", password " + Password + "), camera on 127.0.0.1:18080");
       Thread.Sleep(Timeout.Infinite);
     }
 
