@@ -132,6 +132,7 @@ public class syvelinAccounts : syvelinIAccounts
 			}
 			
 			Setting.SaveLoginResources(resources);
+			m_mapAccounts[newAccount.name] = newAccount;
 		}
 		catch(Exception e)
 		{

@@ -95,6 +95,20 @@ public class MiscTests
 		}
 	}
 
+	// an account added in this session can be made favourite before the next load
+	[Fact]
+	public void AnAddedAccountTakesItsFavoriteAtOnce()
+	{
+		Setting.pathDb = Path.Combine(Path.GetTempPath(), "accounts-" + Guid.NewGuid().ToString("N") + ".eden");
+		Setting.Create();
+		syvelinAccounts _accounts = new syvelinAccounts();
+		_accounts.ChangeStorage(new syvelinAccount { name = string.Empty }, new syvelinAccount { name = "New Account", host = "127.0.0.1" });
+		_accounts.SetFavoriteStorage("New Account", true);
+		_accounts.LoadStorage();
+		File.Delete(Setting.pathDb);
+		Assert.Equal("New Account", Assert.Single(_accounts.favoriteAccounts).name);
+	}
+
 	[Fact]
 	public void DriverEveLogsInAndReportsOpened()
 	{
