@@ -37,6 +37,9 @@ public class syvelinEdenSceneController : syvelinIEdenSceneController
 		foreach (syvelinIAccount _a in m_accounts.accounts) add_login(_a);
 		m_login.onStartLoginCallback += (sender, item) => start(item.properties.name, item.properties.ipAddress, item.properties.userName, item.properties.password);
 		m_login.onStopLoginCallback += (sender, item) => { if (item != null) stop(); };
+		m_login.onChangedCallback += (sender, item, oldProperties) => m_accounts.ChangeStorage(account(oldProperties), account(item.properties));
+		m_login.onRemoveCallback += (sender, item) => m_accounts.RemoveStorage(item.properties.name);
+		m_login.onFavoriteCallback += (sender, item) => m_accounts.SetFavoriteStorage(item.properties.name);
 
 		m_client = new syvelinEdenClientController();
 		m_client.onResolveIP += (sender, ip) => syvelin.Console.WriteLine(sender.logPrefix + sender.beginAddress + " is " + ip);
@@ -111,6 +114,18 @@ public class syvelinEdenSceneController : syvelinIEdenSceneController
 		_properties.userName = oAccount.user;
 		_properties.password = oAccount.password;
 		m_login.AddLogin(_properties);
+	}
+
+	// the saved account of a login, a favourite one staying favourite
+	private syvelinAccount account(syvelinLogin2ItemProperties oProperties)
+	{
+		syvelinAccount _account = new syvelinAccount();
+		_account.name = oProperties.name;
+		_account.host = oProperties.ipAddress;
+		_account.user = oProperties.userName;
+		_account.password = oProperties.password;
+		foreach (syvelinIAccount _a in m_accounts.favoriteAccounts) _account.isFavorite |= _a.name == oProperties.name;
+		return _account;
 	}
 
 	private void start(string strName, string strHost, string strUser, string strPassword)

@@ -93,4 +93,19 @@ public class EdenTests : GuiFixture, IDisposable
 		Assert.DoesNotContain("Eden: plant", _log.ToString());
 		Assert.True(_scene.login.item.isActive);
 	}
+
+	[Fact]
+	public void ALoginAddedInTheListIsSavedAndMarkedFavorite()
+	{
+		syvelinGui3dLogin2Controller _login = (syvelinGui3dLogin2Controller)_scene.login;
+		click(_login.titleBar.right);
+		syvelinIGui3dLogin2ItemController _item = _login.sharedItemView.currentItem;
+		_login.sharedItemView.titleValue = "Home";
+		_login.sharedItemView.ipAddressValue = "127.0.0.1";
+		click(_login.titleBar.left);
+		click(_item.favoriteItem);
+		syvelinAccounts _accounts = new syvelinAccounts();
+		_accounts.LoadStorage();
+		Assert.Equal("127.0.0.1", _accounts.favoriteAccounts[0].host);
+	}
 }
