@@ -11,4 +11,9 @@ public class syvelinAccount : syvelinIAccount
 	public string		color		{ get; set; }
 	public string		colorName	{ get; set; }
 	public byte[]		image		{ get; set; }
+
+	public override string ToString()
+	{
+		return name + " (" + user + "@" + host + ")";
+	}
 };

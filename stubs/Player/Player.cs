@@ -52,7 +52,8 @@ static class Player
             if (release) { Input.SetMouse(mouse.x, mouse.y, false); down = false; release = false; }
             if (releaseKey != KeyCode.None) { Input.SetKey(releaseKey, false); releaseKey = KeyCode.None; }
             string line;
-            while (!released && clock.Elapsed.TotalSeconds >= waitUntil && !release && releaseKey == KeyCode.None && lines.TryDequeue(out line))
+            bool typed = false;
+            while (!released && !typed && clock.Elapsed.TotalSeconds >= waitUntil && !release && releaseKey == KeyCode.None && lines.TryDequeue(out line))
             {
                 string[] p = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
                 if (p.Length == 0) continue;
@@ -67,7 +68,7 @@ static class Player
                         case "up": mouse = new Vector3(F(xy[0]), F(xy[1])); down = false; break;
                         case "move": mouse = new Vector3(F(xy[0]), F(xy[1])); break;
                         case "key": releaseKey = (KeyCode)Enum.Parse(typeof(KeyCode), rest.Trim(), true); Input.SetKey(releaseKey, true); break;
-                        case "text": Input.AddText(rest); break;
+                        case "text": Input.AddText(rest); typed = true; break;
                         case "wait": waitUntil = clock.Elapsed.TotalSeconds + F(rest); break;
                         case "quit": quit = true; break;
                         default: Console.WriteLine("player: unknown command '" + line + "'"); break;
