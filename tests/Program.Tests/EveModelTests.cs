@@ -67,6 +67,23 @@ public class EveModelTests : IDisposable
 		Assert.Contains("List Interface", _log.ToString());
 	}
 
+	[Fact]
+	public void EveSceneReplacesItsMenuWhenTheSceneIsReadyAgain()
+	{
+		syvelin.Unity.Gui.System.Init(_host.AddComponent<syvelin.Unity.EveScene>(), 60, false, syvelinEGui3dSkinPro.Eve);
+		Engine.Step(0.02f);
+		syvelin.Unity.IEveClientController _eve = _host.GetComponent<syvelin.Unity.EveClient>().syvelinController;
+		int _ready = 0;
+		_eve.onSceneReadyCallback += (sender) => _ready++;
+		for (int i = 1; i <= 2; i++)
+		{
+			_eve.Start("127.0.0.1", (ushort)_port, "admin", "password");
+			frames(() => _ready == i);
+		}
+		Engine.Step(0.02f);
+		Assert.Single(_host.GetComponentsInChildren<syvelinGui3dMenuPro>());
+	}
+
 	private static Vector3 screen(Transform oTransform)
 	{
 		return syvelin.Unity.Gui.System.mainCamera.camera.WorldToScreenPoint(oTransform.GetComponent<BoxCollider>().bounds.center);

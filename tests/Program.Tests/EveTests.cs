@@ -148,6 +148,17 @@ public class EveTests : IDisposable
 		Assert.Equal(2, _eve.scene.children.Count);
 	}
 
+	// the saved addresses: the unreachable one gives way to the other on the port the client was started with
+	[Fact]
+	public void UnreachableHostFallsBackToTheOtherAddress()
+	{
+		Setting.SaveLoginResolve(new Setting.LoginResolve { NAME = "Connection Name", DATA = "{\"localip\":\"127.0.0.1\",\"remoteip\":\"127.0.0.2\"}" });
+		_eve.Start("127.0.0.2", (ushort)_port, "admin", "password");
+		pump(() => _ready > 0);
+		Assert.Equal("127.0.0.1", _eve.currentAddress);
+		Assert.Equal(_port, ((syvelin.Eden.TcpClientEve.Client)_eve.commands).commandClient.port);
+	}
+
 	[Fact]
 	public void TagsFindNodes()
 	{

@@ -628,19 +628,22 @@ namespace syvelin.Unity
           {
             onInfo("Try to reach " + m_remoteAddress);
             m_eve.Stop();
-            m_timer = new System.Threading.Timer((state)=>{ m_eve.Start(m_remoteAddress, 18000, m_userName, m_userPassword); ((System.Threading.Timer)state).Dispose(); }, m_timer, 1000, System.Threading.Timeout.Infinite);
+            m_timer = new System.Threading.Timer((state)=>{ m_eve.Start(m_remoteAddress, m_eve.commandClient.port, m_userName, m_userPassword); ((System.Threading.Timer)state).Dispose(); });
+            m_timer.Change(1000, System.Threading.Timeout.Infinite);
           }
           else if(currentAddress == m_remoteAddress)
           {
             onInfo("Try to reach " + m_localAddress);
             m_eve.Stop();
-            m_timer = new System.Threading.Timer((state)=>{ m_eve.Start(m_localAddress, 18000, m_userName, m_userPassword); ((System.Threading.Timer)state).Dispose(); }, m_timer, 1000, System.Threading.Timeout.Infinite);
+            m_timer = new System.Threading.Timer((state)=>{ m_eve.Start(m_localAddress, m_eve.commandClient.port, m_userName, m_userPassword); ((System.Threading.Timer)state).Dispose(); });
+            m_timer.Change(1000, System.Threading.Timeout.Infinite);
           }
           else
           {
             onInfo("Try to reach " + m_localAddress);
             m_eve.Stop();
-            m_timer = new System.Threading.Timer((state)=>{ m_eve.Start(m_localAddress, 18000, m_userName, m_userPassword); ((System.Threading.Timer)state).Dispose(); }, m_timer, 1000, System.Threading.Timeout.Infinite);
+            m_timer = new System.Threading.Timer((state)=>{ m_eve.Start(m_localAddress, m_eve.commandClient.port, m_userName, m_userPassword); ((System.Threading.Timer)state).Dispose(); });
+            m_timer.Change(1000, System.Threading.Timeout.Infinite);
           }
         }
       }

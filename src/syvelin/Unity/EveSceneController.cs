@@ -2,9 +2,10 @@
  * Connects a scene controller to the EVE client and rebuilds a vertical icon menu whenever the
  * client reports the scene as ready. Init must run first: it adds the client component and
  * subscribes the info, error, loading and ready handlers. onSceneReady releases earlier textures
- * and then calls demo. demo turns the scene's source images into named textures and creates one
- * button per direct child of the scene root, textured through its first icon's srcId. The
- * ResourcesManager is shared state: demo fills it, and both onSceneReady and Term empty it.
+ * and the earlier menu and then calls demo. demo turns the scene's source images into named
+ * textures and creates one button per direct child of the scene root that has an icon, textured
+ * through its first icon's srcId. The ResourcesManager is shared state: demo fills it, and both
+ * onSceneReady and Term empty it.
  */
 using System;
 using System.Collections.Generic;
@@ -19,6 +20,7 @@ namespace syvelin.Unity
 		MonoBehaviour				m_mono;
 		IEveClientController 		m_eve;
 		ResourcesManager			m_resources = new ResourcesManager();
+		syvelinIGui3dMenuProController	m_menu;
 		
 		// -------------------------------------
 		public EveSceneController()
@@ -65,6 +67,7 @@ namespace syvelin.Unity
 			try
 			{
 				m_resources.DestroyAllResources();
+				if(m_menu != null) { GameObject.Destroy(m_menu.item.gameObject); m_menu = null; }
 				demo();
 			}
 			catch(Exception e)
@@ -110,7 +113,7 @@ namespace syvelin.Unity
 				// 0.1, so buttons are 0.1 square and the menu is 0.1 wide by 2.0 tall.
 				float						fTitleBarThickness	= (float)oScene.mainBarWidth / (float)oScene.canvas.w;
 				List<Tree<Base>>			oChildren			= oNode.children;
-				syvelinIGui3dMenuProController 	oMenu				= Factory.CreateMenu(this.m_mono.transform, false);
+				syvelinIGui3dMenuProController 	oMenu				= m_menu = Factory.CreateMenu(this.m_mono.transform, false);
 				
 				oMenu.titleBar.item.isActive		= true;
 				oMenu.label							= "eVe";
@@ -128,8 +131,9 @@ namespace syvelin.Unity
 					syvelinIGui3dButtonProController	oButton;
 					
 					oModel						= oChildren[i].data;
-					// An element with no icons throws here; the catch at the end logs it and skips
-					// the remaining buttons and the menu Update.
+					// An element with no icons gets no button; the remaining buttons and the menu
+					// Update still run.
+					if(oModel.icons.Count == 0) continue;
 					oModelIcon					= oModel.icons[0];
 					
 					oButton						= syvelin.Unity.Gui.System.CreateButton();
