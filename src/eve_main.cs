@@ -18,6 +18,7 @@ public class eve_main : MonoBehaviour
 {
     private IEveClientController    m_eve;
     private ResourcesManager        m_resources = new ResourcesManager();
+    private syvelinIGui3dButtonProController m_button;
 
     void Awake()
     {
@@ -165,7 +166,8 @@ public class eve_main : MonoBehaviour
                     if (_child.eType == syvelin.Eden.SceneGraph.EType.Switch)
                     {
                         Switch _switchChild = (_child as Switch);
-                            syvelinIGui3dButtonProController oBtn = syvelinGui3dSystem.Create3dButtonPro().syvelinController;
+                            if (m_button != null) GameObject.Destroy(m_button.item.gameObject);
+                            syvelinIGui3dButtonProController oBtn = m_button = syvelinGui3dSystem.Create3dButtonPro().syvelinController;
                             oBtn.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
                             oBtn.toggle = true;
                             oBtn.Update();
@@ -198,7 +200,7 @@ public class eve_main : MonoBehaviour
             for (int i = 0; i < _children.Count; i++)            
             {
                 Base _child = _children[i].data;
-                
+                if (_child.icons.Count == 0) continue;
                 Icon _icon = _child.icons[0];
                 Texture2D _texture = m_resources.GetTexture2D(_icon.srcId);
                 Console.WriteLine(_texture.width+"x"+_texture.height);
