@@ -217,9 +217,9 @@ public class syvelinGui3dEveIconProController : syvelinIGui3dBaseController, syv
             {
                 iconState = !iconState;
         
-                _iconLetterBox.item.mesh.texture       = _icons.icon;
-                _iconLetterBox.item.mesh.textureOffset = _icons.iconTextureOffset;
-                _iconLetterBox.item.mesh.textureSize   = _icons.iconTextureSize;
+                _iconLetterBox.item.mesh.texture       = _icons.iconSelected;
+                _iconLetterBox.item.mesh.textureOffset = _icons.iconSelectedTextureOffset;
+                _iconLetterBox.item.mesh.textureSize   = _icons.iconSelectedTextureSize;
             }
         };
 
@@ -231,7 +231,7 @@ public class syvelinGui3dEveIconProController : syvelinIGui3dBaseController, syv
         {   
         };
         
-        _iconLetterBox.item.transform.position = localPosition;
+        _iconLetterBox.item.transform.localPosition = localPosition;
         _iconLetterBox.item.isInteractive      = false;
         _iconLetterBox.item.mesh.texture       = null;
 

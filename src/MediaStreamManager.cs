@@ -2,8 +2,8 @@
  * Keeps one stream per address in a static dictionary, so every camera view asking for the same
  * url shares one decoder and one texture. GetTexture registers a view with its stream. Update
  * takes at most one frame from each stream per frame and passes it on. OnHideRow stops every
- * stream. Clean destroys them all and drops the dictionary, which GetTexture or Update rebuild
- * empty on next use.
+ * stream. Clean destroys them all and drops the dictionary, which GetTexture, Update, OnHideRow
+ * or Clean rebuild empty on next use.
  */
 using System;
 using UnityEngine;
@@ -58,6 +58,11 @@ public class MediaStreamManager : MonoBehaviour
 	
 	public static void OnHideRow ()
 	{
+		if ( streaming == null )
+		{
+			streaming = new Dictionary<string, VideoStreaming>();
+		}
+		
 		VideoStreaming[] streamCopy = new VideoStreaming[streaming.Values.Count];
 		streaming.Values.CopyTo(streamCopy,0);
 		
@@ -74,6 +79,11 @@ public class MediaStreamManager : MonoBehaviour
 	
 	static void OnDestroy ()
 	{
+		if ( streaming == null )
+		{
+			streaming = new Dictionary<string, VideoStreaming>();
+		}
+		
 		VideoStreaming[] streamCopy = new VideoStreaming[streaming.Values.Count];
 		streaming.Values.CopyTo(streamCopy,0);
 		

@@ -101,7 +101,7 @@ public class msTest : MonoBehaviour
     public static syvelinIGui3dEveButtonMatrixProController CreateButtonMatrixTest()
     {
         var obj = new GameObject("syvelin.Unity.ButtonMatrix");
-        obj.transform.parent = obj.transform;
+        obj.transform.parent = null;
         BoxCollider c = obj.AddComponent<BoxCollider>();
         c.size = new Vector3(1f, 1f, 0f);
         syvelinGui3dEveButtonMatrixPro b = obj.AddComponent<syvelinGui3dEveButtonMatrixPro>();
@@ -688,7 +688,7 @@ public class msTest : MonoBehaviour
         c.text.offset = new Vector3(msUtility.CalculateHeightRow(0) * 0.25f, 0);
         c.isFeedbackBarVisible = false;
         c.Update();
-        c.item.name = "RGBLigth";
+        c.item.name = name;
         return c;
     }
 
@@ -753,7 +753,7 @@ public class msTest : MonoBehaviour
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveIconPro r = o.AddComponent<syvelinGui3dEveIconPro>();
         syvelinIGui3dEveIconProController c = (syvelinIGui3dEveIconProController)r.syvelinController;
-        c.item.transform.parent = o.transform;
+        c.item.transform.parent = null;
         c.item.size = new Vector3(syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x, msUtility.CalculateHeightRow(0) * 1.8f, 0f);
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
         c.text.fontSize = msUtility.CalculateHeightRow(0) * 0.3f;
@@ -780,7 +780,7 @@ public class msTest : MonoBehaviour
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveRGBPro r = o.AddComponent<syvelinGui3dEveRGBPro>();
         syvelinIGui3dEveRGBProController c = (syvelinIGui3dEveRGBProController)r.syvelinController;
-        c.item.transform.parent = o.transform;
+        c.item.transform.parent = null;
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
         c.text.fontSize = msUtility.CalculateHeightRow(0) * 0.3f;
         c.item.mesh.texture = null;

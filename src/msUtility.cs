@@ -15,8 +15,8 @@ public class msUtility
 	}
 
 	public static bool UseFahrenheit{
-		get { return isCelsius; }
-		set { isCelsius = value; }
+		get { return !isCelsius; }
+		set { isCelsius = !value; }
 	}
 
 	public static float CalculateHeightRow(float screenX = 0){

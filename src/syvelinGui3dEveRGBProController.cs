@@ -360,10 +360,10 @@ public class syvelinGui3dEveRGBProController : syvelinIGui3dBaseController, syve
         // moved.
         this.update_handlers_from_hsb();
 
-        // The presets take the full width and the height left under the wheel plus a 0.1 gap, and
-        // the divider runs across the item at the grid's top edge.
-        this._presetsHandler.item.size = new Vector3(this._baseItem.size.x, this._baseItem.size.y - (this._colorMesh.size.y + 0.1f));
-        this._presetsHandler.item.transform.localPosition = new Vector3((this._baseItem.size.x - this._presetsHandler.item.size.x) / 2.0f, -(this._colorMesh.size.y + 0.1f), this._presetsHandler.item.transform.localPosition.z);
+        // The presets take the full width and the height left under the gap, the wheel and a
+        // further 0.1 gap, and the divider runs across the item at the grid's top edge.
+        this._presetsHandler.item.size = new Vector3(this._baseItem.size.x, this._baseItem.size.y - (offset + this._colorMesh.size.y + 0.1f));
+        this._presetsHandler.item.transform.localPosition = new Vector3((this._baseItem.size.x - this._presetsHandler.item.size.x) / 2.0f, -(offset + this._colorMesh.size.y + 0.1f), this._presetsHandler.item.transform.localPosition.z);
 
         this._linesPoints[0].x = 0.0f;
         this._linesPoints[0].y = this._presetsHandler.item.transform.localPosition.y;

@@ -191,6 +191,8 @@ public class syvelinGui3dEveRGBRowProController : syvelinIGui3dBaseController, s
     {
         int l = oObj.layer;
         _color.item.layer = l;
+        _switchButton.item.layer = l;
+        oSlider.item.layer = l;
         _intensityValue.gameObject.layer = l;
     }
 
@@ -202,6 +204,8 @@ public class syvelinGui3dEveRGBRowProController : syvelinIGui3dBaseController, s
     void onTransparencyChanged(float transparency)
     {
         _color.item.transparency = transparency;
+        _switchButton.item.transparency = transparency;
+        oSlider.item.transparency = transparency;
         _intensityValue.transparency = transparency;
     }
 

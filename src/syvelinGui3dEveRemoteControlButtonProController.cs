@@ -141,6 +141,7 @@ public class syvelinGui3dEveRemoteControlButtonProController : syvelinIGui3dBase
 
   private void onLayerChanged(GameObject oObj, int previousLayer)
   {
+    _icon.item.layer = oObj.layer;
   }
 
   private void onSizeChanged(syvelinIGui3dItem oObj, Vector3 newSize, Vector3 previousSize)
@@ -150,6 +151,7 @@ public class syvelinGui3dEveRemoteControlButtonProController : syvelinIGui3dBase
 
   private void onTransparencyChanged(float transparency)
   {
+    _icon.item.transparency = transparency;
   }
 
   /// <summary>This method is called when the item state has changed.</summary>
@@ -162,7 +164,7 @@ public class syvelinGui3dEveRemoteControlButtonProController : syvelinIGui3dBase
   {
     float iconWidth = _base.item.size.y;
     _icon.item.size = new Vector3(_base.item.size.y, _base.item.size.y);
-    _icon.item.transform.localPosition = new Vector3(0, 0, _base.item.transform.localPosition.z - 0.001f);
+    _icon.item.transform.localPosition = new Vector3(0, 0, _zHeight);
 
     if (_icon.image == null)
     {

@@ -207,6 +207,9 @@ public class syvelinGui3dEveRemoteNavigatorProController : syvelinIGui3dBaseCont
     private void onLayerChanged(GameObject oObj, int previousLayer) {
         int iLayer = oObj.layer;
         _textItem.gameObject.layer = _baseItem.layer = _joystick.item.layer = _axis.item.layer = iLayer;
+        for(int i=0; i<_functionButton.Length;i++){
+            _functionButton[i].item.layer = iLayer;
+        }
     }
 
     private void onSizeChanged(syvelinIGui3dItem oObj, Vector3 newSize, Vector3 previousSize) {
@@ -216,6 +219,9 @@ public class syvelinGui3dEveRemoteNavigatorProController : syvelinIGui3dBaseCont
     private void onTransparencyChanged(float transparency) {
         float ft = transparency;
         _textItem.transparency = _baseItem.transparency = _joystick.item.transparency = _axis.item.transparency = ft;
+        for(int i=0; i<_functionButton.Length;i++){
+            _functionButton[i].item.transparency = ft;
+        }
     }
 
     private void onClicked(syvelinSelectionManager.SelectionData oData) {
@@ -316,7 +322,7 @@ public class syvelinGui3dEveRemoteNavigatorProController : syvelinIGui3dBaseCont
 
     void update_presentation() {
         _joystick.item.size = _baseItem.size;
-        _joystick.item.transform.localPosition = new Vector3((_baseItem.size.x - _joystick.item.size.x)/2, -(_baseItem.size.y - _joystick.item.size.y)/2, _baseItem.transform.localPosition.z - 0.002f);
+        _joystick.item.transform.localPosition = new Vector3((_baseItem.size.x - _joystick.item.size.x)/2, -(_baseItem.size.y - _joystick.item.size.y)/2, -0.002f);
         
         if(_baseItem.size.x >= _baseItem.size.y){
             maxX = maxY = _baseItem.size.y/6;
@@ -324,7 +330,7 @@ public class syvelinGui3dEveRemoteNavigatorProController : syvelinIGui3dBaseCont
             maxX = maxY = _baseItem.size.x/6;
         }
         _axis.item.size = new Vector3(maxX * 6, maxY * 6);
-        _axis.item.transform.localPosition = new Vector3((_baseItem.size.x - _axis.item.size.x)/2, -(_baseItem.size.y - _axis.item.size.y)/2, _baseItem.transform.localPosition.z);
+        _axis.item.transform.localPosition = new Vector3((_baseItem.size.x - _axis.item.size.x)/2, -(_baseItem.size.y - _axis.item.size.y)/2, 0f);
         for(int i=0; i<_functionButton.Length;i++){
             _functionButton[i].item.size = new Vector3(_baseItem.size.x/4, _baseItem.size.y/4);
         }

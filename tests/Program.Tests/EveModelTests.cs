@@ -206,4 +206,12 @@ public class EveModelTests : IDisposable
 		click(screen(GameObject.Find("test").transform.Find("button")));
 		Assert.NotNull(GameObject.Find("popUp").GetComponentInChildren<syvelinGui3dEveRemoteControlPro>());
 	}
+
+	[Fact]
+	public void RowsHiddenAfterTheStreamsAreCleanedStopNothing()
+	{
+		syvelin.Unity.Gui.System.Init(_host.AddComponent<MediaStreamManager>(), 60, false, syvelinEGui3dSkinPro.Eve);
+		MediaStreamManager.Clean();
+		MediaStreamManager.OnHideRow();
+	}
 }

@@ -211,4 +211,45 @@ public class GuiEveRowTests : GuiFixture
 		Assert.Equal(new ArraySegment<float>(_temperatures, 0, 24), new ArraySegment<float>(_chrono.GetTemperaturesValue(), 4 * 24, 24));
 		Assert.Equal(0f, _chrono.GetTemperaturesValue()[2 * 24]);
 	}
+
+	[Fact]
+	public void ASelectableIconClickedShowsItsSelectedTexture()
+	{
+		Texture2D _idle = new Texture2D(1, 1), _selected = new Texture2D(1, 1);
+		syvelinIGui3dEveIconProController _icon = msTest.create_Icon("icon", _idle, Vector2.one, Vector2.zero, Color.white, _selected, Vector2.one, Vector2.zero, Color.white, 0);
+		_icon.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
+		Engine.Step(0.02f);
+
+		click(screen(_icon.item.transform));
+		Assert.Same(_selected, _icon.content.item.mesh.texture);
+	}
+
+	[Fact]
+	public void RGBRowMovesAllItsPartsToANewLayer()
+	{
+		syvelinIGui3dEveRGBRowProController _rgb = msTest.create_RGBRow("RGB light");
+		Assert.Equal("RGB light", _rgb.item.name);
+		_rgb.item.layer = syvelin.Unity.Gui.System.popUpLayerID;
+		foreach (Transform _part in _rgb.item.gameObject.GetComponentsInChildren<Transform>())
+			Assert.Equal(syvelin.Unity.Gui.System.popUpLayerID, _part.gameObject.layer);
+	}
+
+	[Fact]
+	public void RemoteControlButtonIconStaysOnTheButtonFaceAtAnyDepth()
+	{
+		syvelinIGui3dEveRemoteControlButtonProController _button = msTest.create_remoteControlButton();
+		float _face = _button.icon.item.transform.localPosition.z;
+		_button.item.transform.parent = syvelin.Unity.Gui.System.CreateObject().transform;
+		_button.item.transform.localPosition = new Vector3(0f, 0f, -0.5f);
+		_button.Update();
+		Assert.Equal(_face, _button.icon.item.transform.localPosition.z);
+	}
+
+	[Fact]
+	public void TemperaturesAreInCelsiusUntilFahrenheitIsChosen()
+	{
+		// a fresh load of the program, whose settings no other test has changed
+		System.Reflection.Assembly _program = new System.Runtime.Loader.AssemblyLoadContext(null, true).LoadFromAssemblyPath(typeof(msUtility).Assembly.Location);
+		Assert.False((bool)_program.GetType("msUtility").GetProperty("UseFahrenheit").GetValue(null));
+	}
 }
