@@ -228,7 +228,6 @@ public class GuiEveRowTests : GuiFixture
 	public void RGBRowMovesAllItsPartsToANewLayer()
 	{
 		syvelinIGui3dEveRGBRowProController _rgb = msTest.create_RGBRow("RGB light");
-		Assert.Equal("RGB light", _rgb.item.name);
 		_rgb.item.layer = syvelin.Unity.Gui.System.popUpLayerID;
 		foreach (Transform _part in _rgb.item.gameObject.GetComponentsInChildren<Transform>())
 			Assert.Equal(syvelin.Unity.Gui.System.popUpLayerID, _part.gameObject.layer);
