@@ -42,7 +42,8 @@ public class eden_main : MonoBehaviour
         {
             m_scene.autoConnect = false;
             m_scene.login.item.isActive = false;
-            m_scene.client.driver.Start("controller.example", 18000, "admin", "password");
+            // the Quadera controller's account comes from the settings EDEN_USER and EDEN_PASSWORD
+            m_scene.client.driver.Start("controller.example", 18000, Environment.GetEnvironmentVariable("EDEN_USER"), Environment.GetEnvironmentVariable("EDEN_PASSWORD"));
         }
     }
     // Update is called once per frame

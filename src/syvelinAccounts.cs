@@ -66,6 +66,10 @@ public class syvelinAccounts : syvelinIAccounts
 			if(m_mapAccounts.ContainsKey(accountName))
 			{
 				Setting.SetFavoriteLogin(accountName, isFavorite);
+				m_favoriteAccounts.Remove(m_mapAccounts[accountName]);
+				m_accounts.Remove(m_mapAccounts[accountName]);
+				m_mapAccounts[accountName].isFavorite = isFavorite;
+				(isFavorite ? m_favoriteAccounts : m_accounts).Add(m_mapAccounts[accountName]);
 			}
 		}
 		catch(Exception e)
@@ -87,6 +91,8 @@ public class syvelinAccounts : syvelinIAccounts
 				Setting.DeleteLogin(accountName);
 				Setting.DeleteLoginResources(accountName);
 				Setting.DeleteLoginResolve(accountName);
+				m_favoriteAccounts.Remove(m_mapAccounts[accountName]);
+				m_accounts.Remove(m_mapAccounts[accountName]);
 				m_mapAccounts.Remove(accountName);
 			}
 		}
@@ -110,6 +116,8 @@ public class syvelinAccounts : syvelinIAccounts
 				Setting.DeleteLogin(oldAccount.name);
 				Setting.DeleteLoginResources(oldAccount.name);
 				Setting.DeleteLoginResolve(oldAccount.name);
+				m_favoriteAccounts.Remove(m_mapAccounts[oldAccount.name]);
+				m_accounts.Remove(m_mapAccounts[oldAccount.name]);
 				m_mapAccounts.Remove(oldAccount.name);
 			}
 			
@@ -133,6 +141,7 @@ public class syvelinAccounts : syvelinIAccounts
 			
 			Setting.SaveLoginResources(resources);
 			m_mapAccounts[newAccount.name] = newAccount;
+			(newAccount.isFavorite ? m_favoriteAccounts : m_accounts).Add(newAccount);
 		}
 		catch(Exception e)
 		{

@@ -40,7 +40,7 @@ public class syvelinEdenChart : MonoBehaviour
         _btn.item.selectable.onChildrenNotify +=
                delegate(syvelinSelectionManager.SelectionData oData)
                {
-                   GameObject parent = this.transform.parent.gameObject;
+                   GameObject parent = this.transform.parent != null ? this.transform.parent.gameObject : null;
                    if (parent != null)
                    {
                        syvelinSelectable selectable = parent.GetComponent<syvelinSelectable>();

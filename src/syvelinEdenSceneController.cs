@@ -37,6 +37,7 @@ public class syvelinEdenSceneController : syvelinIEdenSceneController
 		foreach (syvelinIAccount _a in m_accounts.accounts) add_login(_a);
 		m_login.onStartLoginCallback += (sender, item) => start(item.properties.name, item.properties.ipAddress, item.properties.userName, item.properties.password);
 		m_login.onStopLoginCallback += (sender, item) => { if (item != null) stop(); };
+		m_login.onAddCallback += (sender, item) => m_accounts.ChangeStorage(account(new syvelinLogin2ItemProperties()), account(item.properties));
 		m_login.onChangedCallback += (sender, item, oldProperties) => m_accounts.ChangeStorage(account(oldProperties), account(item.properties));
 		m_login.onRemoveCallback += (sender, item) => m_accounts.RemoveStorage(item.properties.name);
 		m_login.onFavoriteCallback += (sender, item) => m_accounts.SetFavoriteStorage(item.properties.name);

@@ -22,6 +22,8 @@ public class syvelinGui3dLogin2Controller : syvelinIGui3dBaseController, syvelin
 
     private syvelinIGui3dLogin2ItemController _autoConncetLogin = null;
 
+    private syvelinIGui3dLogin2ItemController _newLogin = null;
+
     private syvelinGui3dBar _titleBar = null;
 
     private ELogin2TitelBarMode _eTitleBarMode = ELogin2TitelBarMode.Normal;
@@ -126,7 +128,7 @@ public class syvelinGui3dLogin2Controller : syvelinIGui3dBaseController, syvelin
             defaultProperties.name = "New Account";
         }
 
-        itemProperties.name = this.ensure_no_duplicate_name(null, defaultProperties.name);
+        defaultProperties.name = this.ensure_no_duplicate_name(null, defaultProperties.name);
         syvelinIGui3dLogin2Item childItem = syvelinGui3dSystem.Create3dLogin2Item();
         syvelinIGui3dLogin2ItemController childController = childItem.syvelinController;
         childController.item.size = new Vector3(this._baseItem.size.x, 0.4f, 0f);
@@ -175,6 +177,7 @@ public class syvelinGui3dLogin2Controller : syvelinIGui3dBaseController, syvelin
 
             if (_onRemoveCallback != null)
                 _onRemoveCallback(this, oLoginToRemove);
+            GameObject.Destroy(oLoginToRemove.item.gameObject);
         }
 
         return (oLoginToRemove != null);
@@ -437,7 +440,13 @@ public class syvelinGui3dLogin2Controller : syvelinIGui3dBaseController, syvelin
             newProperties.name = this.ensure_no_duplicate_name(current, newProperties.name);
             current.properties = newProperties;
 
-            if (this._onChangedCallback != null)
+            if ((object)current == (object)this._newLogin)
+            {
+                this._newLogin = null;
+                if (this._onAddCallback != null)
+                    _onAddCallback(this, current);
+            }
+            else if (this._onChangedCallback != null)
                 _onChangedCallback(this, current, oldProperties);
         }
     }
@@ -451,6 +460,7 @@ public class syvelinGui3dLogin2Controller : syvelinIGui3dBaseController, syvelin
                     syvelinLogin2ItemProperties properties = new syvelinLogin2ItemProperties();
                     properties.texture = syvelinGui3dSystem.skin.backgroundSceneTexture;
                     syvelinIGui3dLogin2ItemController newLogin = this.AddLogin(properties);
+                    this._newLogin = newLogin;
                     this._loginItemView.syvelinController.Show(newLogin);
                 }
                 break;

@@ -200,6 +200,7 @@ public class GuiETests : GuiFixture
 		string _oldName = null, _newName = null;
 		syvelinIGui3dLogin2ItemController _started = null;
 		_login.onChangedCallback += (sender, item, oldProperties) => { _oldName = oldProperties.name; _newName = item.properties.name; };
+		_login.onAddCallback += (sender, item) => _newName = "added " + item.properties.name;
 		_login.onStartLoginCallback += (sender, item) => _started = item;
 		Engine.Step(0.02f);
 
@@ -223,14 +224,34 @@ public class GuiETests : GuiFixture
 		_view.ipAddressValue = "127.0.0.1";
 		click(_login.titleBar.left.item);
 		Assert.False(_view.item.isActive);
-		Assert.Equal("New Account", _oldName);
-		Assert.Equal("Home", _newName);
+		Assert.Null(_oldName);
+		Assert.Equal("added Home", _newName);
 		Assert.Equal("127.0.0.1", _item.properties.ipAddress);
 		Assert.Equal("Home", _item.slideItem.text.text);
+		_view.Show(_item);
+		_view.titleValue = "Garden";
+		click(_login.titleBar.left.item);
+		Assert.Equal("Home", _oldName);
+		Assert.Equal("Garden", _newName);
 
 		click(_item.slideItem.item);
 		Assert.Same(_item, _started);
 		Assert.Same(_item, _login.currentLogin);
+	}
+
+	// a second new login takes a name of its own at once
+	[Fact]
+	public void Login2NewLoginsGetDistinctNames()
+	{
+		GameObject _object = syvelin.Unity.Gui.System.CreateObject();
+		syvelinGui3dLogin2Controller _login = new syvelinGui3dLogin2Controller();
+		_login.onAwake(_object);
+		_login.item.size = new Vector3(4f, 3f, 0f);
+		Engine.Step(0.02f);
+		click(_login.titleBar.right.item);
+		click(_login.titleBar.left.item);
+		click(_login.titleBar.right.item);
+		Assert.Equal("New Account*", _login.sharedItemView.currentItem.properties.name);
 	}
 
 	[Fact]

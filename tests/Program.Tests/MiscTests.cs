@@ -109,6 +109,26 @@ public class MiscTests
 		Assert.Equal("New Account", Assert.Single(_accounts.favoriteAccounts).name);
 	}
 
+	// the lists follow a removal, a change and a favourite before the next load
+	[Fact]
+	public void AccountListsFollowRemovalsChangesAndFavorites()
+	{
+		Setting.pathDb = Path.Combine(Path.GetTempPath(), "accounts-" + Guid.NewGuid().ToString("N") + ".eden");
+		Setting.Create();
+		syvelinAccounts _accounts = new syvelinAccounts();
+		_accounts.ChangeStorage(new syvelinAccount { name = "none" }, new syvelinAccount { name = "a" });
+		_accounts.ChangeStorage(new syvelinAccount { name = "none" }, new syvelinAccount { name = "b" });
+		_accounts.LoadStorage();
+		_accounts.RemoveStorage("a");
+		Assert.Equal("b", Assert.Single(_accounts.accounts).name);
+		_accounts.ChangeStorage(_accounts.accounts[0], new syvelinAccount { name = "c" });
+		Assert.Equal("c", Assert.Single(_accounts.accounts).name);
+		_accounts.SetFavoriteStorage("c");
+		File.Delete(Setting.pathDb);
+		Assert.Empty(_accounts.accounts);
+		Assert.Equal("c", Assert.Single(_accounts.favoriteAccounts).name);
+	}
+
 	[Fact]
 	public void DriverEveLogsInAndReportsOpened()
 	{
