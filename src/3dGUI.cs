@@ -174,7 +174,7 @@ public class syvelinGui3dText : MonoBehaviour
     {
         // Stopping by name first keeps a repeated begin from leaving two pulse loops running.
         StopCoroutine("co_update_cursor");
-        StartCoroutine("co_update_cursor", 3);
+        StartCoroutine("co_update_cursor", 3f);
     }
     void syvelin_onEndEdit(syvelinIGui3dTextController oCtrl)
     {
@@ -779,8 +779,8 @@ public class syvelinGui3dAnchorPointController : syvelinIGui3dBaseController, sy
         Vector3 pos = oData.selectionManager.syvelinHitInfo.point;
 		pos.z = _baseItem.bounds.center.z;
 
-		// Uses the raw hit point, since the renderer takes world-space positions.
-		_lineRender.SetPosition(1, oData.selectionManager.syvelinHitInfo.point);
+		// The pointer end keeps the anchor's depth; the renderer takes world-space positions.
+		_lineRender.SetPosition(1, pos);
     }
     void onDragEnd(syvelinSelectionManager.SelectionData oData)
     {

@@ -92,7 +92,7 @@ public class MyItemController : IMyItemController, syvelinIGui3dBaseController
 		Vector3			tmpLocal	= Vector3.zero;
 		
 		// Children sit behind the button in depth: with a button zHeight of 0.01, the bar goes at
-		// 0.009 and the dropdown at 0.008, and _zHeight becomes 0.008 plus the dropdown's own
+		// 0.009 and the dropdown at 0.008, and _zHeight becomes -0.002 plus the dropdown's own
 		// zHeight.
 		tmpLocal.z					= _base.zHeight - 0.001f;
 		
@@ -174,7 +174,7 @@ public class MyItemController : IMyItemController, syvelinIGui3dBaseController
 											_base.item.selectionCallbacks.Parse(oData, _base.item.gameObject);
 										};
 		
-		_zHeight						= tmpLocal.z;
+		_zHeight						= tmpLocal.z - _base.zHeight;
 	}
 	public void onDestroy()
 	{

@@ -99,6 +99,7 @@ public class syvelinKeyboardManagerController : syvelinIKeyboardManagerControlle
         else if(bForceReopen == true)
         {
             CloseKeyboard(true);
+            _textController = textController;
             _keyboard = TouchScreenKeyboard.Open( _textController.textValue,
                                                     _eType, 
                                                     _autocorrection, 

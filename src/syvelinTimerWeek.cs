@@ -222,7 +222,7 @@ public class syvelinTimerWeek
 	{
 		get
 		{
-			return m_events.Count;
+			return m_events.Values.Sum(events => events.Count);
 		}
 	}
 
@@ -396,6 +396,10 @@ public class syvelinTimerWeek
 		{
 			List<Event> events = m_events[key];
 			events.Remove(oEvent);
+			if(events.Count == 0)
+			{
+				m_events.Remove(key);
+			}
 		}
 	}
 

@@ -21,11 +21,13 @@ public class syvelinTimerWeekCollection
         {
 			m_timers.Add(timer.Key, new syvelinTimerWeek(timer.Value));
         }
+		m_defaultTimer = source.m_defaultTimer;
+		m_defaultTimerID = source.m_defaultTimerID;
 	}
 	
 	~syvelinTimerWeekCollection()
 	{
-		DeleteAllTimersWeek();
+		m_timers.Clear();
 	}
 	
 	/**

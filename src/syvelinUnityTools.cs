@@ -284,6 +284,7 @@ public class syvelinMathUtility
         catch (Exception _e)
         {
             syvelin.Console.WriteLine(_e);
+            throw;
         }
         return _result;
     }

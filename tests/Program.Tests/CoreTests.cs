@@ -52,4 +52,40 @@ public class CoreTests
 		Assert.Same(_root, _a.parent);
 		Assert.Equal(2, _root.children.Count);
 	}
+
+	[Fact]
+	public void WeekTimerCountsAndWritesItsEventsAfterARemove()
+	{
+		syvelinTimerWeek _timer = new syvelinTimerWeek("t", 1);
+		_timer.AddEvent(8, 0, 0, 0x7F, "1");
+		_timer.AddEvent(8, 0, 0, 0x7F, "2");
+		syvelinTimerWeek.Event _last = _timer.AddEvent(9, 0, 0, 0x7F, "0");
+		Assert.Equal(3, _timer.EventsCount);
+		_timer.RemoveEvent(_last);
+		Assert.Equal(2, _timer.EventsCount);
+		Assert.Equal(2, JSON.Parse(_timer.ToString())["events"].AsArray.Count);
+	}
+
+	[Fact]
+	public void WeekTimerCollectionCopiesItsDefaultAndLeavesItsTimersWhenCollected()
+	{
+		syvelinTimerWeekCollection _timers = new syvelinTimerWeekCollection();
+		_timers.AddTimerWeek("a", 1);
+		_timers.AddTimerWeek("b", 2, true).AddEvent(8, 0, 0, 0x7F, "1");
+		syvelinTimerWeekCollection _copy = new syvelinTimerWeekCollection(_timers);
+		Assert.True(_copy.IsDefaultTimerWeek("b"));
+		Assert.Equal(2u, _copy.GetDefaultTimerID());
+
+		syvelinTimerWeek _timer = copiedTimer(_timers);
+		GC.Collect();
+		GC.WaitForPendingFinalizers();
+		Assert.Equal(1, _timer.EventsCount);
+	}
+
+	// a timer of a copy of the collection, the copy left to the collector
+	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+	private static syvelinTimerWeek copiedTimer(syvelinTimerWeekCollection oTimers)
+	{
+		return new syvelinTimerWeekCollection(oTimers).GetTimerWeekByName("b");
+	}
 }

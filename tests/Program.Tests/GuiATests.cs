@@ -70,6 +70,28 @@ public class GuiATests : GuiFixture
 	}
 
 	[Fact]
+	public void AForcedKeyboardReopenOnATouchScreenKeepsItsText()
+	{
+		syvelinIGui3dTextProController _text = syvelin.Unity.Gui.System.CreateText();
+		string _actions = "";
+		_text.onKeyboardCallback += (sender, eAction, textController) => _actions += eAction + " ";
+		syvelinKeyboardManagerController _keyboard = new syvelinKeyboardManagerController();
+		syvelin.Unity.syvelinSystem.forceDesktopInput = false;
+		new GameObject("touch").AddComponent<syvelin.Unity.syvelinSystem>();
+		try
+		{
+			_keyboard.OpenKeyboard(_text);
+			_keyboard.OpenKeyboard(_text, true);
+			_keyboard.CloseKeyboard();
+		}
+		finally
+		{
+			syvelin.Unity.syvelinSystem.forceDesktopInput = true;
+		}
+		Assert.Equal("Done Done ", _actions);
+	}
+
+	[Fact]
 	public void ALoginAddedInTheEditorConnectsToTheTypedHost()
 	{
 		syvelinIGui3dLoginProController _login = screenLogin();
