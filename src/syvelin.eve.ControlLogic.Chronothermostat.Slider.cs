@@ -103,7 +103,7 @@ public class syvelinGui3dEveChronothermostatSliderProController : syvelinIGui3dB
         };       
         // Starts the slider halfway along its track.
         slider.SetPosition(0.5f);
-        _textValue.text = slider.value.ToString();
+        slider.onChangeCallback(slider);
         slider.text.Update();
         
         _lines = new syvelinGui3dMeshChart();
@@ -151,7 +151,7 @@ public class syvelinGui3dEveChronothermostatSliderProController : syvelinIGui3dB
     
     private void onTransparencyChanged(float transparency)
     {
-        _textValue.transparency = _base.item.transparency = _base.item.transparency = transparency;
+        _textValue.transparency = _lines.transparency = slider.item.transparency = transparency;
     }
     
     /// <summary>

@@ -97,7 +97,7 @@ public class syvelinGui3dEveRowListProController : syvelinIGui3dBaseController, 
 	}
 	private void onTransparencyChanged(float transparency)
 	{
-		_base.item.transparency = transparency;
+		// The item is the inner list's own, which passes the transparency on to its bar and list.
 	}
 	
 	private void update_presentation()
@@ -142,7 +142,7 @@ public class syvelinGui3dEveRowListProController : syvelinIGui3dBaseController, 
 			anim.start = _base.item.transform.localPosition;
 			anim.end = new Vector3(Gui.System.mainCamera.worldViewMin.x + msUtility.CalculateHeightRow(0), 1, _base.item.transform.localPosition.z);
 			// onEndAnimation is raised when the slide begins, not when it finishes.
-			anim.onStartCallback += (sender, easeDelta) => {_onEndAnimation(); };
+			anim.onStartCallback += (sender, easeDelta) => { if (_onEndAnimation != null) _onEndAnimation(); };
 			anim.onUpdateCallback += (sender, easeDelta) => {_base.item.transform.localPosition = Vector3.Lerp((Vector3)sender.start, (Vector3)sender.end, easeDelta);};
 			anim.onEndCallback += (sender, easeDelta) => {};
 			anim.Start();
@@ -191,7 +191,7 @@ public class syvelinGui3dEveRowListProController : syvelinIGui3dBaseController, 
 			anim.onStartCallback += (sender, easeDelta) => {};
 			anim.onUpdateCallback += (sender, easeDelta) => { _base.item.transform.localPosition = Vector3.Lerp((Vector3)sender.start, (Vector3)sender.end, easeDelta); };
 			// isHide flips only once the slide-out has ended, just before onEndHide is raised.
-			anim.onEndCallback += (sender, easeDelta) => { isHide = ! isHide; _onEndHide(); };
+			anim.onEndCallback += (sender, easeDelta) => { isHide = ! isHide; if (_onEndHide != null) _onEndHide(); };
 			anim.Start();
 		}
 	}

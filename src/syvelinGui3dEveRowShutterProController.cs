@@ -47,7 +47,7 @@ public class syvelinGui3dEveRowShutterProController : syvelinIGui3dBaseControlle
     public bool isFeedbackBarVisible { get { return _baseItem.isFeedbackBarVisible; } set { _baseItem.isFeedbackBarVisible = value; } }
     public bool isArrowSubMenuVisible { get { return _baseItem.isArrowSubMenuVisible; } set { _baseItem.isArrowSubMenuVisible = value; } }
     public syvelinGui3dEveRowShutterProEvent onValueChangeCallback { get { return _onValueChangeCallback; } set { _onValueChangeCallback = value; } }
-    public syvelinGui3dEveRowProEvent onClickedCallback { get { return _onClickedCallback; } set { _onClickedCallback = value; } }
+    public syvelinGui3dEveRowProEvent onClickedCallback { get { return _baseItem.onClickedCallback; } set { _baseItem.onClickedCallback = value; } }
 
     /// <summary>
     /// Reruns the whole layout on every call, so button sizes and positions follow the row's

@@ -47,7 +47,7 @@ public class syvelinGui3dEveRowSliderProController : syvelinIGui3dBaseController
     public bool isArrowSubMenuVisible { get { return _baseItem.isArrowSubMenuVisible; } set { _baseItem.isArrowSubMenuVisible = value; } }
 
     public syvelinGui3dEveRowSliderProEvent onValueChangeCallback { get { return _onValueChangeCallback; } set { _onValueChangeCallback = value; } }
-    public syvelinGui3dEveRowProEvent onClickedCallback { get { return _onClickedCallback; } set { _onClickedCallback = value; } }
+    public syvelinGui3dEveRowProEvent onClickedCallback { get { return _baseItem.onClickedCallback; } set { _baseItem.onClickedCallback = value; } }
 
     public void Update()
     {

@@ -286,7 +286,7 @@ public class syvelinGui3dPopUpProController : syvelinIGui3dBaseController, syvel
 
     private void onTransparencyChanged(float transparency)
     {
-        this._list.item.transparency = this._icon.transparency = this._base.item.transparency = this._bar.item.transparency = this._back.transparency = transparency;
+        this._list.item.transparency = this._icon.transparency = this._bar.item.transparency = this._back.transparency = transparency;
     }
 
     private void onGfxState(syvelinIGui3dButtonProController sender, syvelinGui3dButtonProController.EGfxState eState)
@@ -310,7 +310,7 @@ public class syvelinGui3dPopUpProController : syvelinIGui3dBaseController, syvel
         // vertically at the bar's left edge; for example, a bar height of 1.0 and an arrow height
         // of 0.4 put it at y -0.3.
         this._back.size = new Vector3((msUtility.CalculateHeightRow(0.0f) / 4.0f), this._bar.text.textBounds.size.y + (this._bar.text.textBounds.size.y / 3.0f), 0.0f);
-        this._back.gameObject.transform.localPosition = new Vector3(0.0f, -(this._bar.item.size.y - this._back.size.y) / 2.0f, this._back.gameObject.transform.localPosition.z - 0.001f);
+        this._back.gameObject.transform.localPosition = new Vector3(0.0f, -(this._bar.item.size.y - this._back.size.y) / 2.0f, -0.001f);
 
         // The icon is a square of 75% of the bar height, flush with the bar's right edge and
         // centred vertically; for example, a 10 by 1 bar gives a 0.75 icon at x 9.25, y -0.125.

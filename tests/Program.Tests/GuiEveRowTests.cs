@@ -211,4 +211,62 @@ public class GuiEveRowTests : GuiFixture
 		Assert.Equal(new ArraySegment<float>(_temperatures, 0, 24), new ArraySegment<float>(_chrono.GetTemperaturesValue(), 4 * 24, 24));
 		Assert.Equal(0f, _chrono.GetTemperaturesValue()[2 * 24]);
 	}
+	[Fact]
+	public void RowClickReachesTheCallbackOfAShutterOrSliderRow()
+	{
+		int _clicked = 0;
+		syvelinIGui3dEveRowShutterProController _shutter = row<syvelinGui3dEveRowShutterPro>().syvelinController;
+		((syvelinGui3dEveRowShutterProController)_shutter).onClickedCallback += (sender) => _clicked++;
+		click(screen(_shutter.item.bounds));
+		GameObject.Destroy(_shutter.item.gameObject);
+		syvelinIGui3dEveRowSliderProController _slider = row<syvelinGui3dEveRowSliderPro>().syvelinController;
+		((syvelinGui3dEveRowSliderProController)_slider).onClickedCallback += (sender) => _clicked++;
+		click(screen(_slider.item.bounds));
+		Assert.Equal(2, _clicked);
+	}
+
+	// a point in the left quarter of a row, where a click counts for the row
+	private static Vector3 screen(Bounds bounds)
+	{
+		return syvelin.Unity.Gui.System.mainCamera.camera.WorldToScreenPoint(new Vector3(bounds.min.x + bounds.size.x * 0.25f, bounds.center.y, bounds.center.z));
+	}
+
+	[Fact]
+	public void RowListSlidesInAndOutWithNoEndHandlers()
+	{
+		syvelinIGui3dEveRowListProController _rows = msTest.create_eveRowList();
+		System.IO.StringWriter _log = new System.IO.StringWriter();
+		System.IO.TextWriter _out = Console.Out;
+		Console.SetOut(_log);
+		_rows.Animate(true);
+		for (int i = 0; i < 20; i++) Engine.Step(0.05f);
+		float _shown = _rows.item.transform.localPosition.x;
+		_rows.Hide();
+		for (int i = 0; i < 20; i++) Engine.Step(0.05f);
+		Console.SetOut(_out);
+		Assert.Equal(syvelin.Unity.Gui.System.mainCamera.worldViewMin.x + msUtility.CalculateHeightRow(0), _shown, 3);
+		Assert.Equal(syvelin.Unity.Gui.System.mainCamera.worldViewMax.x, _rows.item.transform.localPosition.x, 3);
+		Assert.DoesNotContain("Exception", _log.ToString());
+	}
+
+	[Fact]
+	public void ChronothermostatSliderShowsItsUnitAndFadesWithItsParts()
+	{
+		syvelinIGui3dEveChronothermostatSliderProController _slider = msTest.create_chronothermostatSlider();
+		syvelinGui3dMeshText _value = (syvelinGui3dMeshText)typeof(syvelinGui3dEveChronothermostatSliderProController).GetField("_textValue", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(_slider);
+		Assert.Matches("°[CF]$", _value.text);
+
+		_slider.item.transparency = 0.5f;
+		Assert.Equal(0.5f, _slider.Slider.item.transparency);
+	}
+
+	[Fact]
+	public void FadingATabListRowListOrPopUpReachesItsList()
+	{
+		syvelinIGui3dEveTabListProController _tabs = msTest.create_eveTabList();
+		syvelinIGui3dEveRowListProController _rows = msTest.create_eveRowList();
+		syvelinIGui3dEvePopUpProController _popUp = msTest.create_popUp();
+		_tabs.item.transparency = _rows.item.transparency = _popUp.item.transparency = 0.5f;
+		Assert.Equal(new[] { 0.5f, 0.5f, 0.5f }, new[] { _tabs.list.item.transparency, _rows.list.item.transparency, _popUp.list.item.transparency });
+	}
 }
