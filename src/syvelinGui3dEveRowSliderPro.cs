@@ -82,11 +82,11 @@ public class syvelinGui3dEveRowSliderProController : syvelinIGui3dBaseController
 
     private void onScreenChanged(float w, float h) { update_presentation(); }
     /// <summary>
-    /// Layer and transparency changes are not passed on to the slider.
+    /// Layer and transparency changes are passed on to the slider.
     /// </summary>
-    private void onLayerChanged(GameObject oObj, int previousLayer) { }
+    private void onLayerChanged(GameObject oObj, int previousLayer) { oSlider.item.layer = oObj.layer; }
     private void onSizeChanged(syvelinIGui3dItem oObj, Vector3 newSize, Vector3 previousSize) { update_presentation(); }
-    private void onTransparencyChanged(float transparency) { }
+    private void onTransparencyChanged(float transparency) { oSlider.item.transparency = transparency; }
 
     private void update_presentation()
     {

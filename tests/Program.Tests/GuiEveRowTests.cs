@@ -261,12 +261,13 @@ public class GuiEveRowTests : GuiFixture
 	}
 
 	[Fact]
-	public void FadingATabListRowListOrPopUpReachesItsList()
+	public void FadingATabListRowListPopUpOrSliderRowReachesItsParts()
 	{
 		syvelinIGui3dEveTabListProController _tabs = msTest.create_eveTabList();
 		syvelinIGui3dEveRowListProController _rows = msTest.create_eveRowList();
 		syvelinIGui3dEvePopUpProController _popUp = msTest.create_popUp();
-		_tabs.item.transparency = _rows.item.transparency = _popUp.item.transparency = 0.5f;
-		Assert.Equal(new[] { 0.5f, 0.5f, 0.5f }, new[] { _tabs.list.item.transparency, _rows.list.item.transparency, _popUp.list.item.transparency });
+		syvelinIGui3dEveRowSliderProController _slider = msTest.create_rowSlider("slider");
+		_tabs.item.transparency = _rows.item.transparency = _popUp.item.transparency = _slider.item.transparency = 0.5f;
+		Assert.Equal(new[] { 0.5f, 0.5f, 0.5f, 0.5f }, new[] { _tabs.list.item.transparency, _rows.list.item.transparency, _popUp.list.item.transparency, _slider.slider.item.transparency });
 	}
 }
