@@ -47,7 +47,7 @@ public class syvelinGui3dEveRowSliderProController : syvelinIGui3dBaseController
     public bool isArrowSubMenuVisible { get { return _baseItem.isArrowSubMenuVisible; } set { _baseItem.isArrowSubMenuVisible = value; } }
 
     public syvelinGui3dEveRowSliderProEvent onValueChangeCallback { get { return _onValueChangeCallback; } set { _onValueChangeCallback = value; } }
-    public syvelinGui3dEveRowProEvent onClickedCallback { get { return _onClickedCallback; } set { _onClickedCallback = value; } }
+    public syvelinGui3dEveRowProEvent onClickedCallback { get { return _baseItem.onClickedCallback; } set { _baseItem.onClickedCallback = value; } }
 
     public void Update()
     {
@@ -82,11 +82,11 @@ public class syvelinGui3dEveRowSliderProController : syvelinIGui3dBaseController
 
     private void onScreenChanged(float w, float h) { update_presentation(); }
     /// <summary>
-    /// Layer and transparency changes are not passed on to the slider.
+    /// Layer and transparency changes are passed on to the slider.
     /// </summary>
-    private void onLayerChanged(GameObject oObj, int previousLayer) { }
+    private void onLayerChanged(GameObject oObj, int previousLayer) { oSlider.item.layer = oObj.layer; }
     private void onSizeChanged(syvelinIGui3dItem oObj, Vector3 newSize, Vector3 previousSize) { update_presentation(); }
-    private void onTransparencyChanged(float transparency) { }
+    private void onTransparencyChanged(float transparency) { oSlider.item.transparency = transparency; }
 
     private void update_presentation()
     {
