@@ -97,7 +97,7 @@ public class syvelinGui3dEveRowListProController : syvelinIGui3dBaseController, 
 	}
 	private void onTransparencyChanged(float transparency)
 	{
-		// The item is the inner list's own, which passes the transparency on to its bar and list.
+		_base.item.transparency = transparency;
 	}
 	
 	private void update_presentation()

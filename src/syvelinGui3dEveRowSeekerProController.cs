@@ -110,11 +110,11 @@ public class syvelinGui3dEveRowSeekerProController : syvelinIGui3dBaseController
 	{
 		get
 		{
-			return (_onClickedCallback);
+			return (_baseItem.onClickedCallback);
 		}
 		set
 		{
-			_onClickedCallback = value;
+			_baseItem.onClickedCallback = value;
 		}
 	}
     //

@@ -48,8 +48,8 @@ public class syvelinGui3dEveRowSwitchProController : syvelinIGui3dBaseController
 
 	public syvelinGui3dEveRowProEvent onClickedCallback
 	{
-		get { return _onClickedCallback; }
-		set { _onClickedCallback = value; }
+		get { return _baseItem.onClickedCallback; }
+		set { _baseItem.onClickedCallback = value; }
 	}
 
 	public void Update()
@@ -393,8 +393,8 @@ public class syvelinGui3dEveRowTunerProController : syvelinIGui3dBaseController,
 	
 	public syvelinGui3dEveRowProEvent onClickedCallback
 	{
-		get { return _onClickedCallback; }
-		set { _onClickedCallback = value; }
+		get { return _baseItem.onClickedCallback; }
+		set { _baseItem.onClickedCallback = value; }
 	}
 
 	public void Update()

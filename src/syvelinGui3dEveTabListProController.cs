@@ -101,8 +101,8 @@ public class syvelinGui3dEveTabListProController : syvelinIGui3dBaseController, 
 	}
 	private void onLayerChanged(GameObject oObj, Int32 previousLayer)
 	{
-		// The list is its own item parented under the button, so the layer is set on both and the
-		// transparency, already on the button, is passed to the list.
+		// The list is its own item parented under the button, so layer and transparency are set on
+		// both.
 		_list.item.layer = _base.item.layer = oObj.layer;
 	}
 	private void onSizeChanged(syvelinIGui3dItem oObj, Vector3 newSize, Vector3 previousSize)
@@ -111,7 +111,7 @@ public class syvelinGui3dEveTabListProController : syvelinIGui3dBaseController, 
 	}
 	private void onTransparencyChanged(float transparency)
 	{
-		_list.item.transparency = transparency;
+		_list.item.transparency = _base.item.transparency = transparency;
 	}
 	
 	private void update_presentation()

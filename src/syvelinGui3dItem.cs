@@ -139,9 +139,10 @@ public class syvelinGui3dItem : syvelinIGui3dItem, syvelinIDraggableCallbacksInf
 		get { return m_transparency; }
 		set
 		{
+			float _previous = m_transparency;
 			m_transparency = value;
 			m_mesh.transparency = value;
-			if (m_onTransparencyCallback != null) m_onTransparencyCallback(value);
+			if (m_onTransparencyCallback != null && value != _previous) m_onTransparencyCallback(value);
 		}
 	}
 

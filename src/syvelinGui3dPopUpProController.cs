@@ -286,7 +286,7 @@ public class syvelinGui3dPopUpProController : syvelinIGui3dBaseController, syvel
 
     private void onTransparencyChanged(float transparency)
     {
-        this._list.item.transparency = this._icon.transparency = this._bar.item.transparency = this._back.transparency = transparency;
+        this._list.item.transparency = this._icon.transparency = this._base.item.transparency = this._bar.item.transparency = this._back.transparency = transparency;
     }
 
     private void onGfxState(syvelinIGui3dButtonProController sender, syvelinGui3dButtonProController.EGfxState eState)

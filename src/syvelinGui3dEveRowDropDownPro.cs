@@ -74,8 +74,8 @@ public class syvelinGui3dEveRowDropDownProController : syvelinIGui3dBaseControll
 
     public syvelinGui3dEveRowProEvent onClickedCallback
     {
-        get { return _onClickedCallback; }
-        set { _onClickedCallback = value; }
+        get { return _baseItem.onClickedCallback; }
+        set { _baseItem.onClickedCallback = value; }
     }
 
     //============================================MAIN METHODS============================================

@@ -90,8 +90,8 @@ public class syvelinGui3dEveRowInfoProController : syvelinIGui3dBaseController, 
     /// </summary>
     public syvelinGui3dEveRowProEvent onClickedCallback
     {
-        get { return _onClickedCallback; }
-        set { _onClickedCallback = value; }
+        get { return _baseItem.onClickedCallback; }
+        set { _baseItem.onClickedCallback = value; }
     }
 
     #endregion
