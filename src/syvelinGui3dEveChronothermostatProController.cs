@@ -147,6 +147,7 @@ public class syvelinGui3dEveChronothermostatProController : syvelinIGui3dEveChro
 		for (int i = 0; i < m_hours.Length; i++)
 		{
 			m_hours[i].Slider.SetValue(m_temperatures[m_day * 24 + i]);
+			m_hours[i].Slider.onChangeCallback(m_hours[i].Slider);
 		}
 		m_setting = false;
 	}
