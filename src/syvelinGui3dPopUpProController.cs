@@ -307,8 +307,8 @@ public class syvelinGui3dPopUpProController : syvelinIGui3dBaseController, syvel
         this._bar.item.transform.localPosition = new Vector3(this._bar.item.transform.localPosition.x, this._bar.item.transform.localPosition.y, -(0.01f));
 
         // The back arrow is a quarter row wide and a third taller than the title text, centred
-        // vertically at the bar's left edge; for example, a bar height of 1.0 and an arrow height
-        // of 0.4 put it at y -0.3.
+        // vertically at the bar's left edge and 0.001 in front of it at every layout; for example,
+        // a bar height of 1.0 and an arrow height of 0.4 put it at y -0.3.
         this._back.size = new Vector3((msUtility.CalculateHeightRow(0.0f) / 4.0f), this._bar.text.textBounds.size.y + (this._bar.text.textBounds.size.y / 3.0f), 0.0f);
         this._back.gameObject.transform.localPosition = new Vector3(0.0f, -(this._bar.item.size.y - this._back.size.y) / 2.0f, -0.001f);
 
