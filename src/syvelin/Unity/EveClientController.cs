@@ -868,21 +868,21 @@ namespace syvelin.Unity
         switch(parameterId)
           {
             // Server Serial
-            case 1010017:
+            case Eden.EdenLogicProtocol.ServerSerial:
               {
                 if(iFrame.scope == EProtocolDataFrameScope.Response)
                 {
-                  string    temp = iFrame.GetAsString();
-                  if(temp != m_serverSerial)
+                  string    strSerial = iFrame.GetAsString();
+                  if(strSerial != m_serverSerial)
                   {
-                    m_serverSerial = temp;
+                    m_serverSerial = strSerial;
                     onSerialServerChanged();
                   }
                 }
               }break;
 
             // Server priority
-            case 1010009:
+            case Eden.EdenLogicProtocol.ClientLevel:
               {
                 if(iFrame.scope == EProtocolDataFrameScope.Response)
                 {
@@ -891,32 +891,32 @@ namespace syvelin.Unity
               }break;
 
             // Parameter ready
-            case 1010018:
+            case Eden.EdenLogicProtocol.ParameterReady:
               {
                 onParameterReady(iFrame.GetAsString());
               }break;
 
             // Server document md5
-            case 1010007:
+            case Eden.EdenLogicProtocol.DbMd5:
               {
                 if(iFrame.scope == EProtocolDataFrameScope.Response)
                 {
-                  string    temp = iFrame.GetAsString();
-                  if(temp != m_serverDbMd5)
+                  string    strMd5 = iFrame.GetAsString();
+                  if(strMd5 != m_serverDbMd5)
                   {
-                    m_serverDbMd5 = temp;
+                    m_serverDbMd5 = strMd5;
                     onServerDbMd5Changed();
                   }
                 }
               }break;
 
-            case 1010003:
+            case Eden.EdenLogicProtocol.DbChanged:
               {
                 m_eve.QueryDbMd5();
               }break;
 
             // Server timer stamp
-            case 1010021:
+            case Eden.EdenLogicProtocol.ServerTimeStamp:
               {
                 if(iFrame.scope == EProtocolDataFrameScope.Response)
                 {
@@ -925,7 +925,7 @@ namespace syvelin.Unity
               }break;
 
             // Server version
-            case 1010028:
+            case Eden.EdenLogicProtocol.ServerVersion:
               {
                 if(iFrame.scope == EProtocolDataFrameScope.Response)
                 {
