@@ -84,7 +84,7 @@ namespace syvelin.Unity.Gui
 			m_selectionManager.layerMask = 1 << mainLayerID;
 		}
 
-		// group D: tab, button matrix, colour
+		// tab, button matrix, colour
 		public static syvelinIGui3dTabProController CreateTab()
 		{
 			GameObject _object = CreateObject();
@@ -106,7 +106,7 @@ namespace syvelin.Unity.Gui
 			return _object.AddComponent<syvelinGui3dColorPro>().syvelinController;
 		}
 
-		// group A: login, text, message box, resize
+		// login, text, message box, resize
 		public static syvelinIGui3dLoginProController CreateLogin()
 		{
 			GameObject _object = CreateObject();
@@ -153,7 +153,7 @@ namespace syvelin.Unity.Gui
 			return _object.AddComponent<syvelinGui3dResizePro>().syvelinController;
 		}
 
-		// group C: days, numeric pad, event, event summary, line border, timer, year calendar, year timer calendar (and a button on a widget)
+		// days, numeric pad, event, event summary, line border, timer, year calendar, year timer calendar (and a button on a widget)
 		/// <summary>
 		/// A button laid on a widget: a child of its item, zHeight in front of it
 		/// </summary>
@@ -182,7 +182,7 @@ namespace syvelin.Unity.Gui
 
 		public static syvelinIGui3dYearTimerCalendarProController CreateYearTimerCalendar() { return CreateObject().AddComponent<syvelinGui3dYearTimerCalendarPro>().syvelinController; }
 
-		// group B: list, scroll bar, slider, image, loader, drop-down, title bar, window
+		// list, scroll bar, slider, image, loader, drop-down, title bar, window
 		public static syvelinIGui3dListProController CreateList()
 		{
 			return CreateObject().AddComponent<syvelinGui3dListPro>().syvelinController;
