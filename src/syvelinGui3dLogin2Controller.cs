@@ -87,25 +87,25 @@ public class syvelinGui3dLogin2Controller : syvelinIGui3dBaseController, syvelin
             case ELogin2TitelBarMode.Normal:
                 {
                     _titleBar.syvelinController.left.item.isActive = false;
-                    Vector4 vLeftIconSize = syvelinGui3dSystem.skin.icons.Get("add");
-                    _titleBar.syvelinController.right.item.mesh.textureSize = new Vector3(vLeftIconSize.x, vLeftIconSize.y);
-                    _titleBar.syvelinController.right.item.mesh.textureOffset = new Vector3(vLeftIconSize.z, vLeftIconSize.w);
+                    Vector4 vRightIconSize = syvelinGui3dSystem.skin.icons.Get("add");
+                    _titleBar.syvelinController.right.item.mesh.textureSize = new Vector3(vRightIconSize.x, vRightIconSize.y);
+                    _titleBar.syvelinController.right.item.mesh.textureOffset = new Vector3(vRightIconSize.z, vRightIconSize.w);
                 }
                 break;
             case ELogin2TitelBarMode.Back:
                 {
                     _titleBar.syvelinController.left.item.isActive = true;
-                    Vector4 vLeftIconSize = syvelinGui3dSystem.skin.icons.Get("arrow_up");
-                    _titleBar.syvelinController.right.item.mesh.textureSize = new Vector3(vLeftIconSize.x, vLeftIconSize.y);
-                    _titleBar.syvelinController.right.item.mesh.textureOffset = new Vector3(vLeftIconSize.z, vLeftIconSize.w);
+                    Vector4 vRightIconSize = syvelinGui3dSystem.skin.icons.Get("arrow_up");
+                    _titleBar.syvelinController.right.item.mesh.textureSize = new Vector3(vRightIconSize.x, vRightIconSize.y);
+                    _titleBar.syvelinController.right.item.mesh.textureOffset = new Vector3(vRightIconSize.z, vRightIconSize.w);
                 }
                 break;
             case ELogin2TitelBarMode.Edit:
                 {
                     _titleBar.syvelinController.left.item.isActive = true;
-                    Vector4 vLeftIconSize = syvelinGui3dSystem.skin.icons.Get("delete");
-                    _titleBar.syvelinController.right.item.mesh.textureSize = new Vector3(vLeftIconSize.x, vLeftIconSize.y);
-                    _titleBar.syvelinController.right.item.mesh.textureOffset = new Vector3(vLeftIconSize.z, vLeftIconSize.w);
+                    Vector4 vRightIconSize = syvelinGui3dSystem.skin.icons.Get("delete");
+                    _titleBar.syvelinController.right.item.mesh.textureSize = new Vector3(vRightIconSize.x, vRightIconSize.y);
+                    _titleBar.syvelinController.right.item.mesh.textureOffset = new Vector3(vRightIconSize.z, vRightIconSize.w);
                 }
                 break;
             default:
