@@ -133,10 +133,7 @@ public class syvelinGui3dLogin2Controller : syvelinIGui3dBaseController, syvelin
         syvelinIGui3dLogin2ItemController childController = childItem.syvelinController;
         childController.item.size = new Vector3(this._baseItem.size.x, 0.4f, 0f);
 
-        {
-            Vector3 v = new Vector3(1f, 0.95f, 0f);
-            childController.editItem.item.mesh.scale = v;
-        }
+        childController.editItem.item.mesh.scale = new Vector3(1f, 0.95f, 0f);
 
         {
             syvelinIGui3dMesh childItemMesh = childController.slideItem.item.mesh;
@@ -440,7 +437,7 @@ public class syvelinGui3dLogin2Controller : syvelinIGui3dBaseController, syvelin
             newProperties.name = this.ensure_no_duplicate_name(current, newProperties.name);
             current.properties = newProperties;
 
-            if ((object)current == (object)this._newLogin)
+            if (current == this._newLogin)
             {
                 this._newLogin = null;
                 if (this._onAddCallback != null)
@@ -505,7 +502,7 @@ public class syvelinGui3dLogin2Controller : syvelinIGui3dBaseController, syvelin
         for (int i = 0; i < oList.Count; ++i)
         {
             syvelinIGui3dLogin2ItemController child = oList[i] as syvelinIGui3dLogin2ItemController;
-            if (child != null && string.Equals(child.properties.name, name) && (object)item != (object)child)
+            if (child != null && string.Equals(child.properties.name, name) && item != child)
             {
                 return this.ensure_no_duplicate_name(item, name + "*");
             }
