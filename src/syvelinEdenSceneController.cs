@@ -33,8 +33,8 @@ public class syvelinEdenSceneController : syvelinIEdenSceneController
 		m_login.item.size = _size;
 		m_login.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
 		m_accounts.LoadStorage();
-		foreach (syvelinIAccount _a in m_accounts.favoriteAccounts) add_login(_a);
-		foreach (syvelinIAccount _a in m_accounts.accounts) add_login(_a);
+		foreach (syvelinIAccount _account in m_accounts.favoriteAccounts) add_login(_account);
+		foreach (syvelinIAccount _account in m_accounts.accounts) add_login(_account);
 		m_login.onStartLoginCallback += (sender, item) => start(item.properties.name, item.properties.ipAddress, item.properties.userName, item.properties.password);
 		m_login.onStopLoginCallback += (sender, item) => { if (item != null) stop(); };
 		m_login.onAddCallback += (sender, item) => m_accounts.ChangeStorage(account(new syvelinLogin2ItemProperties()), account(item.properties));
@@ -59,8 +59,8 @@ public class syvelinEdenSceneController : syvelinIEdenSceneController
 	public void ConnectFirstFavoriteLogin()
 	{
 		if (m_accounts.favoriteAccounts.Count == 0) return;
-		syvelinIAccount _a = m_accounts.favoriteAccounts[0];
-		start(_a.name, _a.host, _a.user, _a.password);
+		syvelinIAccount _account = m_accounts.favoriteAccounts[0];
+		start(_account.name, _account.host, _account.user, _account.password);
 	}
 
 	// the plant of the configuration downloaded last
@@ -125,7 +125,7 @@ public class syvelinEdenSceneController : syvelinIEdenSceneController
 		_account.host = oProperties.ipAddress;
 		_account.user = oProperties.userName;
 		_account.password = oProperties.password;
-		foreach (syvelinIAccount _a in m_accounts.favoriteAccounts) _account.isFavorite |= _a.name == oProperties.name;
+		foreach (syvelinIAccount _favorite in m_accounts.favoriteAccounts) _account.isFavorite |= _favorite.name == oProperties.name;
 		return _account;
 	}
 
