@@ -87,25 +87,25 @@ public class syvelinGui3dLogin2Controller : syvelinIGui3dBaseController, syvelin
             case ELogin2TitelBarMode.Normal:
                 {
                     _titleBar.syvelinController.left.item.isActive = false;
-                    Vector4 vLeftIconSize = syvelinGui3dSystem.skin.icons.Get("add");
-                    _titleBar.syvelinController.right.item.mesh.textureSize = new Vector3(vLeftIconSize.x, vLeftIconSize.y);
-                    _titleBar.syvelinController.right.item.mesh.textureOffset = new Vector3(vLeftIconSize.z, vLeftIconSize.w);
+                    Vector4 vRightIconSize = syvelinGui3dSystem.skin.icons.Get("add");
+                    _titleBar.syvelinController.right.item.mesh.textureSize = new Vector3(vRightIconSize.x, vRightIconSize.y);
+                    _titleBar.syvelinController.right.item.mesh.textureOffset = new Vector3(vRightIconSize.z, vRightIconSize.w);
                 }
                 break;
             case ELogin2TitelBarMode.Back:
                 {
                     _titleBar.syvelinController.left.item.isActive = true;
-                    Vector4 vLeftIconSize = syvelinGui3dSystem.skin.icons.Get("arrow_up");
-                    _titleBar.syvelinController.right.item.mesh.textureSize = new Vector3(vLeftIconSize.x, vLeftIconSize.y);
-                    _titleBar.syvelinController.right.item.mesh.textureOffset = new Vector3(vLeftIconSize.z, vLeftIconSize.w);
+                    Vector4 vRightIconSize = syvelinGui3dSystem.skin.icons.Get("arrow_up");
+                    _titleBar.syvelinController.right.item.mesh.textureSize = new Vector3(vRightIconSize.x, vRightIconSize.y);
+                    _titleBar.syvelinController.right.item.mesh.textureOffset = new Vector3(vRightIconSize.z, vRightIconSize.w);
                 }
                 break;
             case ELogin2TitelBarMode.Edit:
                 {
                     _titleBar.syvelinController.left.item.isActive = true;
-                    Vector4 vLeftIconSize = syvelinGui3dSystem.skin.icons.Get("delete");
-                    _titleBar.syvelinController.right.item.mesh.textureSize = new Vector3(vLeftIconSize.x, vLeftIconSize.y);
-                    _titleBar.syvelinController.right.item.mesh.textureOffset = new Vector3(vLeftIconSize.z, vLeftIconSize.w);
+                    Vector4 vRightIconSize = syvelinGui3dSystem.skin.icons.Get("delete");
+                    _titleBar.syvelinController.right.item.mesh.textureSize = new Vector3(vRightIconSize.x, vRightIconSize.y);
+                    _titleBar.syvelinController.right.item.mesh.textureOffset = new Vector3(vRightIconSize.z, vRightIconSize.w);
                 }
                 break;
             default:
@@ -133,10 +133,7 @@ public class syvelinGui3dLogin2Controller : syvelinIGui3dBaseController, syvelin
         syvelinIGui3dLogin2ItemController childController = childItem.syvelinController;
         childController.item.size = new Vector3(this._baseItem.size.x, 0.4f, 0f);
 
-        {
-            Vector3 v = new Vector3(1f, 0.95f, 0f);
-            childController.editItem.item.mesh.scale = v;
-        }
+        childController.editItem.item.mesh.scale = new Vector3(1f, 0.95f, 0f);
 
         {
             syvelinIGui3dMesh childItemMesh = childController.slideItem.item.mesh;
@@ -440,7 +437,7 @@ public class syvelinGui3dLogin2Controller : syvelinIGui3dBaseController, syvelin
             newProperties.name = this.ensure_no_duplicate_name(current, newProperties.name);
             current.properties = newProperties;
 
-            if ((object)current == (object)this._newLogin)
+            if (current == this._newLogin)
             {
                 this._newLogin = null;
                 if (this._onAddCallback != null)
@@ -505,7 +502,7 @@ public class syvelinGui3dLogin2Controller : syvelinIGui3dBaseController, syvelin
         for (int i = 0; i < oList.Count; ++i)
         {
             syvelinIGui3dLogin2ItemController child = oList[i] as syvelinIGui3dLogin2ItemController;
-            if (child != null && string.Equals(child.properties.name, name) && (object)item != (object)child)
+            if (child != null && string.Equals(child.properties.name, name) && item != child)
             {
                 return this.ensure_no_duplicate_name(item, name + "*");
             }
