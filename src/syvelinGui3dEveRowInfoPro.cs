@@ -122,7 +122,7 @@ public class syvelinGui3dEveRowInfoProController : syvelinIGui3dBaseController, 
         _baseItem.item.onTransparencyCallback    += onTransparencyChanged;
 
         /* Point of begin drawing */
-        Vector3 v = new Vector3(0f, 0f, -0.001f);
+        Vector3 offset = new Vector3(0f, 0f, -0.001f);
 
         _info = new syvelinGui3dMeshText();
         _info.Init();
@@ -130,11 +130,11 @@ public class syvelinGui3dEveRowInfoProController : syvelinIGui3dBaseController, 
         _info.text	          = string.Empty;
         _info.color           = syvelinGui3dSystem.skin.textColor;
         _info.transform.parent        = gameObject.transform;
-        _info.transform.localPosition = v;
+        _info.transform.localPosition = offset;
         _info.anchor                  = TextAnchor.MiddleRight;
         _info.Update();
 
-        _zHeight = v.z;
+        _zHeight = offset.z;
     }
     
     public void onDestroy()

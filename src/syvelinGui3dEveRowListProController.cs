@@ -65,7 +65,7 @@ public class syvelinGui3dEveRowListProController : syvelinIGui3dBaseController, 
 	public void onAwake(MonoBehaviour behaviour)
 	{
 		_behaviour = behaviour;
-		GameObject obj = _behaviour.gameObject;
+		GameObject oGameObject = _behaviour.gameObject;
 		
 		_base.onAwake(behaviour);
 		// These subscriptions are what make a resize or a size change rerun update_presentation,

@@ -133,7 +133,7 @@ public class syvelinGui3dEveRowSeekerProController : syvelinIGui3dBaseController
         // --> Initialize the internal variables :
 
         _behaviour = behaviour;
-        GameObject obj = _behaviour.gameObject;
+        GameObject oGameObject = _behaviour.gameObject;
 
         _baseItem.onAwake(behaviour);
 
@@ -151,7 +151,7 @@ public class syvelinGui3dEveRowSeekerProController : syvelinIGui3dBaseController
         
         _buttonPrev = syvelin.Unity.Gui.System.CreateButton();
         _buttonPrev.item.name = "prev";     
-        _buttonPrev.item.gameObject.transform.parent = obj.transform;
+        _buttonPrev.item.gameObject.transform.parent = oGameObject.transform;
         _buttonPrev.item.gameObject.transform.localPosition = new Vector3(_buttonPrev.item.gameObject.transform.localPosition.x,_buttonPrev.item.gameObject.transform.localPosition.y, vOffset.z);
         _buttonPrev.text.text = string.Empty;
         _buttonPrev.item.mesh.texture = syvelin.Unity.Gui.System.skin.eveIcons.texture;
@@ -175,7 +175,7 @@ public class syvelinGui3dEveRowSeekerProController : syvelinIGui3dBaseController
             };
 
         _buttonNext = syvelin.Unity.Gui.System.CreateButton();
-        _buttonNext.item.gameObject.transform.parent = obj.transform;
+        _buttonNext.item.gameObject.transform.parent = oGameObject.transform;
         _buttonNext.item.gameObject.transform.localPosition = new Vector3(_buttonNext.item.gameObject.transform.localPosition.x, _buttonNext.item.gameObject.transform.localPosition.y, vOffset.z);
         _buttonNext.text.text = string.Empty;
         _buttonNext.item.mesh.texture = syvelin.Unity.Gui.System.skin.eveIcons.texture;

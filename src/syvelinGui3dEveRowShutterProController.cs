@@ -73,7 +73,7 @@ public class syvelinGui3dEveRowShutterProController : syvelinIGui3dBaseControlle
 
         // Only z is used: each button keeps its own x and y but is placed at -0.001 on the row's
         // local z, just off the row's plane.
-        Vector3 v = new Vector3(0f, 0f, -(0.001f));
+        Vector3 oOffset = new Vector3(0f, 0f, -(0.001f));
 
         //Create Arrow Left
         var transformUV = syvelin.Unity.Gui.System.skin.eveIcons.Get("arrow");
@@ -83,7 +83,7 @@ public class syvelinGui3dEveRowShutterProController : syvelinIGui3dBaseControlle
         // none of them relies on a value left by another.
         _arrowLeft = syvelin.Unity.Gui.System.CreateButton();
         _arrowLeft.item.gameObject.transform.parent = oObj.transform;
-        _arrowLeft.item.gameObject.transform.localPosition = new Vector3(_arrowLeft.item.gameObject.transform.localPosition.x, _arrowLeft.item.gameObject.transform.localPosition.y, v.z);
+        _arrowLeft.item.gameObject.transform.localPosition = new Vector3(_arrowLeft.item.gameObject.transform.localPosition.x, _arrowLeft.item.gameObject.transform.localPosition.y, oOffset.z);
         _arrowLeft.text.text = string.Empty;
         _arrowLeft.item.mesh.texture = syvelin.Unity.Gui.System.skin.eveIcons.texture;
         _arrowLeft.item.mesh.textureSize = new Vector2(transformUV.x, transformUV.y);
@@ -139,7 +139,7 @@ public class syvelinGui3dEveRowShutterProController : syvelinIGui3dBaseControlle
         //Create Arrow Right
         _arrowRight = syvelin.Unity.Gui.System.CreateButton();
         _arrowRight.item.gameObject.transform.parent = oObj.transform;
-        _arrowRight.item.gameObject.transform.localPosition = new Vector3(_arrowRight.item.gameObject.transform.localPosition.x, _arrowRight.item.gameObject.transform.localPosition.y, v.z);
+        _arrowRight.item.gameObject.transform.localPosition = new Vector3(_arrowRight.item.gameObject.transform.localPosition.x, _arrowRight.item.gameObject.transform.localPosition.y, oOffset.z);
         _arrowRight.text.text = string.Empty;
         _arrowRight.item.mesh.texture = syvelin.Unity.Gui.System.skin.eveIcons.texture;
         transformUV = syvelin.Unity.Gui.System.skin.eveIcons.Get("arrow");
@@ -191,7 +191,7 @@ public class syvelinGui3dEveRowShutterProController : syvelinIGui3dBaseControlle
         //Create Hand
         _hand = syvelin.Unity.Gui.System.CreateButton();
         _hand.item.gameObject.transform.parent = oObj.transform;
-        _hand.item.gameObject.transform.localPosition = new Vector3(_hand.item.gameObject.transform.localPosition.x, _hand.item.gameObject.transform.localPosition.y, v.z);
+        _hand.item.gameObject.transform.localPosition = new Vector3(_hand.item.gameObject.transform.localPosition.x, _hand.item.gameObject.transform.localPosition.y, oOffset.z);
         _hand.text.text = string.Empty;
         _hand.item.mesh.texture = syvelin.Unity.Gui.System.skin.eveIcons.texture;
         transformUV = syvelin.Unity.Gui.System.skin.eveIcons.Get("hand");
@@ -236,7 +236,7 @@ public class syvelinGui3dEveRowShutterProController : syvelinIGui3dBaseControlle
         };
 
         // Stored last, so zHeight reads 0 until the buttons exist.
-        _zHeight = v.z;
+        _zHeight = oOffset.z;
     }
 
     public void onDestroy()

@@ -65,14 +65,14 @@ public class syvelinGui3dEveRowSliderProController : syvelinIGui3dBaseController
         _baseItem.item.onSizeChangedCallback += onSizeChanged;
         _baseItem.item.onTransparencyCallback += onTransparencyChanged;
 
-        Vector3 v = new Vector3(0f, 0f, -(0.001f));
+        Vector3 oOffset = new Vector3(0f, 0f, -(0.001f));
 
         oSlider = syvelin.Unity.Gui.System.CreateSlider();
         oSlider.item.transform.parent = _baseItem.item.transform;
         oSlider.item.mesh.texture = null;
         oSlider.item.mesh.color = new Color(0, 0, 0, 0);
 
-        _zHeight = v.z;
+        _zHeight = oOffset.z;
     }
 
     public void onDestroy()
