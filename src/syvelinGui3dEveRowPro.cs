@@ -173,11 +173,9 @@ public class syvelinGui3dEveRowProController : syvelinIGui3dBaseController, syve
         //
         for(int i = 0; i < _linesColors.Length; i++)
         {
-            ref Color grSubBottomColors = ref _linesColors[i];
-            grSubBottomColors = syvelin.Unity.Gui.System.skin.eveLineColor;
+            _linesColors[i] = syvelin.Unity.Gui.System.skin.eveLineColor;
             //
-            ref Vector3 grMixedLinesPoints = ref _linesPoints[i];
-            grMixedLinesPoints = new Vector3(0, 0);
+            _linesPoints[i] = new Vector3(0, 0);
         }
         //
         _zHeight = oOffset.z;
@@ -247,7 +245,7 @@ public class syvelinGui3dEveRowProController : syvelinIGui3dBaseController, syve
             {
                 Vector3 grRelPoint;
                 //
-                RaycastHit sInfo = (RaycastHit)oData.selectionManager.syvelinHitInfo;
+                RaycastHit sInfo = oData.selectionManager.syvelinHitInfo;
                 grRelPoint = sInfo.transform.InverseTransformPoint(oData.selectionManager.syvelinHitInfo.point);
 
                 if(grRelPoint.x < ((_percentualAreaRegion / 100) * _baseItem.size.x) && grRelPoint.x >= 0)

@@ -69,7 +69,7 @@ public class syvelinGui3dEveRowSeekerPro : MonoBehaviour
 			{
 				cl.a = 255;
 			}
-			_controller.buttonNext.item.mesh.color = new Color32(cl.r, cl.g, cl.b, cl.a -= (byte)10);
+			_controller.buttonNext.item.mesh.color = new Color32(cl.r, cl.g, cl.b, cl.a -= 10);
 			yield return new WaitForSeconds(0.04f);
 		}
 	}
@@ -82,7 +82,7 @@ public class syvelinGui3dEveRowSeekerPro : MonoBehaviour
 			{
 				cl.a = 255;
 			}
-			_controller.buttonPrev.item.mesh.color = new Color32(cl.r, cl.g, cl.b, cl.a -= (byte)10);
+			_controller.buttonPrev.item.mesh.color = new Color32(cl.r, cl.g, cl.b, cl.a -= 10);
 			yield return new WaitForSeconds(0.04f);
 		}
 	}

@@ -235,9 +235,8 @@ public class syvelinGui3dEveRowSeekerProController : syvelinIGui3dBaseController
     //
     private void onTransparencyChanged(float transparency)
     {
-        float f = transparency;
-        _buttonPrev.item.transparency = f;
-        _buttonNext.item.transparency = f;
+        _buttonPrev.item.transparency = transparency;
+        _buttonNext.item.transparency = transparency;
     }
 
     //

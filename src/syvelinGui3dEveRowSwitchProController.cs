@@ -66,10 +66,10 @@ public class syvelinGui3dEveRowSwitchProController : syvelinIGui3dBaseController
 		
 		_baseItem.onAwake(behaviour);
 		
-		_baseItem.item.onScreenChangedCallback         = (syvelinOnScreenChangedCallback)System.Delegate.Combine      ( _baseItem.item.onScreenChangedCallback,        new syvelinOnScreenChangedCallback        (onScreenChanged) );
-		_baseItem.item.onLayerChangedCallback          = (syvelinOnLayerChangedCallback)System.Delegate.Combine       ( _baseItem.item.onLayerChangedCallback,         new syvelinOnLayerChangedCallback         (onLayerChanged) );
-		_baseItem.item.onSizeChangedCallback           = (syvelinOnSizeChangedCallback)System.Delegate.Combine        ( _baseItem.item.onSizeChangedCallback,          new syvelinOnSizeChangedCallback          (onSizeChanged));
-		_baseItem.item.onTransparencyCallback          = (syvelinOnTransparencyCallback)System.Delegate.Combine       ( _baseItem.item.onTransparencyCallback,         new syvelinOnTransparencyCallback         (onTransparencyChanged) );
+		_baseItem.item.onScreenChangedCallback += onScreenChanged;
+		_baseItem.item.onLayerChangedCallback += onLayerChanged;
+		_baseItem.item.onSizeChangedCallback += onSizeChanged;
+		_baseItem.item.onTransparencyCallback += onTransparencyChanged;
 
         Vector3 vOffset = new Vector3(0f, 0f, -0.001f);
 
@@ -410,10 +410,10 @@ public class syvelinGui3dEveRowTunerProController : syvelinIGui3dBaseController,
 		
 		_baseItem.onAwake(behaviour);
 
-		_baseItem.item.onScreenChangedCallback         = (syvelinOnScreenChangedCallback)System.Delegate.Combine      ( _baseItem.item.onScreenChangedCallback, new syvelinOnScreenChangedCallback        (onScreenChanged) );
-		_baseItem.item.onLayerChangedCallback          = (syvelinOnLayerChangedCallback)System.Delegate.Combine       ( _baseItem.item.onLayerChangedCallback, new syvelinOnLayerChangedCallback         (onLayerChanged) );
-		_baseItem.item.onSizeChangedCallback           = (syvelinOnSizeChangedCallback)System.Delegate.Combine        ( _baseItem.item.onSizeChangedCallback, new syvelinOnSizeChangedCallback          (onSizeChanged));
-		_baseItem.item.onTransparencyCallback          = (syvelinOnTransparencyCallback)System.Delegate.Combine       ( _baseItem.item.onTransparencyCallback, new syvelinOnTransparencyCallback         (onTransparencyChanged) );
+		_baseItem.item.onScreenChangedCallback += onScreenChanged;
+		_baseItem.item.onLayerChangedCallback += onLayerChanged;
+		_baseItem.item.onSizeChangedCallback += onSizeChanged;
+		_baseItem.item.onTransparencyCallback += onTransparencyChanged;
 		
         Vector3 vOffset = new Vector3(0.0f, 0.0f, -0.001f);
         Vector4 transformUV;
@@ -644,9 +644,7 @@ public class syvelinGui3dEveRowTunerProController : syvelinIGui3dBaseController,
             }
         }		
 		
-		float step = (float)msUtility.RoundWithStep(System.Convert.ToDouble(textTrimmed), increment, 2);
-		
-		return step;
+		return (float)msUtility.RoundWithStep(System.Convert.ToDouble(textTrimmed), increment, 2);
 	}
 	
 	public float GetValue()
