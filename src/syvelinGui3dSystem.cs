@@ -25,7 +25,7 @@ public class syvelinGui3dSystem
 		return create<syvelinGui3dButtonPro>("button");
 	}
 
-	// group E: the older 3d widgets and the shared values they read
+	// the older 3d widgets and the shared values they read
 	public static Color backgroundColor { get { return skin.backgroundColor; } }
 	public static Color backgroundColorWidget { get { return skin.itemBackgroundColor; } }
 	public static Color modalRegionColor { get { return new Color(0f, 0f, 0f, 0.6f); } }
