@@ -1143,9 +1143,8 @@ public class syvelinGui3dBarGraphController : syvelinIGui3dBaseController, syvel
     }
     void update_value()
     {
-        // The result is cast to float before it reaches SetPosition, so the bar reflects value,
-        // min and max together.
-        _barGraphItem.SetPosition((float)syvelinMathUtility.NormalizedValueInRange(_value, _min, _max));
+        // The bar is set at the value's place between min and max.
+        _barGraphItem.SetPosition(syvelinMathUtility.NormalizedValueInRange(_value, _min, _max));
     }
     void update_presentation()
     {

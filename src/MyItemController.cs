@@ -200,10 +200,8 @@ public class MyItemController : IMyItemController, syvelinIGui3dBaseController
 	}
 	void onTransparencyChanged(float transparency)
 	{
-		float	t					= transparency;
-		
-		_feedbackBar.transparency	= t;
-		_dropdown.item.transparency	= t;
+		_feedbackBar.transparency	= transparency;
+		_dropdown.item.transparency	= transparency;
 	}
 	void onGfxState(syvelinIGui3dButtonProController sender, syvelinGui3dButtonProController.EGfxState eState)
 	{

@@ -333,18 +333,16 @@ public class syvelinMathUtility
     }
     public static Color ColorFromUint32(uint color)
     {
-        Color _result = new Color32(
+        return new Color32(
             (byte)(color & 0xFF),
             (byte)((color >> 8) & 0xFF),
             (byte)(((color) >> 16) & 0xFF),
             (byte)(((color) >> 24) & 0xFF)
             );
-        return _result;
     }
     public static uint ColorUint32FromColor(Color32 color)
     {
-        uint _result = (uint)color.r | (((uint)color.g) << 8) | (((uint)color.b) << 16) | (((uint)color.a) << 24);
-        return _result;
+        return (uint)color.r | (((uint)color.g) << 8) | (((uint)color.b) << 16) | (((uint)color.a) << 24);
     }
 
     public static Color CreateRandomColor()
@@ -371,13 +369,12 @@ public class syvelinMathUtility
     }
     public static Color Gradient(Color[] colors, float[] ranges, float delta)
     {
-        int _index = 0;
         for (int i = 0; i < ranges.Length; i += 2)
         {
             int _right = i + 1;
             if ((delta >= ranges[i]) && (delta <= ranges[_right]))
             {
-                return Color.Lerp(colors[i], colors[_right], (float)NormalizedValueInRange(delta, ranges[i], ranges[_right]));
+                return Color.Lerp(colors[i], colors[_right], NormalizedValueInRange(delta, ranges[i], ranges[_right]));
             }
         }
         return colors[colors.Length - 1];
