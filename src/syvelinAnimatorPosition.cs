@@ -6,7 +6,7 @@ using UnityEngine;
 public class syvelinAnimatorPosition : syvelinIAnimatorBase, syvelinIAnimatorPosition
 {
     private syvelinAnimatorEase.EType m_eType;
-    private Transform m_t;
+    private Transform m_transform;
     private float m_delta;
 
     private float m_duration = 1.0f;
@@ -26,7 +26,7 @@ public class syvelinAnimatorPosition : syvelinIAnimatorBase, syvelinIAnimatorPos
     public syvelinOnAnimatorEnd onEndCallback { get { return _onEndCallback; } set { _onEndCallback = value; } }
     public syvelinAnimatorEase.EType easeType { get { return m_eType; } set { m_eType = value; } }
 
-    public Transform transform { get { return m_t; } set { m_t = value; } }
+    public Transform transform { get { return m_transform; } set { m_transform = value; } }
 
     public float duration { get { return m_duration; } set { m_duration = value; } }
 
@@ -77,7 +77,7 @@ public class syvelinAnimatorPosition : syvelinIAnimatorBase, syvelinIAnimatorPos
                 while (m_delta <= 1.0)
                 {
                     m_delta += Time.deltaTime / m_duration;
-                    m_t.position = Vector3.Lerp(_start, _end, syvelinAnimatorEase.OutExpo(0, 1, m_delta));
+                    m_transform.position = Vector3.Lerp(_start, _end, syvelinAnimatorEase.OutExpo(0, 1, m_delta));
                     if (_onUpdateCallback != null) _onUpdateCallback(this);
                     yield return null;
                 }

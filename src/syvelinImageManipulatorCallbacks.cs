@@ -301,8 +301,8 @@ public class syvelinImageManipulatorCallbacks
         m_rot = m_transform.rotation;
         m_position = m_transform.position;
         
-        Vector3 v3 = new Vector3(syvelinHIDManager.position.x, syvelinHIDManager.position.y, m_oCamera.nearClipPlane);
-        m_v0 = m_oCamera.ScreenToWorldPoint(v3) - m_position;
+        Vector3 vScreenPoint = new Vector3(syvelinHIDManager.position.x, syvelinHIDManager.position.y, m_oCamera.nearClipPlane);
+        m_v0 = m_oCamera.ScreenToWorldPoint(vScreenPoint) - m_position;
         
     }
     
@@ -313,9 +313,9 @@ public class syvelinImageManipulatorCallbacks
         m_lastScale = m_transform.localScale;
         m_lastRotation = m_transform.rotation;
 
-        Vector3 v3 = new Vector3(syvelinHIDManager.position.x, syvelinHIDManager.position.y, m_oCamera.nearClipPlane);
-        Vector3 v1 = m_oCamera.ScreenToWorldPoint(v3);
-        m_lastPosition = v1 - m_v0;
+        Vector3 vScreenPoint = new Vector3(syvelinHIDManager.position.x, syvelinHIDManager.position.y, m_oCamera.nearClipPlane);
+        Vector3 vWorldPoint = m_oCamera.ScreenToWorldPoint(vScreenPoint);
+        m_lastPosition = vWorldPoint - m_v0;
         if(_onMoveCallback != null)
             _onMoveCallback(this, m_lastPosition);
     }
@@ -363,8 +363,8 @@ public class syvelinImageManipulatorCallbacks
         m_rot = m_transform.rotation;
         m_position = m_transform.position;
         
-        Vector3 v3 = new Vector3(syvelinHIDManager.position.x, syvelinHIDManager.position.y, m_oCamera.nearClipPlane);
-        m_v0 = m_oCamera.ScreenToWorldPoint(v3);
+        Vector3 vScreenPoint = new Vector3(syvelinHIDManager.position.x, syvelinHIDManager.position.y, m_oCamera.nearClipPlane);
+        m_v0 = m_oCamera.ScreenToWorldPoint(vScreenPoint);
         m_vDelta = m_position - m_v0;
         
     }
@@ -372,9 +372,9 @@ public class syvelinImageManipulatorCallbacks
     void on_update_transform_by_mouse()
     {
         m_bUpdated = true;
-        Vector3 v3 = new Vector3(syvelinHIDManager.position.x, syvelinHIDManager.position.y, m_oCamera.nearClipPlane);
-        Vector3 vScreenPoint = m_oCamera.ScreenToWorldPoint(v3);
-        Vector3 vMouseDelta = vScreenPoint - m_v0;
+        Vector3 vScreenPoint = new Vector3(syvelinHIDManager.position.x, syvelinHIDManager.position.y, m_oCamera.nearClipPlane);
+        Vector3 vWorldPoint = m_oCamera.ScreenToWorldPoint(vScreenPoint);
+        Vector3 vMouseDelta = vWorldPoint - m_v0;
         
         float fScale = -Vector3.Dot(Vector3.up, vMouseDelta);
         

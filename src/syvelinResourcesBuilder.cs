@@ -44,27 +44,27 @@ public class syvelinResourcesBuilder
     {
         Vector2[] uvs = new Vector2[4];
         
-        Vector2 vector2;
-        Vector2 vector3;
+        Vector2 start;
+        Vector2 end;
         
-        vector2.x = (canvasWidth - (canvasWidth - pos.x))%canvasWidth * -1.0f;
-        vector2.y = (canvasHeight - (canvasHeight - pos.y))%canvasHeight * -1.0f ;
+        start.x = (canvasWidth - (canvasWidth - pos.x))%canvasWidth * -1.0f;
+        start.y = (canvasHeight - (canvasHeight - pos.y))%canvasHeight * -1.0f ;
         
-        vector3.x = vector2.x + size.x ;
-        vector3.y = vector2.y + size.y;
+        end.x = start.x + size.x ;
+        end.y = start.y + size.y;
         
-        vector2.y = canvasHeight - vector2.y;
-        vector3.y = canvasHeight - vector3.y;
+        start.y = canvasHeight - start.y;
+        end.y = canvasHeight - end.y;
         
-        vector2.x /= canvasWidth;
-        vector2.y /= canvasHeight;
-        vector3.x /= canvasWidth;
-        vector3.y /= canvasHeight;
+        start.x /= canvasWidth;
+        start.y /= canvasHeight;
+        end.x /= canvasWidth;
+        end.y /= canvasHeight;
         
-        uvs[0] = new Vector2(vector2.x, vector2.y);
-        uvs[1] = new Vector2(vector2.x, vector3.y); 
-        uvs[2] = new Vector2(vector3.x, vector2.y);
-        uvs[3] = new Vector2(vector3.x, vector3.y);
+        uvs[0] = new Vector2(start.x, start.y);
+        uvs[1] = new Vector2(start.x, end.y); 
+        uvs[2] = new Vector2(end.x, start.y);
+        uvs[3] = new Vector2(end.x, end.y);
         return uvs;
     }
     
