@@ -70,10 +70,10 @@ public class syvelinGui3dDimmerController : syvelinIGui3dBaseController, syvelin
 		_textItem.gameObject.transform.parent = oObj.transform;
 		_textItem.gameObject.transform.localPosition = _textOffsetZ;
 		
-		syvelinGui3dButton buttonOff = syvelinGui3dSystem.Create3dButton();
-		buttonOff.transform.parent = oObj.transform;
-		buttonOff.transform.localPosition = _textOffsetZ;
-		_switchOn = buttonOff.syvelinController;
+		syvelinGui3dButton buttonOn = syvelinGui3dSystem.Create3dButton();
+		buttonOn.transform.parent = oObj.transform;
+		buttonOn.transform.localPosition = _textOffsetZ;
+		_switchOn = buttonOn.syvelinController;
 		_switchOn.item.mesh.cornerResolution = syvelinGui3dSystem.cornerResolutionWidget;
 		_switchOn.item.mesh.cornerRadius = syvelinGui3dSystem.cornerRadiusWidget;
 		_switchOn.item.selectionCallbacks.onClickedCallback += on_switch_on_Clicked;
