@@ -232,14 +232,14 @@ public class syvelinTimerWeekCollection
      */
 	public string[] GetAllTimersWeekNames()
 	{
-		string[] ids = new string[m_timers.Count];
+		string[] names = new string[m_timers.Count];
 		int index = 0;
 		foreach (KeyValuePair<string, syvelinTimerWeek> timer in m_timers)
         {
-			ids[index] = timer.Key;
+			names[index] = timer.Key;
 			index++;
         }
-		return ids;
+		return names;
 	}
 
     /**
