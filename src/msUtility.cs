@@ -64,25 +64,25 @@ public class msUtility
 		if (digits < 0) digits = 0;
 
 		double dblStep = Math.Round(step, digits);
-		double val2 = Math.Round(val, digits);
+		double roundedValue = Math.Round(val, digits);
 
-		long tmp1 = (long)(val2 / dblStep);					// convert from double to integer
-		double tmp2 = Math.Round(tmp1 * dblStep, digits);
-		double val3 = tmp2;
+		long stepCount = (long)(roundedValue / dblStep);					// convert from double to integer
+		double truncated = Math.Round(stepCount * dblStep, digits);
+		double result = truncated;
 
-		double diff = val2 - tmp2;
+		double diff = roundedValue - truncated;
 		if (diff >= 0)
 		{
 			if (diff >= (dblStep * 0.5))
-				val3 += dblStep;
+				result += dblStep;
 		}
 		else
 		{
 			if (Math.Abs(diff) >= (dblStep * 0.5))
-				val3 += -dblStep;
+				result += -dblStep;
 		}
 
-		return val3;
+		return result;
 	}
 
 	public static Vector4 textureTransform(float[] size, float[] offset){
@@ -165,7 +165,6 @@ public class msUtility
 	}
 
 	public static Vector3 MousePosition(){
-		Vector3 tmp = syvelin.Unity.Gui.System.mainCamera.camera.ScreenToWorldPoint(new Vector3(syvelinHIDManager.position.x, syvelinHIDManager.position.y, syvelin.Unity.Gui.System.mainCamera.camera.nearClipPlane));
-		return tmp;
+		return syvelin.Unity.Gui.System.mainCamera.camera.ScreenToWorldPoint(new Vector3(syvelinHIDManager.position.x, syvelinHIDManager.position.y, syvelin.Unity.Gui.System.mainCamera.camera.nearClipPlane));
 	}
 }
