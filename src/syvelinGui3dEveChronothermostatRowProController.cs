@@ -249,9 +249,6 @@ public class syvelinGui3dEveChronothermostatRowProController : syvelinIGui3dBase
 		_switch.item.size = new Vector3(vBaseSize.x*0.06f, vBaseSize.x*0.06f, 0f);
 		Vector3 _currentPosition = _switch.item.gameObject.transform.localPosition;
 		
-		var tempwidth = syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x;
-		tempwidth = tempwidth - msUtility.CalculateHeightRow(0f);
-		
 		_switch.item.size = new Vector3(msUtility.CalculateHeightRow(0f)/2.0f,msUtility.CalculateHeightRow(0f)/2.0f,0);
 		
 		_switch.item.gameObject.transform.localPosition = new Vector3(

@@ -114,9 +114,8 @@ public class syvelinGui3dEveRemoteControlRowProController : syvelinIGui3dBaseCon
     }
 
     private void onTransparencyChanged(float transparency) {
-        float ft = transparency;
-        _baseItem.item.transparency = ft;
-        _remoteButton.item.transparency = ft;
+        _baseItem.item.transparency = transparency;
+        _remoteButton.item.transparency = transparency;
     }
 
     void update_presentation(){

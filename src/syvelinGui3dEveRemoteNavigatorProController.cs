@@ -217,10 +217,9 @@ public class syvelinGui3dEveRemoteNavigatorProController : syvelinIGui3dBaseCont
     }
 
     private void onTransparencyChanged(float transparency) {
-        float ft = transparency;
-        _textItem.transparency = _baseItem.transparency = _joystick.item.transparency = _axis.item.transparency = ft;
+        _textItem.transparency = _baseItem.transparency = _joystick.item.transparency = _axis.item.transparency = transparency;
         for(int i=0; i<_functionButton.Length;i++){
-            _functionButton[i].item.transparency = ft;
+            _functionButton[i].item.transparency = transparency;
         }
     }
 

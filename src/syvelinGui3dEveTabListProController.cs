@@ -62,8 +62,6 @@ public class syvelinGui3dEveTabListProController : syvelinIGui3dBaseController, 
 	
 	public void onAwake(MonoBehaviour behaviour)
 	{
-		GameObject obj = behaviour.gameObject;
-		
 		_base.onAwake(behaviour);
 		_base.item.onScreenChangedCallback += onScreenChanged;
 		_base.item.onLayerChangedCallback += onLayerChanged;
