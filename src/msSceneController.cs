@@ -1572,7 +1572,7 @@ public class msSceneController
 			
 			syvelinIGui3dEveIconProController _icon = msTest.create_Icon( node.data.name, idle, new Vector2(icon.textureTransform.size[0], icon.textureTransform.size[1]), new Vector2(icon.textureTransform.offset[0], icon.textureTransform.offset[1]), new UnityEngine.Color32(icon.color.r, icon.color.g, icon.color.b, icon.color.a),
 			                                             select, new Vector2(icon.textureTransform.size[0], icon.textureTransform.size[1]), new Vector2(icon.textureTransform.offset[0], icon.textureTransform.offset[1]), new UnityEngine.Color32(icon.color.r, icon.color.g, icon.color.b, icon.color.a), -1 );
-			item = (syvelinIGui3dBaseController)_icon;
+			item = _icon;
 
 			_icon.text.text = b.name;
 						_icon.text.Update();
@@ -1602,7 +1602,7 @@ public class msSceneController
 			syvelinIGui3dEveIconProController _icon = msTest.create_Icon( node.data.name, idle, new Vector2(icon.textureTransform.size[0], icon.textureTransform.size[1]), new Vector2(icon.textureTransform.offset[0], icon.textureTransform.offset[1]), new UnityEngine.Color32(icon.color.r, icon.color.g, icon.color.b, icon.color.a),
 			                                             select, new Vector2(icon.textureTransform.size[0], icon.textureTransform.size[1]), new Vector2(icon.textureTransform.offset[0], icon.textureTransform.offset[1]), new UnityEngine.Color32(icon.color.r, icon.color.g, icon.color.b, icon.color.a), iconID );
 			iconID++;
-			item = (syvelinIGui3dBaseController)_icon;
+			item = _icon;
 			_icon.text.text = b.name;
 			_icon.text.Update ();
 			

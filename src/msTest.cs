@@ -120,7 +120,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveMainListPro e = o.AddComponent<syvelinGui3dEveMainListPro>();
-        syvelinIGui3dEveMainListProController c = (syvelinIGui3dEveMainListProController)e.syvelinController;
+        syvelinIGui3dEveMainListProController c = e.syvelinController;
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
 
         c.item.name = "mainList";
@@ -131,7 +131,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEvePopUpPro e = o.AddComponent<syvelinGui3dEvePopUpPro>();
-        syvelinIGui3dEvePopUpProController c = (syvelinIGui3dEvePopUpProController)e.syvelinController;
+        syvelinIGui3dEvePopUpProController c = e.syvelinController;
         c.item.size = new Vector3(syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x, syvelin.Unity.Gui.System.mainCamera.worldViewDelta.y);
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
         c.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
@@ -145,7 +145,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveListPro e = o.AddComponent<syvelinGui3dEveListPro>();
-        syvelinIGui3dEveListProController c = (syvelinIGui3dEveListProController)e.syvelinController;
+        syvelinIGui3dEveListProController c = e.syvelinController;
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
         c.item.size = new Vector3(syvelin.Unity.Gui.System.mainCamera.worldViewMax.x, 2f, c.item.size.z);
         c.item.AlignToScreen(syvelinAlignUtility.EMode.TopLeft);
@@ -157,7 +157,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveRowListPro e = o.AddComponent<syvelinGui3dEveRowListPro>();
-        syvelinIGui3dEveRowListProController c = (syvelinIGui3dEveRowListProController)e.syvelinController;
+        syvelinIGui3dEveRowListProController c = e.syvelinController;
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
         c.item.size = new Vector3(syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x - msUtility.CalculateHeightRow(0), 2f, c.item.size.z);
         c.item.AlignToScreen(syvelinAlignUtility.EMode.TopLeft);
@@ -169,7 +169,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveButtonPresetPro b = o.AddComponent<syvelinGui3dEveButtonPresetPro>();
-        syvelinIGui3dEveButtonPresetProController c = (syvelinIGui3dEveButtonPresetProController)b.syvelinController;
+        syvelinIGui3dEveButtonPresetProController c = b.syvelinController;
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
         c.item.size = new Vector3(msUtility.CalculateHeightRow(0), msUtility.CalculateHeightRow(0));
         c.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
@@ -181,7 +181,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveChronothermostatPro e = o.AddComponent<syvelinGui3dEveChronothermostatPro>();
-        syvelinIGui3dEveChronothermostatProController c = (syvelinIGui3dEveChronothermostatProController)e.syvelinController;
+        syvelinIGui3dEveChronothermostatProController c = e.syvelinController;
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
         c.item.size = new Vector3(syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x, 2f, -0.001f);
         c.item.AlignToScreen(syvelinAlignUtility.EMode.TopLeft);
@@ -193,10 +193,10 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveTabListPro e = o.AddComponent<syvelinGui3dEveTabListPro>();
-        syvelinIGui3dEveTabListProController c = (syvelinIGui3dEveTabListProController)e.syvelinController;
+        syvelinIGui3dEveTabListProController c = e.syvelinController;
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
         c.item.mesh.texture = null;
-        c.item.mesh.color = (Color32)new Color32(0, 0, 0, 0);
+        c.item.mesh.color = new Color32(0, 0, 0, 0);
         c.list.horizontal = false;
         c.item.size = new Vector3(syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x - msUtility.CalculateHeightRow(0), 2, 0);
         c.item.transform.position = new Vector3(syvelin.Unity.Gui.System.mainCamera.worldViewMin.x + msUtility.CalculateHeightRow(0),
@@ -212,7 +212,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveRowDropDownPro r = o.AddComponent<syvelinGui3dEveRowDropDownPro>();
-        syvelinIGui3dEveRowDropDownProController c = (syvelinIGui3dEveRowDropDownProController)r.syvelinController;
+        syvelinIGui3dEveRowDropDownProController c = r.syvelinController;
         float w = syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x - msUtility.CalculateHeightRow(0);
         c.item.size = new Vector3((w + (msUtility.CalculateHeightRow(0) / 4)), msUtility.CalculateHeightRow(0), 0f);
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
@@ -228,7 +228,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveRowPulsePro r = o.AddComponent<syvelinGui3dEveRowPulsePro>();
-        syvelinIGui3dEveRowPulseProController c = (syvelinIGui3dEveRowPulseProController)r.syvelinController;
+        syvelinIGui3dEveRowPulseProController c = r.syvelinController;
         float w = syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x - msUtility.CalculateHeightRow(0);
         c.item.size = new Vector3((w + (msUtility.CalculateHeightRow(0) / 4)), msUtility.CalculateHeightRow(0), 0f);
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
@@ -245,8 +245,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveLoaderPro r = o.AddComponent<syvelinGui3dEveLoaderPro>();
-        syvelinIGui3dEveLoaderProController c = (syvelinIGui3dEveLoaderProController)r.syvelinController;
-        float w = syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x - msUtility.CalculateHeightRow(0);
+        syvelinIGui3dEveLoaderProController c = r.syvelinController;
         c.item.size = new Vector3(syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x, syvelin.Unity.Gui.System.mainCamera.worldViewDelta.y);
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
         c.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
@@ -260,7 +259,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveRowInfoColorPro r = o.AddComponent<syvelinGui3dEveRowInfoColorPro>();
-        syvelinIGui3dEveRowInfoColorProController c = (syvelinIGui3dEveRowInfoColorProController)r.syvelinController;
+        syvelinIGui3dEveRowInfoColorProController c = r.syvelinController;
         float w = syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x - msUtility.CalculateHeightRow(0);
         c.item.size = new Vector3((w + (msUtility.CalculateHeightRow(0) / 4)), msUtility.CalculateHeightRow(0), 0f);
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
@@ -277,7 +276,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveRowInfoColorTextPro r = o.AddComponent<syvelinGui3dEveRowInfoColorTextPro>();
-        syvelinIGui3dEveRowInfoColorTextProController c = (syvelinIGui3dEveRowInfoColorTextProController)r.syvelinController;
+        syvelinIGui3dEveRowInfoColorTextProController c = r.syvelinController;
         float w = syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x - msUtility.CalculateHeightRow(0);
         c.item.size = new Vector3((w + (msUtility.CalculateHeightRow(0) / 4)), msUtility.CalculateHeightRow(0), 0f);
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
@@ -294,7 +293,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveRowSwitchPro r = o.AddComponent<syvelinGui3dEveRowSwitchPro>();
-        syvelinIGui3dEveRowSwitchProController c = (syvelinIGui3dEveRowSwitchProController)r.syvelinController;
+        syvelinIGui3dEveRowSwitchProController c = r.syvelinController;
         float w = syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x - msUtility.CalculateHeightRow(0);
         c.item.size = new Vector3((w + (msUtility.CalculateHeightRow(0) / 4)), msUtility.CalculateHeightRow(0), 0f);
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
@@ -312,7 +311,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveDaysPro r = o.AddComponent<syvelinGui3dEveDaysPro>();
-        syvelinIGui3dEveDaysProController c = (syvelinIGui3dEveDaysProController)r.syvelinController;
+        syvelinIGui3dEveDaysProController c = r.syvelinController;
         float w = syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x - msUtility.CalculateHeightRow(0);
         c.item.size = new Vector3((w + (msUtility.CalculateHeightRow(0) / 4)), msUtility.CalculateHeightRow(0), 0f);
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
@@ -327,7 +326,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveRowScenarioPro r = o.AddComponent<syvelinGui3dEveRowScenarioPro>();
-        syvelinIGui3dEveRowScenarioProController c = (syvelinIGui3dEveRowScenarioProController)r.syvelinController;
+        syvelinIGui3dEveRowScenarioProController c = r.syvelinController;
         float w = syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x - msUtility.CalculateHeightRow(0);
         c.item.size = new Vector3((w + (msUtility.CalculateHeightRow(0) / 4)), msUtility.CalculateHeightRow(0), 0f);
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
@@ -343,7 +342,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveRowShutterPro r = o.AddComponent<syvelinGui3dEveRowShutterPro>();
-        syvelinIGui3dEveRowShutterProController c = (syvelinIGui3dEveRowShutterProController)r.syvelinController;
+        syvelinIGui3dEveRowShutterProController c = r.syvelinController;
         float w = syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x - msUtility.CalculateHeightRow(0);
         c.item.size = new Vector3((w + (msUtility.CalculateHeightRow(0) / 4)), msUtility.CalculateHeightRow(0), 0f);
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
@@ -361,7 +360,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveRowSliderPro r = o.AddComponent<syvelinGui3dEveRowSliderPro>();
-        syvelinIGui3dEveRowSliderProController c = (syvelinIGui3dEveRowSliderProController)r.syvelinController;
+        syvelinIGui3dEveRowSliderProController c = r.syvelinController;
         float w = syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x - msUtility.CalculateHeightRow(0);
         c.item.size = new Vector3((w + (msUtility.CalculateHeightRow(0) / 4)), msUtility.CalculateHeightRow(0), 0f);
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
@@ -378,7 +377,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveRowSeekerPro r = o.AddComponent<syvelinGui3dEveRowSeekerPro>();
-        syvelinIGui3dEveRowSeekerProController c = (syvelinIGui3dEveRowSeekerProController)r.syvelinController;
+        syvelinIGui3dEveRowSeekerProController c = r.syvelinController;
         float w = syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x - msUtility.CalculateHeightRow(0);
         c.item.size = new Vector3((w + (msUtility.CalculateHeightRow(0) / 4)), msUtility.CalculateHeightRow(0), 0f);
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
@@ -394,7 +393,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveRowTunerPro r = o.AddComponent<syvelinGui3dEveRowTunerPro>();
-        syvelinIGui3dEveRowTunerProController c = (syvelinIGui3dEveRowTunerProController)r.syvelinController;
+        syvelinIGui3dEveRowTunerProController c = r.syvelinController;
         float w = syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x - msUtility.CalculateHeightRow(0);
         c.item.size = new Vector3((w + (msUtility.CalculateHeightRow(0) / 4)), msUtility.CalculateHeightRow(0), 0f);
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
@@ -416,8 +415,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveChronothermostatSliderPro r = o.AddComponent<syvelinGui3dEveChronothermostatSliderPro>();
-        syvelinIGui3dEveChronothermostatSliderProController c = (syvelinIGui3dEveChronothermostatSliderProController)r.syvelinController;
-        float w = syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x - msUtility.CalculateHeightRow(0);
+        syvelinIGui3dEveChronothermostatSliderProController c = r.syvelinController;
         c.item.size = new Vector3(syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x, msUtility.CalculateHeightRow(0) / 1.5f, 0f);
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
         c.Update();
@@ -504,8 +502,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveRowPro r = o.AddComponent<syvelinGui3dEveRowPro>();
-        syvelinIGui3dEveRowProController c = (syvelinIGui3dEveRowProController)r.syvelinController;
-        float w = syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x - msUtility.CalculateHeightRow(0);
+        syvelinIGui3dEveRowProController c = r.syvelinController;
         c.item.size = new Vector3(syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x, msUtility.CalculateHeightRow(0), 0f);
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
         c.Update();
@@ -516,7 +513,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveRemoteControlPro r = o.AddComponent<syvelinGui3dEveRemoteControlPro>();
-        syvelinIGui3dEveRemoteControlProController c = (syvelinIGui3dEveRemoteControlProController)r.syvelinController;
+        syvelinIGui3dEveRemoteControlProController c = r.syvelinController;
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
 
         string[] sourceName = new string[] {
@@ -586,7 +583,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveRemoteControlPro r = o.AddComponent<syvelinGui3dEveRemoteControlPro>();
-        syvelinIGui3dEveRemoteControlProController c = (syvelinIGui3dEveRemoteControlProController)r.syvelinController;
+        syvelinIGui3dEveRemoteControlProController c = r.syvelinController;
         c.item.size = new Vector3(syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x, syvelin.Unity.Gui.System.mainCamera.worldViewDelta.y, 0f);
         c.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
@@ -604,7 +601,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveRemoteNavigatorPro r = o.AddComponent<syvelinGui3dEveRemoteNavigatorPro>();
-        syvelinIGui3dEveRemoteNavigatorProController c = (syvelinIGui3dEveRemoteNavigatorProController)r.syvelinController;
+        syvelinIGui3dEveRemoteNavigatorProController c = r.syvelinController;
         c.item.size = new Vector3(syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x, syvelin.Unity.Gui.System.mainCamera.worldViewDelta.y, 0f);
         c.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
@@ -620,8 +617,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveRowInfoPro r = o.AddComponent<syvelinGui3dEveRowInfoPro>();
-        syvelinIGui3dEveRowInfoProController c = (syvelinIGui3dEveRowInfoProController)r.syvelinController;
-        float w = syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x - msUtility.CalculateHeightRow(0);
+        syvelinIGui3dEveRowInfoProController c = r.syvelinController;
         c.item.size = new Vector3(syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x, msUtility.CalculateHeightRow(0), 0f);
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
         c.item.name = name;
@@ -632,7 +628,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveIPCameraPro r = o.AddComponent<syvelinGui3dEveIPCameraPro>();
-        syvelinIGui3dEveIPCameraProController c = (syvelinIGui3dEveIPCameraProController)r.syvelinController;
+        syvelinIGui3dEveIPCameraProController c = r.syvelinController;
         float w = syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x - msUtility.CalculateHeightRow(0);
         c.item.size = new Vector3(w, msUtility.CalculateHeightRow(0) * 5f, 0f);
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
@@ -645,7 +641,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveRowLockPro r = o.AddComponent<syvelinGui3dEveRowLockPro>();
-        syvelinIGui3dEveRowLockProController c = (syvelinIGui3dEveRowLockProController)r.syvelinController;
+        syvelinIGui3dEveRowLockProController c = r.syvelinController;
         float w = syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x - msUtility.CalculateHeightRow(0);
         c.item.size = new Vector3((w + (msUtility.CalculateHeightRow(0) / 4)), msUtility.CalculateHeightRow(0), 0f);
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
@@ -662,7 +658,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveRemoteControlButtonPro r = o.AddComponent<syvelinGui3dEveRemoteControlButtonPro>();
-        syvelinIGui3dEveRemoteControlButtonProController c = (syvelinIGui3dEveRemoteControlButtonProController)r.syvelinController;
+        syvelinIGui3dEveRemoteControlButtonProController c = r.syvelinController;
         float w = syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x - msUtility.CalculateHeightRow(0);
         c.item.size = new Vector3((w + (msUtility.CalculateHeightRow(0) / 4)), msUtility.CalculateHeightRow(0), 0f);
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
@@ -679,7 +675,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveRGBRowPro r = o.AddComponent<syvelinGui3dEveRGBRowPro>();
-        syvelinIGui3dEveRGBRowProController c = (syvelinIGui3dEveRGBRowProController)r.syvelinController;
+        syvelinIGui3dEveRGBRowProController c = r.syvelinController;
         float w = syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x - msUtility.CalculateHeightRow(0);
         c.item.size = new Vector3((w + (msUtility.CalculateHeightRow(0) / 4)), msUtility.CalculateHeightRow(0) * 2f, 0f);
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
@@ -696,7 +692,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveChronothermostatRowPro r = o.AddComponent<syvelinGui3dEveChronothermostatRowPro>();
-        syvelinIGui3dEveChronothermostatRowProController c = (syvelinIGui3dEveChronothermostatRowProController)r.syvelinController;
+        syvelinIGui3dEveChronothermostatRowProController c = r.syvelinController;
         float w = syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x - msUtility.CalculateHeightRow(0);
         c.item.size = new Vector3((w + (msUtility.CalculateHeightRow(0) / 4)), msUtility.CalculateHeightRow(0), 0f);
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
@@ -712,7 +708,7 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveRemoteControlRowPro r = o.AddComponent<syvelinGui3dEveRemoteControlRowPro>();
-        syvelinIGui3dEveRemoteControlRowProController c = (syvelinIGui3dEveRemoteControlRowProController)r.syvelinController;
+        syvelinIGui3dEveRemoteControlRowProController c = r.syvelinController;
         float w = syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x - msUtility.CalculateHeightRow(0);
         c.item.size = new Vector3((w + (msUtility.CalculateHeightRow(0) / 4)), msUtility.CalculateHeightRow(0), 0f);
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
@@ -752,13 +748,13 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveIconPro r = o.AddComponent<syvelinGui3dEveIconPro>();
-        syvelinIGui3dEveIconProController c = (syvelinIGui3dEveIconProController)r.syvelinController;
+        syvelinIGui3dEveIconProController c = r.syvelinController;
         c.item.transform.parent = null;
         c.item.size = new Vector3(syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x, msUtility.CalculateHeightRow(0) * 1.8f, 0f);
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
         c.text.fontSize = msUtility.CalculateHeightRow(0) * 0.3f;
         c.item.mesh.texture = null;
-        c.item.mesh.color = (Color32)new Color32(0, 0, 0, 0);
+        c.item.mesh.color = new Color32(0, 0, 0, 0);
         IconTexture icons = new IconTexture();
         icons.icon = icon;
         icons.iconTextureSize = iconTextureSize;
@@ -779,12 +775,12 @@ public class msTest : MonoBehaviour
     {
         var o = syvelin.Unity.Gui.System.CreateObject();
         syvelinGui3dEveRGBPro r = o.AddComponent<syvelinGui3dEveRGBPro>();
-        syvelinIGui3dEveRGBProController c = (syvelinIGui3dEveRGBProController)r.syvelinController;
+        syvelinIGui3dEveRGBProController c = r.syvelinController;
         c.item.transform.parent = null;
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
         c.text.fontSize = msUtility.CalculateHeightRow(0) * 0.3f;
         c.item.mesh.texture = null;
-        c.item.mesh.color = (Color32)new Color32(0, 0, 0, 0);
+        c.item.mesh.color = new Color32(0, 0, 0, 0);
         c.item.size = new Vector3(syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x, 2f, 0f);
         c.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
 
@@ -810,7 +806,7 @@ public class msTest : MonoBehaviour
         var o = syvelin.Unity.Gui.System.CreateObject();
         o.name = "icon";
         syvelinGui3dEveIconPro r = o.AddComponent<syvelinGui3dEveIconPro>();
-        syvelinIGui3dEveIconProController c = (syvelinIGui3dEveIconProController)r.syvelinController;
+        syvelinIGui3dEveIconProController c = r.syvelinController;
         c.item.layer = syvelin.Unity.Gui.System.mainLayerID;
         c.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
         c.Update();

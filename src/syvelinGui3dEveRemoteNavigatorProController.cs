@@ -158,7 +158,7 @@ public class syvelinGui3dEveRemoteNavigatorProController : syvelinIGui3dBaseCont
             _functionButton[i].text.text = string.Empty;
             _functionButton[i].item.name = "_functionButton" + i.ToString();
             _functionButton[i].image = syvelin.Unity.Gui.System.skin.itemBackgroundTexture;
-            _functionButton[i].item.mesh.color = new Color32((byte)0, (byte)0, (byte)0, (byte)0);
+            _functionButton[i].item.mesh.color = new Color32(0, 0, 0, 0);
             _functionButton[i].item.mesh.texture = null;
             _functionButton[i].imageScale = new Vector3(0.5f, 0.5f);
             _functionButton[i].item.mesh.Update();
