@@ -168,10 +168,10 @@ public class eve_model : MonoBehaviour
 
   private System.Collections.IEnumerator co_DownloadSliderError()
   {
-    Color32 tmp = _downloadSlider.filledAreaColor;
+    Color32 previousColor = _downloadSlider.filledAreaColor;
     _downloadSlider.filledAreaColor = new Color32(255, 79, 0, 100);
     yield return new WaitForSeconds(1);
-    _downloadSlider.filledAreaColor = tmp;
+    _downloadSlider.filledAreaColor = previousColor;
     _downloadSlider.item.isActive = false;
   }
 

@@ -77,7 +77,7 @@ public class msSceneController
 		controller.Add( key, value );
 	}
 
-	private syvelin.Eden.SceneGraph.Icon tmpIcon;
+	private syvelin.Eden.SceneGraph.Icon menuIcon;
 	// Callback for UI events, on click
 	private msButtonProEvent _onClickedCallback = null;
 	public msButtonProEvent onClickedCallback {
@@ -122,7 +122,7 @@ public class msSceneController
 		{
 			if( prevModel != null )
 				if( (model.parent.children[0].data.eType == EType.MainBar) || (model.parent.children[0].data.eType == EType.TabBar) )
-					tmpIcon = model.data.icons[0];
+					menuIcon = model.data.icons[0];
 			
 			// Set a new global variable pointing to the incoming tree structure
 			_glnode = model;
@@ -220,10 +220,10 @@ public class msSceneController
 				
 				// Populate the row
 				if (model.children [0].data.eType != EType.MainBar && model.children [0].data.eType != EType.TabBar) {
-					rowList.icon.texture = m_resources.GetTexture2D(tmpIcon.srcId);
-					rowList.icon.textureOffset = new Vector2(tmpIcon.textureTransform.offset[0], tmpIcon.textureTransform.offset[1]);
-					rowList.icon.textureSize = new Vector2(tmpIcon.textureTransform.size[0], tmpIcon.textureTransform.size[1]);
-					rowList.icon.color = new UnityEngine.Color32(tmpIcon.color.r, tmpIcon.color.g, tmpIcon.color.b, tmpIcon.color.a);
+					rowList.icon.texture = m_resources.GetTexture2D(menuIcon.srcId);
+					rowList.icon.textureOffset = new Vector2(menuIcon.textureTransform.offset[0], menuIcon.textureTransform.offset[1]);
+					rowList.icon.textureSize = new Vector2(menuIcon.textureTransform.size[0], menuIcon.textureTransform.size[1]);
+					rowList.icon.color = new UnityEngine.Color32(menuIcon.color.r, menuIcon.color.g, menuIcon.color.b, menuIcon.color.a);
 					rowList.titleList = model.data.name;
 				}
 
@@ -1258,10 +1258,10 @@ public class msSceneController
 			cnt.onChronothermostatPopUpClick += delegate(syvelinIGui3dEveChronothermostatRowProController sender) {
 				
 				popup = msTest.create_popUp();
-				popup.iconTexture = m_resources.GetTexture2D(tmpIcon.srcId);
-				popup.iconColor = new UnityEngine.Color32(tmpIcon.color.r, tmpIcon.color.g, tmpIcon.color.b, tmpIcon.color.a);
-				popup.iconTextureOffset = new Vector2(tmpIcon.textureTransform.offset[0], tmpIcon.textureTransform.offset[1]);
-				popup.iconTextureSize = new Vector2(tmpIcon.textureTransform.size[0], tmpIcon.textureTransform.size[1]);
+				popup.iconTexture = m_resources.GetTexture2D(menuIcon.srcId);
+				popup.iconColor = new UnityEngine.Color32(menuIcon.color.r, menuIcon.color.g, menuIcon.color.b, menuIcon.color.a);
+				popup.iconTextureOffset = new Vector2(menuIcon.textureTransform.offset[0], menuIcon.textureTransform.offset[1]);
+				popup.iconTextureSize = new Vector2(menuIcon.textureTransform.size[0], menuIcon.textureTransform.size[1]);
 				popup.title = chronothermostat.name;
 				ChronothermostatPopUp = msTest.create_eveChronothermostat(popup.title);
 				ChronothermostatPopUp.item.size = new Vector3(popup.item.size.x,popup.item.size.y - msUtility.CalculateHeightRow(0) );
@@ -1390,10 +1390,10 @@ public class msSceneController
 			cnt.onColorPopUpClick += delegate(syvelinIGui3dEveRGBRowProController sender) {
 				popUpisClose = false;
 				popup = msTest.create_popUp();
-				popup.iconTexture = m_resources.GetTexture2D(tmpIcon.srcId);
-				popup.iconColor = new UnityEngine.Color32(tmpIcon.color.r, tmpIcon.color.g, tmpIcon.color.b, tmpIcon.color.a);
-				popup.iconTextureOffset = new Vector2(tmpIcon.textureTransform.offset[0], tmpIcon.textureTransform.offset[1]);
-				popup.iconTextureSize = new Vector2(tmpIcon.textureTransform.size[0], tmpIcon.textureTransform.size[1]);
+				popup.iconTexture = m_resources.GetTexture2D(menuIcon.srcId);
+				popup.iconColor = new UnityEngine.Color32(menuIcon.color.r, menuIcon.color.g, menuIcon.color.b, menuIcon.color.a);
+				popup.iconTextureOffset = new Vector2(menuIcon.textureTransform.offset[0], menuIcon.textureTransform.offset[1]);
+				popup.iconTextureSize = new Vector2(menuIcon.textureTransform.size[0], menuIcon.textureTransform.size[1]);
 				popup.title = rgb.name;
 				rgbPopUp = msTest.create_color (popup.title);
 				rgbPopUp.item.size = new Vector3(popup.item.size.x,popup.item.size.y - msUtility.CalculateHeightRow(0) );
@@ -1653,13 +1653,13 @@ public class msSceneController
 
 			Tree<syvelin.Eden.SceneGraph.Base> tab = model.children[id];
 
-			syvelinIGui3dBaseController tmp   = CreateGfxComponent(tab, m_resources);
+			syvelinIGui3dBaseController component   = CreateGfxComponent(tab, m_resources);
 
 			// In case it was impossible to create the item, skip this creation
 			// Probably is a skipped graph node
-			if( (tmp!=null) &&  (tab.data.eType == EType.MainBar ) )
+			if( (component!=null) &&  (tab.data.eType == EType.MainBar ) )
 			{
-				mainList.AddItem(tmp);
+				mainList.AddItem(component);
 			}
 		}
 		mainList.Update();
@@ -1671,13 +1671,13 @@ public class msSceneController
 			
 			Tree<syvelin.Eden.SceneGraph.Base> tab = model.children[id];
 			
-			syvelinIGui3dBaseController tmp   = CreateGfxComponent(tab, m_resources);
+			syvelinIGui3dBaseController component   = CreateGfxComponent(tab, m_resources);
 			
 			// In case it was impossible to create the item, skip this creation
 			// Probably is a skipped graph node
-			if( (tmp!=null) &&  (tab.data.eType == EType.TabBar ) )
+			if( (component!=null) &&  (tab.data.eType == EType.TabBar ) )
 			{
-				tabList.AddItem(tmp);
+				tabList.AddItem(component);
 			}
 		}
 
@@ -1697,13 +1697,13 @@ public class msSceneController
 			Tree<syvelin.Eden.SceneGraph.Base> tab = model.children[id];
 			
 			if(tab.data.eType != EType.TabBar && tab.data.eType != EType.MainBar){
-				syvelinIGui3dBaseController tmp   = CreateGfxComponent(tab, m_resources);
+				syvelinIGui3dBaseController component   = CreateGfxComponent(tab, m_resources);
 				
 				// In case it was impossible to create the item, skip this creation
 				// Probably is a skipped graph node
-				if( tmp!=null)
+				if( component!=null)
 				{
-					rowList.AddItem(tmp);
+					rowList.AddItem(component);
 					
 				}
 			}

@@ -415,12 +415,12 @@ public class syvelinGui3dEveRGBProController : syvelinIGui3dBaseController, syve
         Vector3 dir = po - this._colorHandlerOffset;
         Vector3 newDir = dir.normalized;
 
-        float distanceX = (this._colorMesh.size.x - this._colorHandler.item.size.x) * 0.5f;
-        float distanceY = dir.magnitude;
+        float radius = (this._colorMesh.size.x - this._colorHandler.item.size.x) * 0.5f;
+        float distance = dir.magnitude;
 
-        if(distanceY > distanceX)
+        if(distance > radius)
         {
-            Vector3 clamped = newDir * distanceX;
+            Vector3 clamped = newDir * radius;
             clamped.z = po.z;
             po = clamped + this._colorHandlerOffset;
         }
@@ -438,7 +438,7 @@ public class syvelinGui3dEveRGBProController : syvelinIGui3dBaseController, syve
         // Saturation is the unclamped distance from the centre over the radius, so any point at or
         // beyond the rim gives 1 after Clamp; for example, a radius of 0.75 and a distance of
         // 0.375 give 0.5.
-        this._saturation = distanceY / distanceX;
+        this._saturation = distance / radius;
 
         this._hue = Mathf.Clamp(this._hue, 0.0f, 1.0f);
         this._saturation = Mathf.Clamp(this._saturation, 0.0f, 1.0f);

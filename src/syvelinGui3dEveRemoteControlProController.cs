@@ -244,9 +244,9 @@ public class syvelinGui3dEveRemoteControlProController : syvelinIGui3dBaseContro
       }
       for (int i = 0; i < optionsName.Length; i++)
       {
-        syvelinIGui3dEveRemoteControlButtonProController item2 = createListComponent(optionIcon[i], optionIconColor[i], i.ToString(), i, optionsName[i]);
-        _downList.AddItem(item2);
-        item2.onClickedCallback += delegate(syvelinIGui3dEveRemoteControlButtonProController sender)
+        syvelinIGui3dEveRemoteControlButtonProController optionItem = createListComponent(optionIcon[i], optionIconColor[i], i.ToString(), i, optionsName[i]);
+        _downList.AddItem(optionItem);
+        optionItem.onClickedCallback += delegate(syvelinIGui3dEveRemoteControlButtonProController sender)
         {
           if (_onDownElementClick != null)
           {
@@ -290,11 +290,11 @@ public class syvelinGui3dEveRemoteControlProController : syvelinIGui3dBaseContro
         createNumericPad();
       };
     }
-    List<string> lis = new List<string>();
-    if (data.TryGetValue(id, out lis))
+    List<string> options = new List<string>();
+    if (data.TryGetValue(id, out options))
     {
       _downList.RemoveAllItems(true);
-      for (int i = 0; i < lis.Count; i++)
+      for (int i = 0; i < options.Count; i++)
       {
         syvelinIGui3dEveRemoteControlButtonProController item = createListComponent(optionIcon[i], optionIconColor[i], i.ToString(), i, optionName[i]);
         _downList.AddItem(item);
