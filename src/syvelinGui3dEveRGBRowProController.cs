@@ -67,11 +67,11 @@ public class syvelinGui3dEveRGBRowProController : syvelinIGui3dBaseController, s
     public void onAwake(MonoBehaviour behaviour)
     {
         _behaviour = behaviour;
-        // 基础设施初始化
+        // Base row set-up
         GameObject unityGameObject = _behaviour.gameObject;
         _baseItem.onAwake(behaviour);
 
-        // 绑定事件
+        // Hook up the item events
         _baseItem.item.onScreenChangedCallback  += onScreenChanged;
         _baseItem.item.onLayerChangedCallback   += onLayerChanged;
         _baseItem.item.onSizeChangedCallback    += onSizeChanged;

@@ -300,7 +300,7 @@ public class syvelinGui3dPopUpProController : syvelinIGui3dBaseController, syvel
         // The popup covers the camera's whole world view and is anchored at its top-left corner,
         // so children are placed at negative y, downward from that corner.
         this._base.item.size = new Vector3(syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x, syvelin.Unity.Gui.System.mainCamera.worldViewDelta.y);
-        this._base.item.transform.localPosition = new Vector3(syvelin.Unity.Gui.System.mainCamera.worldViewMin.x, syvelin.Unity.Gui.System.mainCamera.worldViewMax.y, this._base.item.transform.localPosition.z); ;
+        this._base.item.transform.localPosition = new Vector3(syvelin.Unity.Gui.System.mainCamera.worldViewMin.x, syvelin.Unity.Gui.System.mainCamera.worldViewMax.y, this._base.item.transform.localPosition.z);
 
         // The bar is one row high across the full width and sits 0.01 in front of the background.
         this._bar.item.size = new Vector3(this._base.item.size.x, msUtility.CalculateHeightRow(0.0f), this._bar.item.size.z);
